@@ -1,0 +1,18 @@
+using GalriTra.Module.DAL.Model;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+
+namespace GalriTra.Module.DAL.HTTPModel
+{
+    /// <summary>
+    /// Cloud alarm entry pairing a timestamp with the alarm.
+    /// </summary>
+    public class CloudAlarmLogWithTime
+    {
+        /// <summary>
+        /// Timestamp held as an int.
+        /// </summary>
+        public int ts { get; set; }
+        public AlarmModel value { get; set; }
+    }
+}
