@@ -112,7 +112,7 @@ namespace GC.DolphinProtocol.Application
         private static IApplication Match(string json)
         {
             var applicationList = Assembly.GetExecutingAssembly().GetTypes()
-                              .Where(q => q.Namespace == $"{"GC.DolphinProtocol.Application"}.{"Command"}")
+                              .Where(q => q.Namespace == $"{"GC.DolphinProtocol.Application"}.{"Command"}" && typeof(IApplication).IsAssignableFrom(q) && !q.IsAbstract)
                               .ToList();
             foreach (var ty in applicationList.ToList())
             {
