@@ -1,6 +1,5 @@
 using System.ComponentModel.Composition;
 using System.Windows.Controls;
-using GalriTra.Base;
 using GalriTra.Shell.ViewModel;
 
 namespace GalriTra.Shell.Views {

@@ -1,5 +1,4 @@
 using GalriTra.Base.ViewModel;
-using GalriTra.Base.Views;
 using GalriTra.Module.Base.ViewModel;
 using GalriTra.Module.DAL;
 using System;

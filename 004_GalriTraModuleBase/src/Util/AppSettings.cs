@@ -111,7 +111,7 @@ namespace GalriTra.Module.Base.Util
                 if (!item.IsNull())
                 {
                     item.StrValue = value;
-                    dbContext.SaveChangesAsync();
+                    dbContext.SaveChanges();
                 }
             }
         }
@@ -121,7 +121,7 @@ namespace GalriTra.Module.Base.Util
             using (SqliteDBContext dbContext = new SqliteDBContext())
             {
                 LoadGenericSettings(dbContext);
-                dbContext.SaveChangesAsync();
+                dbContext.SaveChanges();
             }
         }
 

@@ -195,7 +195,7 @@ namespace GalriTra.Module.Base.ViewModel
                         var isJump = VerifyIsChanged();
                         // true means unsaved changes exist. In that case the module closes only
                         // when the user confirms discarding them.
-                        if (isJump==true && WinMessageBox.Info(Strings.Txt_dlg_Discardchanges, WinMessageBoxButtons.OkAndCancel)!=true)
+                        if (isJump==true && WinMessageBox.Info(Strings.Txt_dlg_Discardchanges, WinMessageBoxButtons.OKCancel)!=true)
                         {
                             return;
                         }
@@ -256,7 +256,7 @@ namespace GalriTra.Module.Base.ViewModel
                         // Playback is refused while a recording is in progress.
                         if (CurrentRecordViewModel.IsRecord)
                         {
-                            WinMessageBox.Info(Strings.txt_Function_Diagnostic_DataRecorder_Record_Warnning, WinMessageBoxButtons.OkAndCancel);
+                            WinMessageBox.Info(Strings.txt_Function_Diagnostic_DataRecorder_Record_Warnning, WinMessageBoxButtons.OKCancel);
                             return;
                         }
                         // Playback begins before the live-data module opens, so that module

@@ -1,13 +1,9 @@
-using GalriTra.Base.Resource;
-using GalriTra.Base.View.OpenDeviceWindow;
 using GalriTra.Base.ViewModel;
 using GalriTra.Module.DAL.Factory;
 using GalriTra.Module.DAL.PublicParameter;
 using GalriTra.Util;
 using GalriTra.Util.Common;
 using GalriTra.Util.Extension;
-using GalriTra.Util.Model;
-using GalriTra.Util.Win;
 using Prism.Events;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using GalriTra.Base.Enumeration;
 using GalriTra.Module.Base.ViewModel;
 using GalriTra.Module.DAL.Factory;
 using GalriTra.Module.DAL.Model;

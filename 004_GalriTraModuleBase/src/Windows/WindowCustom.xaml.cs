@@ -1,4 +1,3 @@
-using GalriTra.Base;
 using GalriTra.Base.ViewModel;
 using GalriTra.Module.Base.ViewModel;
 using GalriTra.Module.DAL.Model;

@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using GalriTra.Base;
 using Prism.Events;
 using System.ComponentModel.Composition;
 using GalriTra.Module.Base.ViewModel;

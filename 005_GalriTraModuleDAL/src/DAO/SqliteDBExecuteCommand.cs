@@ -9,10 +9,9 @@ namespace GalriTra.Module.DAL.DAO
     public class SqliteDBExecuteCommand
     {
         /// <summary>
-        /// Used whenever a caller passes no connection text; the path is fixed under ProgramData
-        /// for every user.
+        /// Used whenever a caller passes no connection text: the program database.
         /// </summary>
-        private static string Constring = "Data source=C:\\ProgramData\\SmartLink\\DB\\DB.db";
+        private static string Constring => "Data source=" + SqliteDBContext.DataBaseFile;
         private static string OldConstring = "Data source=C:\\ProgramData\\Valtatia_SmartLink\\DB\\DB.db";
 
         /// <summary>

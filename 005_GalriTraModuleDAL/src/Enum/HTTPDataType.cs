@@ -15,6 +15,14 @@ namespace GalriTra.Module.DAL.Enum
         Record_Day,
         Alarm,
         Event,
-        Configuration
+        Configuration,
+        /// <summary>
+        /// The meter's live samples, one per push.
+        /// </summary>
+        LiveData,
+        /// <summary>
+        /// Configuration entries pushed under this key.
+        /// </summary>
+        DATA
     }
 }

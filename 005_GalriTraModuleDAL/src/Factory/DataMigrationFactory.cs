@@ -2,14 +2,12 @@ using GalriTra.Base.Util;
 using GalriTra.Module.DAL.DAO;
 using GalriTra.Module.DAL.Model;
 using GalriTra.Module.DAL.PublicParameter;
-using GalriTra.Util.Common.Encryption;
 using GalriTra.Util.Extension;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using GalriTra.Util.Common;
-using Z.EntityFramework.Extensions;
 using System.Data.Common;
 using System.Data.SQLite.EF6;
 
@@ -111,7 +109,7 @@ namespace GalriTra.Module.DAL.Factory
                                         catch (Exception ex)
                                         {
                                             result0.ResultBool = false;
-                                            Logger.Instance.Info($"SqliteDBOld Import Record Data Failed，{ex}", new object[] { ex });
+                                            Logger.Instance.Info($"SqliteDBOld Import Record Data Failed，{ex}", ex);
                                             // Leaves only this record's batch loop. The outer loop
                                             // goes on to the next record, and the method still
                                             // returns with ResultBool false.
@@ -158,7 +156,7 @@ namespace GalriTra.Module.DAL.Factory
             }
             catch (Exception ex)
             {
-                Logger.Instance.Info($"Copy TemplateDB Failed,{ex}", new object[] { ex });
+                Logger.Instance.Info($"Copy TemplateDB Failed,{ex}", ex);
                 // Nothing has been written yet, so no file cleanup is needed here.
                 return result0 = false;
             }
@@ -212,7 +210,7 @@ namespace GalriTra.Module.DAL.Factory
                                     catch (Exception ex)
                                     {
                                         result0 = false;
-                                        Logger.Instance.Info($"sqliteDBNew Export Record Data failed，{ex}", new object[] { ex });
+                                        Logger.Instance.Info($"sqliteDBNew Export Record Data failed，{ex}", ex);
                                         break;
                                     }
                                 }
@@ -295,7 +293,7 @@ namespace GalriTra.Module.DAL.Factory
                     catch (Exception ex)
                     {
                         result0.ResultBool = false;
-                        Logger.Instance.Info($"SqliteDBOld Import Fingerprint Data Failed，{ex}", new object[] { ex });
+                        Logger.Instance.Info($"SqliteDBOld Import Fingerprint Data Failed，{ex}", ex);
                     }
 
                 }
@@ -317,7 +315,7 @@ namespace GalriTra.Module.DAL.Factory
             }
             catch (Exception ex)
             {
-                Logger.Instance.Info($"Copy TemplateDB Failed,{ex}", new object[] { ex });
+                Logger.Instance.Info($"Copy TemplateDB Failed,{ex}", ex);
                 return result0 = false;
             }
             using (var sqliteDBNew = new SqliteDBContext())
@@ -343,7 +341,7 @@ namespace GalriTra.Module.DAL.Factory
                     catch (Exception ex)
                     {
                         result0 = false;
-                        Logger.Instance.Info($"sqliteDBNew Export FingerprintModel Data failed，{ex}", new object[] { ex });
+                        Logger.Instance.Info($"sqliteDBNew Export FingerprintModel Data failed，{ex}", ex);
                     }
                 }
             }
@@ -396,6 +394,11 @@ namespace GalriTra.Module.DAL.Factory
                 oldconnection.ConnectionString = oldconnectionString;
                 using (var sqliteDBOld = new SqliteDBContext(oldconnection))
                 {
+                    // A file without a device imports nothing, and the null result reports it.
+                    if (sqliteDBOld.DeviceItemItems.FirstOrDefault().IsNull())
+                    {
+                        return null;
+                    }
                     // Each FirstOrDefault runs a query, but the context hands back the same
                     // tracked instance. So GroupID and OpenTime set here are still on it when the
                     // device rows are copied below.
@@ -405,11 +408,27 @@ namespace GalriTra.Module.DAL.Factory
                     // carries the new group and open time.
                     result0 = sqliteDBOld.DeviceItemItems.FirstOrDefault().MapTo<DeviceItem, DeviceInfoModel>();
                     // Links the imported device to the group under the first device row's SN.
-                    sqliteDBNew.GroupDeviceItems.Add(new GroupDeviceItem() { Id = groupID, SN = sqliteDBOld.DeviceItemItems.FirstOrDefault().SN });
-                    // Unlike ImportRecord, device import does not check for existing IDs. Devices,
-                    // fingerprints and records are all added as they are.
-                    sqliteDBNew.DeviceItemItems.AddRange(sqliteDBOld.DeviceItemItems);
-                    sqliteDBNew.FingerprintItems.AddRange(sqliteDBOld.FingerprintItems);
+                    var sn = sqliteDBOld.DeviceItemItems.FirstOrDefault().SN;
+                    if (sqliteDBNew.GroupDeviceItems.Where(i => i.Id == groupID && i.SN == sn).Count() <= 0)
+                    {
+                        sqliteDBNew.GroupDeviceItems.Add(new GroupDeviceItem() { Id = groupID, SN = sn });
+                    }
+                    // As in ImportRecord, rows whose keys are already in the local database are
+                    // skipped, so importing the same file again adds only what is new.
+                    foreach (var device in sqliteDBOld.DeviceItemItems)
+                    {
+                        if (sqliteDBNew.DeviceItemItems.Where(i => i.SN == device.SN).Count() <= 0)
+                        {
+                            sqliteDBNew.DeviceItemItems.Add(device);
+                        }
+                    }
+                    foreach (var fingerprint in sqliteDBOld.FingerprintItems)
+                    {
+                        if (sqliteDBNew.FingerprintItems.Where(i => i.ID == fingerprint.ID).Count() <= 0)
+                        {
+                            sqliteDBNew.FingerprintItems.Add(fingerprint);
+                        }
+                    }
                     //导入总任务数
                     int TotalTask = sqliteDBOld.RecordDataItems.Count();
                     //导入完成量
@@ -417,6 +436,12 @@ namespace GalriTra.Module.DAL.Factory
                     foreach (var item in sqliteDBOld.RecordItems)
                     {
                         var datacount = sqliteDBOld.RecordDataItems.Where(i => i.Id == item.ID).Count();
+                        //存在记录 跳过
+                        if (sqliteDBNew.RecordItems.Where(i => i.ID == item.ID).Count() > 0)
+                        {
+                            CompleteTask += datacount;
+                            continue;
+                        }
                         sqliteDBNew.RecordItems.Add(item);
                         var RecordDataItems = sqliteDBOld.RecordDataItems.AsParallel();
                         //DataSize批 分批插入         
@@ -449,7 +474,7 @@ namespace GalriTra.Module.DAL.Factory
                                     {
                                         // A null result tells the caller the import failed.
                                         result0 = null;
-                                        Logger.Instance.Info($"SqliteDBOld Import Device Data Failed，{ex}", new object[] { ex });
+                                        Logger.Instance.Info($"SqliteDBOld Import Device Data Failed，{ex}", ex);
                                         break;
                                     }
                                 }
@@ -465,7 +490,7 @@ namespace GalriTra.Module.DAL.Factory
                     catch (Exception ex)
                     {
                         result0 = null;
-                        Logger.Instance.Info($"SqliteDBOld Import Device Data Failed，{ex}", new object[] { ex });
+                        Logger.Instance.Info($"SqliteDBOld Import Device Data Failed，{ex}", ex);
                     }
                 }
             }
@@ -487,7 +512,7 @@ namespace GalriTra.Module.DAL.Factory
             }
             catch (Exception ex)
             {
-                Logger.Instance.Info($"Copy TemplateDB Failed,{ex}", new object[] { ex });
+                Logger.Instance.Info($"Copy TemplateDB Failed,{ex}", ex);
                 return result0 = false;
             }
             using (var sqliteDBNew = new SqliteDBContext())
@@ -542,7 +567,7 @@ namespace GalriTra.Module.DAL.Factory
                                     catch (Exception ex)
                                     {
                                         result0 = false;
-                                        Logger.Instance.Info($"sqliteDBNew Export Record Data failed，{ex}", new object[] { ex });
+                                        Logger.Instance.Info($"sqliteDBNew Export Record Data failed，{ex}", ex);
                                         break;
                                     }
                                 }
@@ -557,7 +582,7 @@ namespace GalriTra.Module.DAL.Factory
                     catch (Exception ex)
                     {
                         result0 = false;
-                        Logger.Instance.Info($"sqliteDBNew Export Device Data failed，{ex}", new object[] { ex });
+                        Logger.Instance.Info($"sqliteDBNew Export Device Data failed，{ex}", ex);
                     }
                 }
             }

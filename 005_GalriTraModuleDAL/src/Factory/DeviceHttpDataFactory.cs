@@ -175,8 +175,6 @@ namespace GalriTra.Module.DAL.Factory
                 request.AddParameter("application/json", body, ParameterType.RequestBody);
                 var response = restClient.Execute(request);
                 string result = response.Content;
-                // Unlike the login and connectivity calls, this call has no null-conditional, so
-                // it throws when no ShowJsonViewModel instance exists.
                 ShowJsonViewModel.Instance.AddCloudData("Http--DeviceInitialize--Response >>" + result);
                 // Token expiry and gateway errors arrive as non-JSON text, so they are matched by
                 // substring before any JSON parsing.
@@ -196,8 +194,8 @@ namespace GalriTra.Module.DAL.Factory
                     if (responses.code == "00")
                     {
                         paramter.ResultBool = true;
-                        DeviceCloudInitialModel device = (responses.data as JObject).ToObject<DeviceCloudInitialModel>();
-                        paramter.ResultObject = device;
+                        DeviceCloudInitialModel device1 = (responses.data as JObject).ToObject<DeviceCloudInitialModel>();
+                        paramter.ResultObject = device1;
                     }
                     else
                     {
@@ -246,8 +244,8 @@ namespace GalriTra.Module.DAL.Factory
                     if (responses.code == "00")
                     {
                         paramter.ResultBool = true;
-                        DeviceCloudInitialModel device = (responses.data as JObject).ToObject<DeviceCloudInitialModel>();
-                        paramter.ResultObject = device;
+                        DeviceCloudInitialModel device1 = (responses.data as JObject).ToObject<DeviceCloudInitialModel>();
+                        paramter.ResultObject = device1;
                         // The data object is read twice: as a typed model and dynamically, for the
                         // code and customerPassword fields.
                         paramter.ResultString = responses.data.code;//新用户TB验证密码 
@@ -414,39 +412,19 @@ namespace GalriTra.Module.DAL.Factory
                         switch (dataType)
                         {
                             case HTTPDataType.LiveData:
-                                // The cast assumes data is a JSON object. A list is converted from
-                                // it, which only works if the model's converter accepts that
-                                // shape. Any other shape throws and is reported through the catch.
-                                List<LiveDataModel> liveDatas = ((JObject)JsonT).ToObject<List<LiveDataModel>>();
-                                LiveDataModel liveData = new LiveDataModel();
-                                // Each item overwrites the same LiveDataModel, so only the final
-                                // item's fields survive. With an empty list ResultBool is never
-                                // set to true.
+                                // data holds the items of each requested key, oldest first.
+                                List<LiveDataModel> liveDatas = ((JObject)JsonT)[dataType.ToString()].ToObject<List<LiveDataModel>>();
+                                // The last (newest) item is returned whole, with its Time. With an
+                                // empty list ResultBool is never set to true.
                                 foreach (var item in liveDatas)
                                 {
-                                    liveData.ts = item.ts;
-                                    liveData.RTU = item.RTU;
-                                    liveData.EZ = item.EZ;
-                                    liveData.Scrub = item.Scrub;
-                                    liveData.Acc = item.Acc;
-                                    liveData.Rate = item.Rate;
-                                    liveData.Sump = item.Sump;
-                                    // Missing string fields are replaced with "" so consumers of
-                                    // the result do not see null in these fields.
-                                    liveData.Wait = item.Wait ?? "";
-                                    liveData.End = item.End ?? "";
-                                    liveData.Alarm = item.Alarm ?? "";
-                                    liveData.MotorJ = item.MotorJ ?? "";
-                                    liveData.MotorT = item.MotorT ?? "";
-                                    liveData.LimitFull = item.LimitFull ?? "";
-                                    liveData.LimitEmpty = item.LimitEmpty ?? "";
                                     resultParameter.ResultBool = true;
-                                    resultParameter.ResultObject = liveData;
+                                    resultParameter.ResultObject = item;
                                 }
                                 break;
 
                             case HTTPDataType.DATA:
-                                List<DeviceConfigModelAddTs> deviceConfigs = ((JObject)JsonT).ToObject<List<DeviceConfigModelAddTs>>();
+                                List<DeviceConfigModelAddTs> deviceConfigs = ((JObject)JsonT)[dataType.ToString()].ToObject<List<DeviceConfigModelAddTs>>();
                                 DeviceConfigModel deviceConfig = new DeviceConfigModel();
                                 foreach (var item in deviceConfigs)
                                 {
@@ -459,7 +437,7 @@ namespace GalriTra.Module.DAL.Factory
                                         if (valuesItem.Value is JObject)
                                         {
                                             deviceConfig = valuesItem.Value.ToObject<DeviceConfigModel>();
-                                            deviceConfig.ts = item.ts;
+                                            deviceConfig.ts = item.Ts;
                                         }
                                     }
                                     resultParameter.ResultBool = true;
@@ -468,13 +446,13 @@ namespace GalriTra.Module.DAL.Factory
                                 break;
 
                             case HTTPDataType.Alarm:
-                                List<AlarmModel> alarms = ((JObject)JsonT).ToObject<List<AlarmModel>>();
+                                List<AlarmModel> alarms = ((JObject)JsonT)[dataType.ToString()].ToObject<List<AlarmModel>>();
                                 resultParameter.ResultBool = true;
                                 resultParameter.ResultObject = alarms;
                                 break;
 
                             case HTTPDataType.Event:
-                                List<EventModel> events = ((JObject)JsonT).ToObject<List<EventModel>>();
+                                List<EventModel> events = ((JObject)JsonT)[dataType.ToString()].ToObject<List<EventModel>>();
                                 resultParameter.ResultBool = true;
                                 resultParameter.ResultObject = events;
                                 break;
@@ -529,24 +507,16 @@ namespace GalriTra.Module.DAL.Factory
                         switch (dataType)
                         {
                             case HTTPDataType.LiveData:
-                                List<LiveDataModel> liveDatas = ((JObject)JsonT).ToObject<List<LiveDataModel>>();
-                                LiveDataModel liveData = new LiveDataModel();
+                                List<LiveDataModel> liveDatas = ((JObject)JsonT)[dataType.ToString()].ToObject<List<LiveDataModel>>();
                                 foreach (var item in liveDatas)
                                 {
-                                    liveData.ts = item.ts;
-                                    liveData.RTU = item.RTU;
-                                    liveData.EZ = item.EZ;
-                                    liveData.Scrub = item.Scrub;
-                                    liveData.Acc = item.Acc;
-                                    liveData.Rate = item.Rate;
-                                    liveData.Sump = item.Sump;
                                     resultParameter.ResultBool = true;
-                                    resultParameter.ResultObject = liveData;
+                                    resultParameter.ResultObject = item;
                                 }
                                 break;
 
                             case HTTPDataType.DATA:
-                                List<DeviceConfigModelAddTs> deviceConfigs = ((JObject)JsonT).ToObject<List<DeviceConfigModelAddTs>>();
+                                List<DeviceConfigModelAddTs> deviceConfigs = ((JObject)JsonT)[dataType.ToString()].ToObject<List<DeviceConfigModelAddTs>>();
                                 DeviceConfigModel deviceConfig = new DeviceConfigModel();
                                 foreach (var item in deviceConfigs)
                                 {
@@ -556,7 +526,7 @@ namespace GalriTra.Module.DAL.Factory
                                         if (valuesItem.Value is JObject)
                                         {
                                             deviceConfig = valuesItem.Value.ToObject<DeviceConfigModel>();
-                                            deviceConfig.ts = item.ts;
+                                            deviceConfig.ts = item.Ts;
                                         }
                                     }
                                     resultParameter.ResultBool = true;
@@ -565,13 +535,13 @@ namespace GalriTra.Module.DAL.Factory
                                 break;
 
                             case HTTPDataType.Alarm:
-                                List<AlarmModel> alarms = ((JObject)JsonT).ToObject<List<AlarmModel>>();
+                                List<AlarmModel> alarms = ((JObject)JsonT)[dataType.ToString()].ToObject<List<AlarmModel>>();
                                 resultParameter.ResultBool = true;
                                 resultParameter.ResultObject = alarms;
                                 break;
 
                             case HTTPDataType.Event:
-                                List<EventModel> events = ((JObject)JsonT).ToObject<List<EventModel>>();
+                                List<EventModel> events = ((JObject)JsonT)[dataType.ToString()].ToObject<List<EventModel>>();
                                 resultParameter.ResultBool = true;
                                 resultParameter.ResultObject = events;
                                 break;
@@ -622,25 +592,25 @@ namespace GalriTra.Module.DAL.Factory
                                 // T must be able to bind from the object returned for the
                                 // requested key. All four cases perform the same conversion and
                                 // differ only in the label.
-                                List<T> liveDatas = ((JObject)JsonT).ToObject<List<T>>();
+                                List<T> liveDatas = ((JObject)JsonT)[dataType.ToString()].ToObject<List<T>>();
                                 resultParameter.ResultBool = true;
                                 resultParameter.ResultObject = liveDatas;
                                 break;
 
                             case HTTPDataType.DATA:
-                                List<T> deviceConfigs = ((JObject)JsonT).ToObject<List<T>>();
+                                List<T> deviceConfigs = ((JObject)JsonT)[dataType.ToString()].ToObject<List<T>>();
                                 resultParameter.ResultBool = true;
                                 resultParameter.ResultObject = deviceConfigs;
                                 break;
 
                             case HTTPDataType.Alarm:
-                                List<T> alarms = ((JObject)JsonT).ToObject<List<T>>();
+                                List<T> alarms = ((JObject)JsonT)[dataType.ToString()].ToObject<List<T>>();
                                 resultParameter.ResultBool = true;
                                 resultParameter.ResultObject = alarms;
                                 break;
 
                             case HTTPDataType.Event:
-                                List<T> events = ((JObject)JsonT).ToObject<List<T>>();
+                                List<T> events = ((JObject)JsonT)[dataType.ToString()].ToObject<List<T>>();
                                 resultParameter.ResultBool = true;
                                 resultParameter.ResultObject = events;
                                 break;
@@ -684,7 +654,7 @@ namespace GalriTra.Module.DAL.Factory
                     {
                         var JsonT = responses?.data;
 
-                        List<DeviceConfigModelAddTs> deviceConfigs = ((JObject)JsonT).ToObject<List<DeviceConfigModelAddTs>>();
+                        List<DeviceConfigModelAddTs> deviceConfigs = ((JObject)JsonT)["Configuration"].ToObject<List<DeviceConfigModelAddTs>>();
                         DeviceConfigModel deviceConfig = new DeviceConfigModel();
                         // With an empty list ResultBool stays at its default and ResultObject
                         // stays null.
@@ -697,7 +667,7 @@ namespace GalriTra.Module.DAL.Factory
                                 // only JObject values. Each conversion overwrites deviceConfig, so
                                 // the last entry of the last item wins.
                                 deviceConfig = valuesItem.Value.ToObject<DeviceConfigModel>();
-                                deviceConfig.ts = item.ts;
+                                deviceConfig.ts = item.Ts;
                             }
                             resultParameter.ResultBool = true;
                             resultParameter.ResultObject = deviceConfig;
@@ -742,7 +712,7 @@ namespace GalriTra.Module.DAL.Factory
                     if (responses != null && responses.code == "00")
                     {
                         var JsonT = responses?.data;
-                        List<DeviceConfigModelAddTs> deviceConfigs = ((JObject)JsonT).ToObject<List<DeviceConfigModelAddTs>>();
+                        List<DeviceConfigModelAddTs> deviceConfigs = ((JObject)JsonT)["Configuration"].ToObject<List<DeviceConfigModelAddTs>>();
                         DeviceConfigModel deviceConfig = new DeviceConfigModel();
                         foreach (var item in deviceConfigs)
                         {
@@ -750,7 +720,7 @@ namespace GalriTra.Module.DAL.Factory
                             foreach (var valuesItem in values)
                             {
                                 deviceConfig = valuesItem.Value.ToObject<DeviceConfigModel>();
-                                deviceConfig.ts = item.ts;
+                                deviceConfig.ts = item.Ts;
                             }
                             resultParameter.ResultBool = true;
                             resultParameter.ResultObject = deviceConfig;
@@ -763,10 +733,7 @@ namespace GalriTra.Module.DAL.Factory
 
                         if (resultParameter.Error.Contains("Connection reset by peer"))
                         {
-                            // The retry calls the overload without a time range, so a retried
-                            // request returns the latest configuration rather than the requested
-                            // window.
-                            resultParameter = await CloudGetConfigurationLastest(deviceInfo);
+                            resultParameter = await CloudGetConfigurationLastest(deviceInfo, startTime, endTime);
                         }
                     }
                 });

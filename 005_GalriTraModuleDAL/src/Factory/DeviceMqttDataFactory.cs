@@ -1,15 +1,13 @@
 using GC.DolphinProtocol.Application;
 using GC.DolphinProtocol.Application.Command;
 using GC.DolphinProtocol.Application.Entity;
-using GC.DolphinProtocol.Application.MqttVersion;
-using GalriTra.Module.DAL.Entity;
 using GalriTra.Module.DAL.Enum;
 using GalriTra.Module.DAL.Helper;
 using GalriTra.Module.DAL.Model;
-using GalriTra.Module.DAL.PublicMethod;
 using GalriTra.Module.DAL.PublicParameter;
 using GalriTra.Module.DAL.Protocol;
 using GalriTra.Util.Common;
+using GalriTra.Util.Security;
 using MQTTnet;
 using Newtonsoft.Json.Linq;
 using System;
@@ -17,9 +15,6 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using static GC.DolphinProtocol.Application.Command.ConfigChangeRequest.Body;
-using static GC.DolphinProtocol.Application.Command.ModbusMasterDeviceConfigListChangeRequest.Body;
-using static GC.DolphinProtocol.Application.Command.ModbusMasterDeviceConfigListChangeRequest.Body.ModbusMasterDeviceSetting;
 
 namespace GalriTra.Module.DAL.Factory
 {
@@ -28,7 +23,7 @@ namespace GalriTra.Module.DAL.Factory
         /// <summary>
         /// Maps each device serial number to the last time a reply or heartbeat was seen from it.
         /// Only serials listed here get heartbeats, and KeepAlive drops an entry once it is older
-        /// than HostConnectionOuttimeSeconds.
+        /// than ReceivDataOuttimeSeconds.
         /// </summary>
         public static ConcurrentDictionary<string, DateTime> LastReceiveTimeList = new ConcurrentDictionary<string, DateTime>();
         public static MqttSLClient mqttSLClient = new MqttSLClient();
@@ -91,8 +86,8 @@ namespace GalriTra.Module.DAL.Factory
             var t = Task.Run(async () =>
             {
                 // Each device listens on its own topic, "ToUFM/" followed by its serial number.
-                mqttSLClient.Publish($"ToUFM/{sn}", ApplicationProtocolFactory.GetMessage<HeartbeatCheckRequest, HeartbeatCheckRequest.Body>(
-                              (HeartbeatCheckRequest.Body body) =>
+                mqttSLClient.Publish($"ToUFM/{sn}", ApplicationProtocolFactory.GetMessage<HeartBeatRequest, HeartBeatRequest.Body>(
+                              (HeartBeatRequest.Body body) =>
                               {
                                   body.Id = id;
                               }));
@@ -179,15 +174,12 @@ namespace GalriTra.Module.DAL.Factory
                 }
                 // The "as" cast gives null if the parsed message is of another type, and the loop
                 // below would then throw inside the task. That exception resurfaces at the await.
-                var userListResponse = ApplicationProtocolFactory.FromJson(response.ResultString) as UserListResponse;
-                foreach (var item in userListResponse.Response.List)
+                var userListResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as UserListResponse;
+                // Each Level string is parsed case-insensitively into IdentificationEnum; a level
+                // with no matching name throws and aborts the whole list.
+                foreach (var item in userListResponse.Response.UserList)
                 {
-                    UserModel userModel = new UserModel();
-                    userModel.UserName = item.UserName;
-                    userModel.UserId = item.UserId;
-                    userModel.UserType = item.UserType;
-                    userModel.Language = item.Language;
-                    result.Add(userModel);
+                    result.Add(new UserModel() { User = item.Name, Identification = (Enum.IdentificationEnum)System.Enum.Parse(typeof(Enum.IdentificationEnum), item.Level, true) });
                 }
             });
             await t;
@@ -205,20 +197,13 @@ namespace GalriTra.Module.DAL.Factory
             var result = false; int id = NextCommandId();
             var t = Task.Run(async () =>
             {
-                mqttSLClient.Publish($"ToUFM/{sn}", ApplicationProtocolFactory.GetMessageWithMac<DeleteUsersRequest, DeleteUsersRequest.Body>(Mackey,
-                    (DeleteUsersRequest.Body body) =>
+                mqttSLClient.Publish($"ToUFM/{sn}", ApplicationProtocolFactory.GetMessageWithMac<DeleteUserRequest, DeleteUserRequest.Body>(Mackey,
+                    (DeleteUserRequest.Body body) =>
                     {
                         body.Id = id;
                         // The list is rebuilt here, so the request carries exactly the passed
-                        // users. An empty userModels sends an empty list.
-                        body.DeleteUsers.List = new System.Collections.Generic.List<DeleteUsersRequest.Body.DeleteUser>();
-                        foreach (var item in userModels)
-                        {
-                            DeleteUsersRequest.Body.DeleteUser deleteUser = new DeleteUsersRequest.Body.DeleteUser();
-                            deleteUser.UserId = item.UserId;
-                            deleteUser.UserName = item.UserName;
-                            body.DeleteUsers.List.Add(deleteUser);
-                        }
+                        // users, by name only. An empty userModels sends an empty list.
+                        body.UserInfo = (from i in userModels select new DeleteUserRequest.Body.UserInfoArgs() { Name = i.User }).ToList();
                     }));
                 var response = await new DeviceMqttDataFactory().PollingResult(id, sn, 120);
                 if (!response.ResultBool)
@@ -237,8 +222,8 @@ namespace GalriTra.Module.DAL.Factory
             return result;
         }
         /// <summary>
-        /// Sends the new password from userModel.UserPass, matched to the account by user name
-        /// only.
+        /// Sends the new password from userModel.PassWord, encrypted with the MAC key, matched to
+        /// the account by user name only.
         /// </summary>
         public static async Task<bool> ChangeUserPassword(DeviceInfoModel deviceInfoModel, UserModel userModel)
         {
@@ -251,8 +236,11 @@ namespace GalriTra.Module.DAL.Factory
                               (ChangeUserPasswordRequest.Body body) =>
                               {
                                   body.Id = id;
-                                  body.UserName = userModel.UserName;
-                                  body.Password = userModel.UserPass;
+                                  body.UserInfo = new ChangeUserPasswordRequest.Body.UserInfoArgs()
+                                  {
+                                      Name = userModel.User,
+                                      EncryptedPassword = Security.AES128ECBCEncrypt(userModel.PassWord, Mackey),
+                                  };
                               }));
                 var response = await new DeviceMqttDataFactory().PollingResult(id, sn, GlobalDataParameter.PollingDataOuttimeSeconds);
                 if (!response.ResultBool)
@@ -271,8 +259,8 @@ namespace GalriTra.Module.DAL.Factory
             return result;
         }
         /// <summary>
-        /// The new user's id, name, password, type and language are copied as given. Nothing is
-        /// validated before sending.
+        /// The new user's name, password (encrypted with the MAC key) and level are copied as
+        /// given. Nothing is validated before sending.
         /// </summary>
         public static async Task<bool> AddUser(DeviceInfoModel deviceInfoModel, UserModel userModel)
         {
@@ -285,11 +273,12 @@ namespace GalriTra.Module.DAL.Factory
                               (AddUserRequest.Body body) =>
                               {
                                   body.Id = id;
-                                  body.NewUser.UserId = userModel.UserId;
-                                  body.NewUser.UserName = userModel.UserName;
-                                  body.NewUser.Password = userModel.UserPass;
-                                  body.NewUser.UserType = userModel.UserType;
-                                  body.NewUser.Language = userModel.Language;
+                                  body.UserInfo = new AddUserRequest.Body.UserInfoArgs()
+                                  {
+                                      Name = userModel.User,
+                                      EncryptedPassword = Security.AES128ECBCEncrypt(userModel.PassWord, Mackey),
+                                      Level = userModel.Identification.ToString(),
+                                  };
                               }));
                 var response = await new DeviceMqttDataFactory().PollingResult(id, sn, GlobalDataParameter.PollingDataOuttimeSeconds);
                 if (!response.ResultBool)
@@ -356,8 +345,8 @@ namespace GalriTra.Module.DAL.Factory
             var response = new ResultParameter(); int id = NextCommandId();
             var t = Task.Run(async () =>
             {
-                mqttSLClient.Publish($"ToUFM/{sn}", ApplicationProtocolFactory.GetMessageWithMac<ForceFrequencyRequest, ForceFrequencyRequest.Body>(Mackey,
-                              (ForceFrequencyRequest.Body body) =>
+                mqttSLClient.Publish($"ToUFM/{sn}", ApplicationProtocolFactory.GetMessageWithMac<ForceFrecencyRequest, ForceFrecencyRequest.Body>(Mackey,
+                              (ForceFrecencyRequest.Body body) =>
                               {
                                   body.Id = id;
                                   body.Frequency = frequency;
@@ -405,8 +394,8 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ReadAllLiveData>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
                 }
-                var readAllLiveDataResponse = ApplicationProtocolFactory.FromJson(response.ResultString) as ReadAllLiveDataResponse;
-                result = new LiveDataModel(readAllLiveDataResponse.Response);
+                var readAllLiveDataResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as ReadAllLiveDataResponse;
+                result = new LiveDataModel(readAllLiveDataResponse.Response.Data);
             });
             await t;
             return result;
@@ -437,9 +426,9 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ReadConfig>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
                 }
-                var readConfigResponse = ApplicationProtocolFactory.FromJson(response.ResultString) as ReadConfigResponse;
+                var readConfigResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as ReadConfigResponse;
                 // An empty string is passed as the second argument, the same way every time.
-                result = new DeviceConfigModel(readConfigResponse.Response, "");
+                result = new DeviceConfigModel(readConfigResponse.Response.Data, "");
             });
             await t;
             return result;
@@ -471,7 +460,14 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ReadAllFxiedData>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
                 }
-                var readAllLiveDataResponse = ApplicationProtocolFactory.FromJson(response.ResultString) as ReadAllFixedDataResponse;
+                var readAllLiveDataResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as ReadAllFixedDataResponse;
+                // Any result other than "OK" is logged with the serial number, and the device
+                // record is left unchanged.
+                if (readAllLiveDataResponse.Response.Result != "OK")
+                {
+                    Logger.Instance.Error("Received--ReadFixedData>>Result:" + sn + " " + readAllLiveDataResponse.Response.Result);
+                    return;
+                }
                 // UpDate mutates deviceInfoModel from inside the task. Other holders of the same
                 // instance see the new values.
                 deviceInfoModel.UpDate(readAllLiveDataResponse.Response);
@@ -494,36 +490,13 @@ namespace GalriTra.Module.DAL.Factory
             var result = false; int id = NextCommandId();
             var t = Task.Run(async () =>
             {
-                // The request object is built here in full, and its Body is signed below, instead
-                // of being filled through a callback like the other commands.
-                var requst = new ConfigChangeRequest();
-                requst.Id = id;
-                requst.Configs = new ConfigChangeRequest.Body.Setting();
-                // data must contain every key read below. A missing key gives a null token from
-                // the JObject indexer. Calling ToObject on it throws inside the task, and the
-                // exception reaches the caller at the await.
-                requst.Configs.GeneralSetting = data["GeneralSetting"].ToObject<GeneralSettingChange>();
-                requst.Configs.DampingValue = data["DampingValue"].ToObject<DampingValueChange>();
-                requst.Configs.MeterZeroingSetting = data["MeterZeroingSetting"].ToObject<MeterZeroingSettingChange>();
-                requst.Configs.HARTCommunicationSetting = data["HARTCommunicationSetting"].ToObject<HARTCommunicationSettingChange>();
-                requst.Configs.CustomRangeSetting = data["CustomRangeSetting"].ToObject<CustomRangeSettingChange>();
-                requst.Configs.FlowLowCutoffValue = data["FlowLowCutoffValue"].ToObject<FlowLowCutoffValueChange>();
-                // The JSON key is "ADCValue", while the property it fills is AADCValue.
-                requst.Configs.AADCValue = data["ADCValue"].ToObject<AADCValueChange>();
-                requst.Configs.AutoZeroSetting = data["AutoZeroSetting"].ToObject<AutoZeroSettingChange>();
-                requst.Configs.AlarmBitSetting = data["AlarmBitSetting"].ToObject<AlarmBitSettingChange>();
-                requst.Configs.HighLimitAlarmValue = data["HighLimitAlarmValue"].ToObject<HighLimitAlarmValueChange>();
-                requst.Configs.HighHighLimitAlarmValue = data["HighHighLimitAlarmValue"].ToObject<HighHighLimitAlarmValueChange>();
-                requst.Configs.LoLimitAlarmValue = data["LoLimitAlarmValue"].ToObject<LoLimitAlarmValueChange>();
-                requst.Configs.LoLoLimitAlarmValue = data["LoLoLimitAlarmValue"].ToObject<LoLoLimitAlarmValueChange>();
-                requst.Configs.HighHighLimitAlarmValue = data["HighHighLimitAlarmValue"].ToObject<HighHighLimitAlarmValueChange>();
-                requst.Configs.CriticalAlarmValue = data["CriticalAlarmValue"].ToObject<CriticalAlarmValueChange>();
-                requst.Configs.EmptyPipeAlarmValue = data["EmptyPipeAlarmValue"].ToObject<EmptyPipeAlarmValueChange>();
-                requst.Configs.TotalizerSetting = data["TotalizerSetting"].ToObject<TotalizerSettingChange>();
-                requst.Configs.CIP = data["CIP"].ToObject<CIPChange>();
-                requst.Configs.EnergyMeter = data["EnergyMeter"].ToObject<EnergyMeterChange>();
-                // The signature covers requst.Body, so every field must be set before this call.
-                mqttSLClient.Publish($"ToUFM/{sn}", ApplicationProtocolFactory.GetMessageWithMac<ConfigChangeRequest, ConfigChangeRequest.Body>(Mackey, requst.Body));
+                // data goes to the meter as it is, so it carries only the settings to change.
+                mqttSLClient.Publish($"ToUFM/{sn}", ApplicationProtocolFactory.GetMessageWithMac<ConfigChangeRequest, ConfigChangeRequest.Body>(Mackey,
+                              (ConfigChangeRequest.Body body) =>
+                              {
+                                  body.Id = id;
+                                  body.Data = data;
+                              }));
                 var response = await new DeviceMqttDataFactory().PollingResult(id, sn, outtime);
                 if (!response.ResultBool)
                 {
@@ -554,7 +527,7 @@ namespace GalriTra.Module.DAL.Factory
                                              (ConfigLoadRequest.Body body) =>
                                              {
                                                  body.Id = id;
-                                                 body.Operation = action;
+                                                 body.Data = new ConfigLoadRequest.Body.ActionArgs() { Action = action };
                                              }));
                 var response = await new DeviceMqttDataFactory().PollingResult(id, sn, GlobalDataParameter.PollingDataOuttimeSeconds);
                 if (!response.ResultBool)
@@ -632,7 +605,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ReadWaveform>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
                 }
-                var readWaveformResponse = ApplicationProtocolFactory.FromJson(response.ResultString) as ReadWaveformResponse;
+                var readWaveformResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as ReadWaveformResponse;
                 // Path is taken from the A channel field of the reply.
                 result.Path = readWaveformResponse.Response.Waveform.Data.WaveformAChannel;
                 foreach (var item in readWaveformResponse.UpList)
@@ -658,7 +631,7 @@ namespace GalriTra.Module.DAL.Factory
         public static WaveFormModel StringToWavefom(string waveform)
         {
             var model = new WaveFormModel();
-            var readWaveformResponse = ApplicationProtocolFactory.FromJson(waveform) as ReadWaveformResponse;
+            var readWaveformResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(waveform)) as ReadWaveformResponse;
             model.Path = readWaveformResponse.Response.Waveform.Data.WaveformAChannel;
             foreach (var item in readWaveformResponse.UpList)
             {
@@ -750,11 +723,10 @@ namespace GalriTra.Module.DAL.Factory
                               (HistoricalDataRequest.Body body) =>
                               {
                                   body.Id = id;
-                                  body.Request = new HistoricalDataRequest.Body.HistoricalDataReq();
-                                  body.Request.DataType = type;
-                                  body.Request.StartIndex = startIndex;
-                                  body.Request.ReadCount = count;
-                                  body.Request.Step = Step;
+                                  body.Type = type;
+                                  body.StartIndex = startIndex;
+                                  body.Cnt = count;
+                                  body.Step = Step;
                               }));
                 ResultParameter response = await new DeviceMqttDataFactory().PollingResult(id, sn, GlobalDataParameter.PollingDataOuttimeSeconds);
                 if (!response.ResultBool)
@@ -767,10 +739,10 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--HistoricalData>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
                 }
-                var historicalDataResponse = ApplicationProtocolFactory.FromJson(response.ResultString) as HistoricalDataResponse;
+                var historicalDataResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as HistoricalDataResponse;
                 // Select is lazy. The LiveDataModel objects are built only when the caller
                 // enumerates the result, and each new enumeration builds new instances.
-                result = historicalDataResponse.Response.DataList.Select(p => new LiveDataModel(p));
+                result = historicalDataResponse.HistoricalList.Select(p => new LiveDataModel(JObject.Parse(p)));
             });
             await t;
             return result;
@@ -803,7 +775,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ReadAlarmLogs>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
                 }
-                var alarmLogResponse = ApplicationProtocolFactory.FromJson(response.ResultString) as AlarmLogResponse;
+                var alarmLogResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as AlarmLogResponse;
                 foreach (var item in alarmLogResponse.Response.LogList)
                 {
                     var alarmModel = new AlarmModel();
@@ -824,8 +796,8 @@ namespace GalriTra.Module.DAL.Factory
             var result = new List<EventModel>(); int id = NextCommandId();
             var t = Task.Run(async () =>
             {
-                mqttSLClient.Publish($"ToUFM/{sn}", ApplicationProtocolFactory.GetMessageWithMac<EventLogRequest, EventLogRequest.Body>(Mackey,
-                              (EventLogRequest.Body body) =>
+                mqttSLClient.Publish($"ToUFM/{sn}", ApplicationProtocolFactory.GetMessageWithMac<ReadEventsRequest, ReadEventsRequest.Body>(Mackey,
+                              (ReadEventsRequest.Body body) =>
                               {
                                   body.Id = id;
                                   body.StartIndex = startIndex;
@@ -842,8 +814,8 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ReadEvents>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
                 }
-                var eventLogResponse = ApplicationProtocolFactory.FromJson(response.ResultString) as EventLogResponse;
-                foreach (var item in eventLogResponse.Response.LogList)
+                var eventLogResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as ReadEventsResponse;
+                foreach (var item in eventLogResponse.EventList)
                 {
                     var eventModel = new EventModel();
                     eventModel.Parse(item);
@@ -880,7 +852,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ReadAlarmLogsInfo>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
                 }
-                var alarmLogInfoResponse = ApplicationProtocolFactory.FromJson(response.ResultString) as AlarmLogInfoResponse;
+                var alarmLogInfoResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as AlarmLogInfoResponse;
                 foreach (var item in alarmLogInfoResponse.Response.LogList)
                 {
                     var alarmModel = new AlarmModel();
@@ -901,13 +873,13 @@ namespace GalriTra.Module.DAL.Factory
             var result = false; int id = NextCommandId();
             var t = Task.Run(async () =>
             {
-                mqttSLClient.Publish($"ToUFM/{sn}", ApplicationProtocolFactory.GetMessageWithMac<AckRequest, AckRequest.Body>(Mackey,
-                              (AckRequest.Body body) =>
+                mqttSLClient.Publish($"ToUFM/{sn}", ApplicationProtocolFactory.GetMessageWithMac<AckAlarmRequest, AckAlarmRequest.Body>(Mackey,
+                              (AckAlarmRequest.Body body) =>
                               {
                                   body.Id = id;
                                   // The caller's list instance is placed in the body, so it should
                                   // not be changed until the message has been built.
-                                  body.LogIndex = indexList;
+                                  body.IndexList = indexList;
                               }));
                 ResultParameter response = await new DeviceMqttDataFactory().PollingResult(id, sn, GlobalDataParameter.PollingDataOuttimeSeconds);
                 if (!response.ResultBool)
@@ -935,11 +907,15 @@ namespace GalriTra.Module.DAL.Factory
             var result = false; int id = NextCommandId();
             var t = Task.Run(async () =>
             {
-                mqttSLClient.Publish($"ToUFM/{sn}", ApplicationProtocolFactory.GetMessageWithMac<ClearEventsRequest, ClearEventsRequest.Body>(Mackey,
-                              (ClearEventsRequest.Body body) =>
+                mqttSLClient.Publish($"ToUFM/{sn}", ApplicationProtocolFactory.GetMessageWithMac<DelectEventRequest, DelectEventRequest.Body>(Mackey,
+                              (DelectEventRequest.Body body) =>
                               {
                                   body.Id = id;
-                                  body.LogIndex = new List<int>() { model.Index };
+                                  // The local event time is shifted back by the device's TimeZone
+                                  // minutes and formatted in the current culture.
+                                  body.Time = model.Time.AddMinutes(-(deviceInfoModel.DeviceConfig.TimeZone)).ToString();
+                                  body.Index = model.Index;
+                                  body.Event = model.EventInt;
                               }));
                 var response = await new DeviceMqttDataFactory().PollingResult(id, sn, GlobalDataParameter.PollingDataOuttimeSeconds);
                 if (!response.ResultBool)
@@ -993,8 +969,8 @@ namespace GalriTra.Module.DAL.Factory
             return result;
         }
         /// <summary>
-        /// totalizers and type are paired by index: totalizers[i] is sent with type[i] as its unit.
-        /// type must have at least as many entries as totalizers, or the loop throws.
+        /// totalizers and type are sent as two lists paired by position: totalizers[i] is the value
+        /// for type[i].
         /// </summary>
         public static async Task<bool> ResetTotalizers(DeviceInfoModel deviceInfoModel, List<double> totalizers, List<string> type)
         {
@@ -1007,16 +983,8 @@ namespace GalriTra.Module.DAL.Factory
                                              (ResetTotalizersRequest.Body body) =>
                                              {
                                                  body.Id = id;
-                                                 body.ResetTotalizer = new ResetTotalizersRequest.Body.ResetTotal();
-                                                 body.ResetTotalizer.List = new System.Collections.Generic.List<ResetTotalizersRequest.Body.ResetTotal.ResetTotalItem>();
-                                                 for (int i = 0; i < totalizers.Count; i++)
-                                                 {
-                                                     body.ResetTotalizer.List.Add(new ResetTotalizersRequest.Body.ResetTotal.ResetTotalItem()
-                                                     {
-                                                         Value = totalizers[i],
-                                                         Unit = type[i]
-                                                     });
-                                                 }
+                                                 body.Totalizers = totalizers;
+                                                 body.Type = type;
                                              }));
                 ResultParameter response = await new DeviceMqttDataFactory().PollingResult(id, sn, GlobalDataParameter.PollingDataOuttimeSeconds);
                 if (!response.ResultBool)
@@ -1050,12 +1018,9 @@ namespace GalriTra.Module.DAL.Factory
                     HistoricalDataByTimeRequest.Body>(Mackey, body =>
                     {
                         body.Id = id;
-                        body.Request = new HistoricalDataByTimeRequest.Body.HistoricalDataRequest()
-                        {
-                            StartTime = DateTimeToString(startTime),
-                            EndTime = DateTimeToString(endTime),
-                            DataType = Type,
-                        };
+                        body.StartTime = DateTimeToString(startTime);
+                        body.EndTime = DateTimeToString(endTime);
+                        body.Type = Type;
                     }));
                 var response = await new DeviceMqttDataFactory().PollingResult(id, sn, GlobalDataParameter.PollingDataOuttimeSeconds);
                 if (!response.ResultBool)
@@ -1068,7 +1033,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--HistoricalDataByTime>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
                 }
-                var historicalDataByTimeResponse = ApplicationProtocolFactory.FromJson(response.ResultString) as HistoricalDataByTimeResponse;
+                var historicalDataByTimeResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as HistoricalDataByTimeResponse;
                 foreach (var item in historicalDataByTimeResponse.Response.DataList)
                 {
                     var liveDataModel = new LiveDataModel(item);
@@ -1118,7 +1083,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ReadAlarmLogsByTime>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
                 }
-                var readAlarmLogsByTimeResponse = ApplicationProtocolFactory.FromJson(response.ResultString) as FilterAlarmLogsResponse;
+                var readAlarmLogsByTimeResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as FilterAlarmLogsResponse;
                 foreach (var item in readAlarmLogsByTimeResponse.Response.LogList)
                 {
                     result.AlarmInfo.Add(NewAlarmModel(item));
@@ -1167,7 +1132,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ReadEventsByTime>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
                 }
-                var readEventsByTimeResponse = ApplicationProtocolFactory.FromJson(response.ResultString) as FilterEventLogsResponse;
+                var readEventsByTimeResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as FilterEventLogsResponse;
                 foreach (var item in readEventsByTimeResponse.Response.LogList)
                 {
                     result.EventInfo.Add(NewEventModel(item));
@@ -1193,8 +1158,8 @@ namespace GalriTra.Module.DAL.Factory
             var result = new List<ModbusModel>(); int id = NextCommandId();
             var t = Task.Run(async () =>
             {
-                mqttSLClient.Publish($"ToUFM/{sn}", ApplicationProtocolFactory.GetMessageWithMac<ModbusMasterDeviceConfigListRequest,
-                    ModbusMasterDeviceConfigListRequest.Body>(Mackey, body =>
+                mqttSLClient.Publish($"ToUFM/{sn}", ApplicationProtocolFactory.GetMessageWithMac<ReadModbusMasterDeviceConfigListRequest,
+                    ReadModbusMasterDeviceConfigListRequest.Body>(Mackey, body =>
                     {
                         body.Id = id;
                     }));
@@ -1209,20 +1174,21 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ReadModbusMasterDeviceConfigList>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
                 }
-                var readModbusMasterDeviceConfigListResponse = ApplicationProtocolFactory.FromJson(response.ResultString) as ModbusMasterDeviceConfigListResponse;
-                foreach (var item in readModbusMasterDeviceConfigListResponse.Response.List)
+                var readModbusMasterDeviceConfigListResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as ReadModbusMasterDeviceConfigListResponse;
+                foreach (var item in readModbusMasterDeviceConfigListResponse.ModbusList)
                 {
                     var modbusModel = new ModbusModel();
-                    modbusModel.Index = item.Index;
-                    modbusModel.Enable = item.Enable;
-                    modbusModel.RegisterIndex = item.RegisterIndex;
-                    modbusModel.RegisterType = item.RegisterType;
-                    // The model's property is spelled Sclae and carries the reply's Scale value.
-                    modbusModel.Sclae = item.Scale;
-                    modbusModel.UnitID = item.UnitID;
-                    modbusModel.TagName = item.TagName;
-                    modbusModel.DataType = item.DataType;
+                    modbusModel.Description = item.Description;
+                    modbusModel.SlaveAddress = item.SlaveAddress;
+                    // FunctionCode and DataType are cast to the enums without a range check.
+                    modbusModel.FunctionCode = (FunctionCodeEnum)item.FunctionCode;
+                    modbusModel.StartAddr = item.StartAddr;
+                    modbusModel.IsEnable = item.Enable;
+                    modbusModel.DataType = (DataTypeEnum)item.DataType;
                     modbusModel.Unit = item.Unit;
+                    modbusModel.DefaultValue = item.DefaultValue;
+                    modbusModel.MinValue = item.MinValue;
+                    modbusModel.MaxValue = item.MaxValue;
                     result.Add(modbusModel);
                 }
             });
@@ -1240,8 +1206,8 @@ namespace GalriTra.Module.DAL.Factory
             var result = new AnalogInputResultCalModel(); int id = NextCommandId();
             var t = Task.Run(async () =>
             {
-                mqttSLClient.Publish($"ToUFM/{sn}", ApplicationProtocolFactory.GetMessageWithMac<AnalogInputResultScalingCalListRequest,
-                    AnalogInputResultScalingCalListRequest.Body>(Mackey, body =>
+                mqttSLClient.Publish($"ToUFM/{sn}", ApplicationProtocolFactory.GetMessageWithMac<ReadAnalogInputResultScalingCalListRequest,
+                    ReadAnalogInputResultScalingCalListRequest.Body>(Mackey, body =>
                     {
                         body.Id = id;
                     }));
@@ -1256,20 +1222,17 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ReadAnalogInputResultScalingCalList>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
                 }
-                var readAnalogInputResultScalingCalListResponse = ApplicationProtocolFactory.FromJson(response.ResultString) as AnalogInputResultScalingCalListResponse;
-                result.Number = readAnalogInputResultScalingCalListResponse.Response.Number;
-                result.MeasuredValue1 = readAnalogInputResultScalingCalListResponse.Response.MeasuredValue1;
-                result.MeasuredValue2 = readAnalogInputResultScalingCalListResponse.Response.MeasuredValue2;
-                result.ExternalValue1 = readAnalogInputResultScalingCalListResponse.Response.ExternalValue1;
-                result.ExternalValue2 = readAnalogInputResultScalingCalListResponse.Response.ExternalValue2;
+                var readAnalogInputResultScalingCalListResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as ReadAnalogInputResultScalingCalListResponse;
+                result.InputScalingCalMeas = readAnalogInputResultScalingCalListResponse.Response.Measure.ToArray();
+                result.InputScalingCalAccur = readAnalogInputResultScalingCalListResponse.Response.Accurate.ToArray();
             });
             await t;
             return result;
         }
         /// <summary>
         /// Sends the full list of settings in one request; the device receives exactly the entries
-        /// passed. ModbusModel.Index is not sent, so entry order is the only position information
-        /// carried.
+        /// passed, as rows of values in the column order of Profile. Entry order is the only
+        /// position information carried.
         /// </summary>
         public static async Task<bool> ChangeModbusMasterDeviceConfigList(DeviceInfoModel deviceInfoModel, List<ModbusModel> ModbusModels)
         {
@@ -1278,24 +1241,19 @@ namespace GalriTra.Module.DAL.Factory
             var result = false; int id = NextCommandId();
             var t = Task.Run(async () =>
             {
-                mqttSLClient.Publish($"ToUFM/{sn}", ApplicationProtocolFactory.GetMessageWithMac<ModbusMasterDeviceConfigListChangeRequest,
-                    ModbusMasterDeviceConfigListChangeRequest.Body>(Mackey, body =>
+                mqttSLClient.Publish($"ToUFM/{sn}", ApplicationProtocolFactory.GetMessageWithMac<ChangeModbusMasterDeviceConfigListRequest,
+                    ChangeModbusMasterDeviceConfigListRequest.Body>(Mackey, body =>
                     {
                         body.Id = id;
-                        body.ModbusMasterDeviceSettings = new List<ModbusMasterDeviceSetting>();
-                        foreach (var item in ModbusModels)
+                        body.Profile = new List<string>() { "Description", "SlaveAddress", "FunctionCode", "StartAddr", "Enable", "DataType", "Unit", "DefaultValue", "MinValue", "MaxValue" };
+                        var modbusAddressComList = new List<List<object>>();
+                        foreach (var modbusModel in ModbusModels)
                         {
-                            var modbusSetting = new ModbusMasterDeviceSetting();
-                            modbusSetting.Enable = item.Enable;
-                            modbusSetting.Scale = item.Sclae;
-                            modbusSetting.DataType = item.DataType;
-                            modbusSetting.Unit = item.Unit;
-                            modbusSetting.TagName = item.TagName;
-                            modbusSetting.RegisterIndex = item.RegisterIndex;
-                            modbusSetting.RegisterType = item.RegisterType;
-                            modbusSetting.UnitID = item.UnitID;
-                            body.ModbusMasterDeviceSettings.Add(modbusSetting);
+                            // IsEnable is sent as 0 or 1 and the enums as their numbers, as the
+                            // read side takes them back.
+                            modbusAddressComList.Add(new List<object>() { modbusModel.Description, modbusModel.SlaveAddress, (int)modbusModel.FunctionCode, modbusModel.StartAddr, Convert.ToInt16(modbusModel.IsEnable), (int)modbusModel.DataType, modbusModel.Unit, modbusModel.DefaultValue, modbusModel.MinValue, modbusModel.MaxValue });
                         }
+                        body.ModbusMasterDeviceConfigList = modbusAddressComList;
                     }));
                 var response = await new DeviceMqttDataFactory().PollingResult(id, sn, GlobalDataParameter.PollingDataOuttimeSeconds);
                 if (!response.ResultBool)
@@ -1314,8 +1272,8 @@ namespace GalriTra.Module.DAL.Factory
             return result;
         }
         /// <summary>
-        /// Writes the two measured/external calibration pairs together with Number in a single
-        /// request.
+        /// Writes the measured values and the matching accurate values of all calibration points
+        /// in a single request.
         /// </summary>
         public static async Task<bool> ChangeAnalogInputResultScalingCalList(DeviceInfoModel deviceInfoModel, AnalogInputResultCalModel CalModels)
         {
@@ -1324,15 +1282,12 @@ namespace GalriTra.Module.DAL.Factory
             var result = false; int id = NextCommandId();
             var t = Task.Run(async () =>
             {
-                mqttSLClient.Publish($"ToUFM/{sn}", ApplicationProtocolFactory.GetMessageWithMac<AnalogInputResultScalingCalListChangeRequest,
-                    AnalogInputResultScalingCalListChangeRequest.Body>(Mackey, body =>
+                mqttSLClient.Publish($"ToUFM/{sn}", ApplicationProtocolFactory.GetMessageWithMac<ChangeAnalogInputResultScalingCalListRequest,
+                    ChangeAnalogInputResultScalingCalListRequest.Body>(Mackey, body =>
                     {
                         body.Id = id;
-                        body.MeasuredValue1 = CalModels.MeasuredValue1;
-                        body.MeasuredValue2 = CalModels.MeasuredValue2;
-                        body.ExternalValue1 = CalModels.ExternalValue1;
-                        body.ExternalValue2 = CalModels.ExternalValue2;
-                        body.Number = CalModels.Number;
+                        body.Measure = new List<float>(CalModels.InputScalingCalMeas);
+                        body.Accurate = new List<float>(CalModels.InputScalingCalAccur);
                     }));
                 var response = await new DeviceMqttDataFactory().PollingResult(id, sn, GlobalDataParameter.PollingDataOuttimeSeconds);
                 if (!response.ResultBool)
@@ -1351,7 +1306,7 @@ namespace GalriTra.Module.DAL.Factory
             return result;
         }
         /// <summary>
-        /// mode defaults to "On" and is sent as the operate value unchanged.
+        /// mode defaults to "On" and is sent as the mode value unchanged.
         /// </summary>
         public static async Task<bool> COMBoardIntoTestMode(DeviceInfoModel deviceInfoModel, string mode = "On")
         {
@@ -1364,7 +1319,7 @@ namespace GalriTra.Module.DAL.Factory
                   COMBoardIntoTestModeRequest.Body>(Mackey, body =>
                   {
                       body.Id = id;
-                      body.Operate = mode;
+                      body.Mode = mode;
                   }));
                 var response = await new DeviceMqttDataFactory().PollingResult(id, sn, GlobalDataParameter.PollingDataOuttimeSeconds);
                 if (!response.ResultBool)
@@ -1462,7 +1417,7 @@ namespace GalriTra.Module.DAL.Factory
 
         /// <summary>
         /// Background liveness loop, started once from Start. About once a second it drops devices
-        /// silent for more than HostConnectionOuttimeSeconds. Every HeartInterval passes it
+        /// silent for more than ReceivDataOuttimeSeconds. Every HeartInterval passes it
         /// heartbeats each tracked device.
         /// </summary>
         static void KeepAlive()
@@ -1518,7 +1473,7 @@ namespace GalriTra.Module.DAL.Factory
                         // as elapsed time rather than a negative gap.
                         timeSpan = timeSpan.Duration();
                         // Strictly greater: a device exactly at the limit stays for one more pass.
-                        if (timeSpan.TotalSeconds > GlobalDataParameter.HostConnectionOuttimeSeconds)
+                        if (timeSpan.TotalSeconds > GlobalDataParameter.ReceivDataOuttimeSeconds)
                         {
                             removeList.Add(item.Key);
                             continue;
@@ -1624,6 +1579,26 @@ namespace GalriTra.Module.DAL.Factory
                 await Task.Delay(new TimeSpan(TimeSpan.TicksPerMillisecond * 100));
             }
             return result;
+        }
+        /// <summary>
+        /// The time text of the queries by time: "yyyy/MM/dd HH:mm:ss", 24-hour clock, the value
+        /// as given.
+        /// </summary>
+        static string DateTimeToString(DateTime dateTime)
+        {
+            return dateTime.ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+        }
+        static AlarmModel NewAlarmModel(AlarmLogResponse.Body.AlarmLogInfo item)
+        {
+            var alarmModel = new AlarmModel();
+            alarmModel.Parse(item);
+            return alarmModel;
+        }
+        static EventModel NewEventModel(ReadEventsResponse.Body.EventInfo item)
+        {
+            var eventModel = new EventModel();
+            eventModel.Parse(item);
+            return eventModel;
         }
         /// <summary>
         /// Returns ids from 1 to int.MaxValue and never 0 or a negative value. When the counter

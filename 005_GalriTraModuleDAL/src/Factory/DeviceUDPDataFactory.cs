@@ -5,7 +5,6 @@ using GC.DolphinProtocol.Discovery;
 using GC.DolphinProtocol.Discovery.Command;
 using GalriTra.Util.Common;
 using GalriTra.Util.Extension;
-using GalriTra.Util.Socket;
 using GalriTra.Resource;
 using System;
 using System.Collections.Concurrent;
@@ -62,6 +61,7 @@ namespace GalriTra.Module.DAL.Factory
             // A null or empty address falls back to broadcast, which uses the persistent listener
             // instead of a one-shot reply handler.
             ip = ip.IsNullOrEmpty() ? "255.255.255.255" : ip;
+            port = port == -1 ? GlobalDataParameter.UDPServerPort : port;
             User = user;
             if (ip == "255.255.255.255")
                 SetListening(addDevice);
@@ -131,6 +131,7 @@ namespace GalriTra.Module.DAL.Factory
         public static async Task StartBroadcastScan(string user, Action<DeviceInfoModel> addDevice, string ip = "255.255.255.255", int port = -1, bool isBegin = false)
         {
             ip = ip.IsNullOrEmpty() ? "255.255.255.255" : ip;
+            port = port == -1 ? GlobalDataParameter.UDPServerPort : port;
             User = user;
             if (isBegin)
                 SetListening(addDevice);
@@ -211,8 +212,7 @@ namespace GalriTra.Module.DAL.Factory
                     if (loginAckJson.ToString().Contains("Error"))
                     {
                         Logger.Instance.Error("LogInAck Ack: {0}", loginAckJson);
-                        // On an "Error" reply afterLogin is never called, so the caller gets no
-                        // completion for this attempt.
+                        afterLogin(null);
                         return;
                     }
                     LogInAck logInAck = DiscoveryProtocolFactory.Match(loginAckJson) as LogInAck;

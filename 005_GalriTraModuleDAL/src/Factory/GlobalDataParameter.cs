@@ -38,6 +38,7 @@ namespace GalriTra.Module.DAL.Factory
         /// </summary>
         public static double ReceivDataOuttimeSeconds = 30;
         public static double PollingDataOuttimeSeconds = 5;
+        public static AppConfigModel AppConfig { get; set; } = new AppConfigModel();
         /// <summary>
         /// Milliseconds, unlike the two seconds-based timeouts above.
         /// </summary>

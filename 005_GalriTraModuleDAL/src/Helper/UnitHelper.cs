@@ -1,4 +1,3 @@
-using GalriTra.Module.DAL.DB;
 using GalriTra.Module.DAL.Enum;
 using static System.Collections.Specialized.BitVector32;
 

@@ -1,3 +1,4 @@
+using GC.DolphinProtocol.Application.Command;
 using Newtonsoft.Json;
 using System;
 using System.Text;
@@ -296,5 +297,18 @@ namespace GalriTra.Module.DAL.Model
 		}
 
 		#endregion 
+
+		/// <summary>
+		/// Takes an entry of the meter's alarm log; a ClearTime of "Null" (not cleared) becomes
+		/// DateTime.MaxValue.
+		/// </summary>
+		public void Parse(AlarmLogResponse.Body.AlarmLogInfo item)
+		{
+			Index = item.Index;
+			Alarm = item.Log;
+			CreatTime = Convert.ToDateTime(item.Time);
+			ClearTime = (item.ClearTime != "Null") ? Convert.ToDateTime(item.ClearTime) : DateTime.MaxValue;
+			Ack = item.Ack;
+		}
 	}
 }

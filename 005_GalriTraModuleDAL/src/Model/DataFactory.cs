@@ -321,8 +321,8 @@ namespace GalriTra.Module.DAL.Model
                 systemSettingModel.Language = (LanguageEnum)int.Parse(AppConfigUtil.GetValue("language"));
                 systemSettingModel.ExportPath = AppConfigUtil.GetValue("exportPath");
                 // The export folder is created only when its drive root exists. Otherwise the path
-                // falls back to a fixed folder, and that folder is written back to the config so
-                // later calls use it.
+                // falls back to the program's export folder, and that folder is written back to the
+                // config so later calls use it.
                 if (!Directory.Exists(systemSettingModel.ExportPath)
                     && Directory.Exists(Path.GetPathRoot(systemSettingModel.ExportPath)))
                 {
@@ -330,7 +330,7 @@ namespace GalriTra.Module.DAL.Model
                 }
                 else if (!Directory.Exists(systemSettingModel.ExportPath))
                 {
-                    var folder = @"C:\SmartLink\Data";
+                    var folder = AppFolderUtil.ExportFolder;
                     if (!Directory.Exists(folder))
                         Directory.CreateDirectory(folder);
                     AppConfigUtil.UpdateAppConfig("exportPath", folder);
@@ -544,12 +544,12 @@ namespace GalriTra.Module.DAL.Model
             using (SqliteDBContext dbContext = new SqliteDBContext())
             {
                 //取得首尾记录数据时间
-                var firstLiveDataTime = JObject.Parse(dbContext.RecordDataItems.Where(item => item.Id == id).FirstOrDefault()?.LiveData)?.ToObject<LiveDataModel>().Time;
+                var firstLiveDataTime = JsonConvert.DeserializeObject<LiveDataModel>(dbContext.RecordDataItems.Where(item => item.Id == id).FirstOrDefault()?.LiveData ?? "")?.Time;
                 // The last row is the one with the highest Index. The first row is taken without
                 // any ordering, so it is the first row the provider returns.
-                var endLiveDataTime = JObject.Parse(dbContext.RecordDataItems.Where(item => item.Id == id).OrderByDescending(i => i.Index).FirstOrDefault()?.LiveData)?.ToObject<LiveDataModel>().Time;
-                // A missing time on either end makes this null, and the method then returns a zero
-                // TimeSpan.
+                var endLiveDataTime = JsonConvert.DeserializeObject<LiveDataModel>(dbContext.RecordDataItems.Where(item => item.Id == id).OrderByDescending(i => i.Index).FirstOrDefault()?.LiveData ?? "")?.Time;
+                // A record without rows or without live data has no time on either end, so this is
+                // null and the method returns a zero TimeSpan.
                 var timeSpan = (endLiveDataTime - firstLiveDataTime);
                 return (timeSpan.IsNull()) ? new TimeSpan() : (endLiveDataTime - firstLiveDataTime).Value;
             }
@@ -565,10 +565,10 @@ namespace GalriTra.Module.DAL.Model
             using (SqliteDBContext dbContext = new SqliteDBContext())
             {
                 //取得首条记录数据时间
-                var firstLiveDataTime = JObject.Parse(dbContext.RecordDataItems.Where(item => item.Id == id).FirstOrDefault()?.LiveData)?.ToObject<LiveDataModel>().Time;
+                var firstLiveDataTime = JsonConvert.DeserializeObject<LiveDataModel>(dbContext.RecordDataItems.Where(item => item.Id == id).FirstOrDefault()?.LiveData ?? "")?.Time;
 
-                // The cast throws when the parsed row has no Time value.
-                return (DateTime)firstLiveDataTime;
+                // A record without rows or without live data begins at DateTime's default.
+                return firstLiveDataTime.GetValueOrDefault();
             }
         }
 

@@ -6,6 +6,7 @@ using GalriTra.Module.DAL.Factory;
 using GalriTra.Util.Extension;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
+using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -70,6 +71,11 @@ namespace GalriTra.Module.DAL.Model
         /// </summary>
         public string IV { get; set; }
 
+        /// <summary>
+        /// When the cloud stored this configuration (Unix ms); not a meter setting.
+        /// </summary>
+        [JsonIgnore]
+        public long ts { get; set; }
 
 
         /// <summary>
@@ -1549,6 +1555,22 @@ namespace GalriTra.Module.DAL.Model
         /// </summary>
         public DeviceConfigModel()
         {
+        }
+
+        /// <summary>
+        /// Takes the configuration from a meter's JSON (keys as the property names above);
+        /// serialNumber, when not empty, replaces the SerialNumber given there.
+        /// </summary>
+        public DeviceConfigModel(JObject data, string serialNumber)
+        {
+            using (var reader = data.CreateReader())
+            {
+                JsonSerializer.Create(new JsonSerializerSettings { ObjectCreationHandling = ObjectCreationHandling.Replace }).Populate(reader, this);
+            }
+            if (!string.IsNullOrEmpty(serialNumber))
+            {
+                SerialNumber = serialNumber;
+            }
         }
     }
 }

@@ -1,3 +1,4 @@
+using Newtonsoft.Json.Linq;
 using System.ComponentModel.DataAnnotations;
 using System.Reflection;
 
@@ -17,6 +18,11 @@ namespace GalriTra.Module.DAL.Model
         /// Timestamp stays 0 until set.
         /// </summary>
         public long Ts { get; set; }      // 时间戳
+
+        /// <summary>
+        /// The entry as the cloud stores it: each member holds one configuration object.
+        /// </summary>
+        public JObject value { get; set; }
 
         public DeviceConfigModelAddTs()
         {

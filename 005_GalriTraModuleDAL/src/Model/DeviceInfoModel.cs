@@ -1,12 +1,9 @@
-using GalriTra.Base.Helper;
 using GalriTra.Base.ViewModel;
+using GC.DolphinProtocol.Application.Command;
 using GalriTra.Module.DAL.Enum;
 using GalriTra.Module.DAL.Factory;
 using GalriTra.Resource;
-using GalriTra.Util.Dolphin;
 using GalriTra.Util.Extension;
-using GalriTra.Util.Json;
-using GalriTra.Util.Logs;
 using GalriTra.Util.Security;
 using Newtonsoft.Json;
 using System;
@@ -364,6 +361,32 @@ namespace GalriTra.Module.DAL.Model
 
         [JsonIgnore]
         public LiveDataModel Fingerprint { get; set; }
+
+        /// <summary>
+        /// Takes the fixed data the meter reports. Versions are dot-joined ([1, 2, 3] gives
+        /// "1.2.3"), except the COM software version, which is the first three numbers padded to
+        /// 3, 3 and 2 digits ([1, 2, 3] gives "00100203").
+        /// </summary>
+        public void UpDate(ReadAllFixedDataResponse.Body fixedData)
+        {
+            var data = fixedData.Data;
+            MCUSoftNum = string.Join(".", data.MCU);
+            APUSoftNum = string.Join(".", data.APU);
+            FPGASoftNum = string.Join(".", data.FPGA);
+            COMSoftNum = data.COM[0].ToString().PadLeft(3, '0') + data.COM[1].ToString().PadLeft(3, '0') + data.COM[2].ToString().PadLeft(2, '0');
+            MCUHardNum = string.Join(".", data.MCUHw);
+            APUHardNum = string.Join(".", data.APUHw);
+            FPGAHardNum = string.Join(".", data.FPGAHw);
+            COMHardNum = string.Join(".", data.COMHw);
+            CSQNum = data.CSQ;
+            ICCIDNum = data.ICCID;
+            IMEINum = data.IMEI;
+            IMSINum = data.IMSI;
+            Latitude = data.Latitude;
+            Longitude = data.Longitude;
+            Company = data.Company;
+            Address = data.Address;
+        }
     }
 
     /// <summary>
@@ -400,5 +423,16 @@ namespace GalriTra.Module.DAL.Model
         /// 时间
         /// </summary>
         public DateTime Time { get => time; set => SetProperty(ref time, value); }
+
+        /// <summary>
+        /// Takes an entry of the meter's event log.
+        /// </summary>
+        public void Parse(ReadEventsResponse.Body.EventInfo item)
+        {
+            Index = item.Index;
+            EventInt = item.Event;
+            Time = Convert.ToDateTime(item.Time);
+            Description = item.Description;
+        }
     }
 }

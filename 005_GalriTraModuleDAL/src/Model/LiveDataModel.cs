@@ -6,6 +6,7 @@ namespace GalriTra.Module.DAL.Model {
     using GalriTra.Module.DAL.Factory;
     using GalriTra.Util.Extension;
     using Newtonsoft.Json;
+    using Newtonsoft.Json.Linq;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
@@ -1394,6 +1395,16 @@ namespace GalriTra.Module.DAL.Model {
         public int PathCount { get; set; }
         #endregion
         #endregion
+        public LiveDataModel() {
+        }
+        /// <summary>
+        /// Takes the values from a meter's live data JSON (keys as the JsonProperty names above).
+        /// </summary>
+        public LiveDataModel(JObject data) {
+            using (var reader = data.CreateReader()) {
+                JsonSerializer.Create(new JsonSerializerSettings { ObjectCreationHandling = ObjectCreationHandling.Replace }).Populate(reader, this);
+            }
+        }
         /// <summary>
         /// 取实时数
         /// </summary>

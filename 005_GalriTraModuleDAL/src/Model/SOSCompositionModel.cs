@@ -410,15 +410,12 @@ namespace GalriTra.Module.DAL.Model
             get
             {
                 double dCTf = tf;
-                // This branches on TbTemperatureUnit, the reference unit, not on
-                // TfTemperatureUnit, so the result depends on which unit the reference temperature
-                // uses.
-                if (TbTemperatureUnit == TemperatureUnitEnum.F) //华氏度
-                    dCTf = (Tf - 273.15) * 9 / 5 + 32;
-                else if (TbTemperatureUnit == TemperatureUnitEnum.C) //摄氏度
+                if (TfTemperatureUnit == TemperatureUnitEnum.F) //华氏度
+                    dCTf = (Tf - 32) * 5 / 9;
+                else if (TfTemperatureUnit == TemperatureUnitEnum.C) //摄氏度
                     dCTf = Tf;
-                else if (TbTemperatureUnit == TemperatureUnitEnum.K) //开氏度
-                    dCTf = Tf - (-273.15);
+                else if (TfTemperatureUnit == TemperatureUnitEnum.K) //开氏度
+                    dCTf = Tf - 273.15;
                 return dCTf;
             }
         }

@@ -1,6 +1,7 @@
 using GC.DolphinProtocol.Application.Entity;
 using System;
 using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
 
 namespace GC.DolphinProtocol.Application.Command
 { 
@@ -15,9 +16,8 @@ namespace GC.DolphinProtocol.Application.Command
             public  List<int> IndexList { get { {
                         if (this.ContainsKey("IndexList"))
                         {
-                            // Returns the list only when it was set from code as a List<int>. A
-                            // JArray from deserialisation reads as null.
-                            return this["IndexList"] as List<int>;
+                            // A list set from code comes back as it is; a deserialised JArray is converted.
+                            return this["IndexList"] as List<int> ?? (this["IndexList"] as JArray)?.ToObject<List<int>>();
                         }
                         else
                             return null;

@@ -1,6 +1,7 @@
 using GC.DolphinProtocol.Application.Entity;
 using System;
 using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
 
 namespace GC.DolphinProtocol.Application.Command
 {
@@ -15,16 +16,15 @@ namespace GC.DolphinProtocol.Application.Command
             public List<int> Acked { get { {
                         if (this.ContainsKey("Acked"))
                         {
-                            // Only a List<int> set from code comes back here. A deserialised
-                            // JArray reads as null.
-                            return this["Acked"] as List<int>;
+                            // A list set from code comes back as it is; a deserialised JArray is converted.
+                            return this["Acked"] as List<int> ?? (this["Acked"] as JArray)?.ToObject<List<int>>();
                         }
                         else
                             return null;
                 } } set => this["Acked"] = value; }
 
             /// <summary>
-            /// Same read rule as Acked: only a List&lt;int&gt; value is returned.
+            /// Same read rule as Acked.
             /// </summary>
             public System.Collections.Generic.List<int> AlarmActive
             {
@@ -33,7 +33,7 @@ namespace GC.DolphinProtocol.Application.Command
                     {
                         if (this.ContainsKey("AlarmActive"))
                         {
-                            return this["AlarmActive"] as System.Collections.Generic.List<int>;
+                            return this["AlarmActive"] as System.Collections.Generic.List<int> ?? (this["AlarmActive"] as JArray)?.ToObject<List<int>>();
                         }
                         else
                             return null;

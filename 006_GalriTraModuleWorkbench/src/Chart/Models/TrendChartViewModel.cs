@@ -1,6 +1,5 @@
 using C1.WPF.Chart;
 using C1.WPF.Chart.Annotation;
-using GalriTra.Base.Entity.System;
 using GalriTra.Base.ViewModel;
 using GalriTra.Module.DAL.Factory;
 using GalriTra.Module.DAL.Model;

@@ -2,9 +2,6 @@ namespace GalriTra.Module.Workbench.Chart.Views
 {
     using C1.WPF.C1Chart;
     using DAL.Manager;
-    using GalriTra.Base.Enums;
-    using GalriTra.Base.Functions;
-    using GalriTra.Base.Params;
     using GalriTra.Module.Workbench.Chart.ViewModels;
     using GalriTra.Module.Workbench.Form.ViewModels;
     using GalriTra.Module.Workbench.Helper;

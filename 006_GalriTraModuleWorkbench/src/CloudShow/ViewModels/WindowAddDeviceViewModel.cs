@@ -1,7 +1,7 @@
 using GalriTra.Base.ViewModel;
 using GalriTra.Module.Base.ViewModel;
 using GalriTra.Module.DAL.Model;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Collections.ObjectModel;
 using System.ComponentModel.Composition;
 

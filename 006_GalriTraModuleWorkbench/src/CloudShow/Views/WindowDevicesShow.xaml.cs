@@ -2,7 +2,7 @@ using GalriTra.Module.DAL.Model;
 using GalriTra.Module.DAL.PublicParameter;
 using GalriTra.Module.Workbench.CloudShow.ViewModels;
 using GalriTra.Util.Control;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Prism.Events;
 using System;
 using System.Collections.Generic;

@@ -363,7 +363,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                                 if (velocitys.Take(15).Where(i => i < 0 || i > 100).Count() > 0)
                                 {
                                     GalriTra.Base.Windows.WinMessageBox.Warnning(Resource.Strings.Txt_Function_Config_Calibration_VelocityWarning,
-                                        GalriTra.Base.Windows.WinMessageBoxButtons.Ok);
+                                        GalriTra.Base.Windows.WinMessageBoxButtons.OK);
                                     return;
                                 }
                             }
@@ -372,7 +372,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                                 if (velocitys.Take(15).Where(i => i < 0 || i > 100).Count() > 0)
                                 {
                                     GalriTra.Base.Windows.WinMessageBox.Warnning(Resource.Strings.Txt_Function_Config_Calibration_VelocityWarning,
-                                        GalriTra.Base.Windows.WinMessageBoxButtons.Ok);
+                                        GalriTra.Base.Windows.WinMessageBoxButtons.OK);
                                     return;
                                 }
                             }
@@ -384,7 +384,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                                 if (factors.Take(15).Where(i => i < 0.0000001 || i > 100).Count() > 10)
                                 {
                                     GalriTra.Base.Windows.WinMessageBox.Warnning(Resource.Strings.Txt_Function_Config_Calibration_FactorWarning,
-                                        GalriTra.Base.Windows.WinMessageBoxButtons.Ok);
+                                        GalriTra.Base.Windows.WinMessageBoxButtons.OK);
                                     return;
                                 }
                             }
@@ -393,7 +393,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                                 if (factors.Take(15).Where(i => i < 0.0000001 || i > 100).Count() > 10)
                                 {
                                     GalriTra.Base.Windows.WinMessageBox.Warnning(Resource.Strings.Txt_Function_Config_Calibration_FactorWarning,
-                                        GalriTra.Base.Windows.WinMessageBoxButtons.Ok);
+                                        GalriTra.Base.Windows.WinMessageBoxButtons.OK);
                                     return;
                                 }
                             }
@@ -404,7 +404,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                                 if (CorrectionFactor < 0.0000001 || CorrectionFactor > 10 )
                                 {
                                     GalriTra.Base.Windows.WinMessageBox.Warnning(Resource.Strings.Txt_Function_Config_Calibration_CorrectionFactorWarning,
-                                        GalriTra.Base.Windows.WinMessageBoxButtons.Ok);
+                                        GalriTra.Base.Windows.WinMessageBoxButtons.OK);
                                     return;
                                 }
                             }
@@ -957,7 +957,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                 if (GZCounte > 0)
                 {
                     var result = GalriTra.Base.Windows.WinMessageBox.Warnning(Resource.Strings.Txt_Function_Config_Calibration_HadCaliWarring,
-                                   GalriTra.Base.Windows.WinMessageBoxButtons.OkCancel);
+                                   GalriTra.Base.Windows.WinMessageBoxButtons.OKCancel);
 
                     if (result != true)
                         return;
@@ -1175,7 +1175,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                 catch (Exception)
                 {
                     GalriTra.Base.Windows.WinMessageBox.Warnning(Resource.Strings.Txt_dlg_Import_Failed,
-                                        GalriTra.Base.Windows.WinMessageBoxButtons.OkCancel);
+                                        GalriTra.Base.Windows.WinMessageBoxButtons.OKCancel);
                 }
 
             }
@@ -1246,7 +1246,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                 catch (Exception)
                 {
                     GalriTra.Base.Windows.WinMessageBox.Warnning(Resource.Strings.Txt_dlg_Import_Failed,
-                                        GalriTra.Base.Windows.WinMessageBoxButtons.OkCancel);
+                                        GalriTra.Base.Windows.WinMessageBoxButtons.OKCancel);
                 }
 
             }

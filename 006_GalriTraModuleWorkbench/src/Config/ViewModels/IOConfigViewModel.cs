@@ -1,4 +1,3 @@
-using GalriTra.Base.Extension;
 using GalriTra.Base.Model;
 using GalriTra.Base.Windows;
 using GalriTra.Module.Base.ViewModel;

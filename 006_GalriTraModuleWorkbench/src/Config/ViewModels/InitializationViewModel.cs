@@ -2265,11 +2265,11 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                     {
                         if (!ret)
                         {
-                            WinMessageBox.Info(Strings.Txt_dlg_Export_Failed, WinMessageBoxButtons.Ok);
+                            WinMessageBox.Info(Strings.Txt_dlg_Export_Failed, WinMessageBoxButtons.OK);
                         }
                         else
                         {
-                            WinMessageBox.Info(Strings.Txt_dlg_Export_Successfully, WinMessageBoxButtons.Ok);
+                            WinMessageBox.Info(Strings.Txt_dlg_Export_Successfully, WinMessageBoxButtons.OK);
                         }
                     });
                 });
@@ -2410,7 +2410,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                             }
                             if (props.Contains("SerialNumber"))
                             {
-                                WinMessageBox.Info(Strings.Txt_Function_Config_Manufacturer_SaveSN,WinMessageBoxButtons.OkCancel);
+                                WinMessageBox.Info(Strings.Txt_Function_Config_Manufacturer_SaveSN,WinMessageBoxButtons.OKCancel);
                                 Publish(new ChangeSNParameter { OldSN = SN, NewSN = DeviceConfigNew.SerialNumber });
                                 IsLoading = false;
                             }                           
@@ -2513,7 +2513,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                         }
                         if (data.ContainsKey("SerialNumber"))
                         {
-                            WinMessageBox.Info(Strings.Txt_Function_Config_Manufacturer_SaveSN, WinMessageBoxButtons.OkCancel);
+                            WinMessageBox.Info(Strings.Txt_Function_Config_Manufacturer_SaveSN, WinMessageBoxButtons.OKCancel);
                             Publish(new ChangeSNParameter { OldSN = SN, NewSN = DeviceConfigNew.SerialNumber });
                             IsLoading = false;
                         }

@@ -1,4 +1,3 @@
-using GalriTra.Base;
 using GalriTra.Base.Windows;
 using GalriTra.Module.Base.ViewModel;
 using GalriTra.Module.DAL;
@@ -7,7 +6,6 @@ using GalriTra.Module.DAL.Enum;
 using GalriTra.Module.DAL.Factory;
 using GalriTra.Module.DAL.Model;
 using GalriTra.Util.Extension;
-using GalriTra.Util.Mqtt;
 using Prism.Commands;
 using Prism.Mef.Modularity;
 using System;

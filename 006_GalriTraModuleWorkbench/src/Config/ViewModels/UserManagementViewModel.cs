@@ -1,4 +1,3 @@
-using GalriTra.Base;
 using GalriTra.Base.Windows;
 using GalriTra.Module.Base.ViewModel;
 using GalriTra.Module.DAL;
@@ -6,7 +5,6 @@ using GalriTra.Module.DAL.Factory;
 using GalriTra.Module.DAL.Model;
 using GalriTra.Module.Workbench.Config.Windows;
 using GalriTra.Resource;
-using GalriTra.Util.Mqtt;
 using Prism.Commands;
 using Prism.Mef.Modularity;
 using System;

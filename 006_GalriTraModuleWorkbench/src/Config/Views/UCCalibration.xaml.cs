@@ -1,4 +1,3 @@
-using GalriTra.Base.Message;
 using GalriTra.Module.Base.ViewModel;
 using GalriTra.Module.Workbench.Config.ViewModels;
 using System.Windows;

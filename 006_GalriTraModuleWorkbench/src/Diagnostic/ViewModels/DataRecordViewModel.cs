@@ -735,11 +735,11 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
                     {
                         if (!ret)
                         {
-                            WinMessageBox.Info(Strings.Txt_dlg_Export_Failed, WinMessageBoxButtons.Ok);
+                            WinMessageBox.Info(Strings.Txt_dlg_Export_Failed, WinMessageBoxButtons.OK);
                         }
                         else
                         {
-                            WinMessageBox.Info(Strings.Txt_dlg_Export_Successfully, WinMessageBoxButtons.Ok);
+                            WinMessageBox.Info(Strings.Txt_dlg_Export_Successfully, WinMessageBoxButtons.OK);
                         }
 
                     });
@@ -907,11 +907,11 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
                     {
                         if (!ret)
                         {
-                            WinMessageBox.Info(Strings.Txt_dlg_Export_Failed, WinMessageBoxButtons.Ok);
+                            WinMessageBox.Info(Strings.Txt_dlg_Export_Failed, WinMessageBoxButtons.OK);
                         }
                         else
                         {
-                            WinMessageBox.Info(Strings.Txt_dlg_Export_Successfully, WinMessageBoxButtons.Ok);
+                            WinMessageBox.Info(Strings.Txt_dlg_Export_Successfully, WinMessageBoxButtons.OK);
                         }
 
                     });

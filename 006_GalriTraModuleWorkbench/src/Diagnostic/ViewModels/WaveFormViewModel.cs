@@ -7,7 +7,6 @@ using GalriTra.Module.DAL.PublicParameter;
 using GalriTra.Module.Workbench.Chart.ViewModels;
 using GalriTra.Resource;
 using GalriTra.Util;
-using GalriTra.Util.Attributes;
 using GalriTra.Util.Common;
 using GalriTra.Util.Extension;
 using Microsoft.Win32;

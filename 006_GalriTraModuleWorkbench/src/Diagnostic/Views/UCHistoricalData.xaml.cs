@@ -6,7 +6,7 @@ using GalriTra.Module.Workbench.Chart.ViewModels;
 using GalriTra.Module.Workbench.Diagnostic.Services;
 using GalriTra.Module.Workbench.Diagnostic.ViewModels;
 using GalriTra.Util.Extension;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;

@@ -8,7 +8,7 @@ using GalriTra.BaseModule.Global;
 using GalriTra.Module.Workbench.Chart.Models;
 using GalriTra.Module.Workbench.Chart.Views;
 using GalriTra.Module.Workbench.Diagnostic.ViewModels;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using MessageBox = System.Windows.Forms.MessageBox;
 using System;
 using GalriTra.Util.Extension;

@@ -2,7 +2,6 @@ using System.ComponentModel.Composition;
 using System.Windows;
 using System.Windows.Controls;
 using GalriTra.BaseModule.Global;
-using GalriTra.Base.DataModel;
 using GalriTra.Module.Workbench.Diagnostic.ViewModels;
 
 namespace GalriTra.Module.Workbench.Diagnostic.Views

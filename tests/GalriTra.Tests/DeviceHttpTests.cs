@@ -1,0 +1,134 @@
+using GalriTra.Module.DAL.Enum;
+using GalriTra.Module.DAL.Model;
+using GalriTra.Module.DAL.PublicParameter;
+using System;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
+using Xunit;
+using static GalriTra.Module.DAL.Factory.DeviceHttpDataFactory;
+
+namespace GalriTra.Tests
+{
+    /// <summary>
+    /// The cloud calls of DeviceHttpDataFactory over HTTPS against the cloud API stand-in and its
+    /// seeded manufacturer and devices.
+    /// </summary>
+    public class DeviceHttpTests : IClassFixture<CloudFixture>
+    {
+        private readonly CloudFixture fixture;
+
+        public DeviceHttpTests(CloudFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        /// <summary>
+        /// A seeded device, logged in as its cloud user the way the program does on opening it.
+        /// </summary>
+        private static DeviceInfoModel LoggedInDevice()
+        {
+            var device = new DeviceInfoModel { SN = "01621030000001", CloudPassword = "Device#0001" };
+            Assert.True(IniCloudConfiData(device));
+            return device;
+        }
+
+        [Fact]
+        public async Task ManufacturerLogsInWithTheCaptchaAndRenewsADevicePassword()
+        {
+            var captcha = (VerificationCode)CloudVerificationCode().ResultObject;
+            Assert.StartsWith("data:image/png;base64,", captcha.codeImage);
+            var login = CloudManufacturerLogin(CloudFixture.Manufacturer, CloudFixture.ManufacturerPassword, await fixture.CaptchaCodeAsync(captcha.codeKey), captcha.codeKey);
+            Assert.True(login.ResultBool, login.Error);
+
+            string sn = "01621030000002";
+            var renewed = CloudGetDynamicPassword(sn);
+
+            Assert.True(renewed.ResultBool, renewed.Error);
+            Assert.Matches("^[0-9]{6}$", renewed.ResultString);
+            Assert.Equal(renewed.Code, ((DeviceCloudInitialModel)renewed.ResultObject).customerPassword);
+            Assert.False(CloudUserLogin(sn + "@cloud.example", "Device#0002", sn).ResultBool);
+            Assert.True(CloudUserLogin(sn + "@cloud.example", renewed.Code, sn).ResultBool);
+        }
+
+        [Fact]
+        public async Task DeviceInitialiseRegistersTheDeviceAndItsUserOnce()
+        {
+            Assert.True((await fixture.LoginManufacturerAsync()).ResultBool);
+            string sn = "01621030001001";
+
+            var created = CloudDeviceInitialize(sn);
+            var again = CloudDeviceInitialize(sn);
+
+            var initial = (DeviceCloudInitialModel)created.ResultObject;
+            Assert.Equal(sn, initial.mqttAccount);
+            Assert.NotEmpty(initial.iv);
+            Assert.True(CloudUserLogin(sn + "@cloud.example", initial.customerPassword, sn).ResultBool);
+            Assert.Equal((false, "device is reg"), (again.ResultBool, again.Error));
+        }
+
+        [Fact]
+        public void UserLoginSetsTheTokenAndTheLatestConfiguration()
+        {
+            var device = LoggedInDevice();
+
+            Assert.StartsWith("Bearer ", device.XAuthorization);
+            Assert.NotEmpty(device.DeviceID);
+            Assert.Equal(("Station A (inlet)", DeviceModelEnum.TUS_6_4), (device.CloudDeviceConfig.DeviceName, device.CloudDeviceConfig.DeviceModel));
+        }
+
+        [Fact]
+        public async Task LiveDataIsReadLatestAndByTimeRange()
+        {
+            var device = LoggedInDevice();
+            DateTime start = DateTime.Now.AddHours(-3), end = DateTime.Now.AddHours(-2);
+
+            var latest = (LiveDataModel)(await CloudGetDataLastest(device, HTTPDataType.LiveData)).ResultObject;
+            var inRange = (LiveDataModel)(await CloudGetData(device, HTTPDataType.LiveData, start, end)).ResultObject;
+
+            Assert.InRange(latest.Time.ToLocalTime(), DateTime.Now.AddMinutes(-2), DateTime.Now);
+            Assert.InRange(latest.Flow[0], 80, 160);
+            Assert.Equal(4, latest.SOS.Length);
+            Assert.InRange(inRange.Time.ToLocalTime(), end.AddMinutes(-1), end);
+            Assert.True(inRange.Totalizers[0] < latest.Totalizers[0]);
+        }
+
+        [Fact]
+        public async Task ConfigurationHistoryIsReadByTimeRange()
+        {
+            var device = LoggedInDevice();
+
+            var result = await CloudGetConfigurationLastest(device, DateTime.Now.AddHours(-49), DateTime.Now.AddHours(-2));
+
+            var configuration = (DeviceConfigModel)result.ResultObject;
+            Assert.Equal("Station A", configuration.DeviceName);
+            Assert.InRange(configuration.ts, DateTimeOffset.Now.AddHours(-49).ToUnixTimeMilliseconds(), DateTimeOffset.Now.AddHours(-47).ToUnixTimeMilliseconds());
+        }
+
+        [Fact]
+        public async Task RefusedLoginsAreReportedAsFailures()
+        {
+            var captcha = (VerificationCode)CloudVerificationCode().ResultObject;
+            var wrongCode = CloudManufacturerLogin(CloudFixture.Manufacturer, CloudFixture.ManufacturerPassword, "wrong", captcha.codeKey);
+            var wrongPassword = await fixture.LoginManufacturerAsync("wrong");
+            var device = new DeviceInfoModel { SN = "01621030000001", CloudPassword = "wrong" };
+
+            Assert.Equal((false, "10100"), (wrongCode.ResultBool, wrongCode.Code));
+            Assert.Equal((false, "10001"), (wrongPassword.ResultBool, wrongPassword.Code));
+            Assert.False(IniCloudConfiData(device));
+            Assert.Null(device.XAuthorization);
+        }
+
+        [Fact]
+        public void IsCanConnectOnlyToAListeningCloud()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int closedPort = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+
+            Assert.True(IsCanConnect("localhost", fixture.Port));
+            Assert.False(IsCanConnect("localhost", closedPort));
+        }
+    }
+}

@@ -1,0 +1,190 @@
+using GalriTra.Module.DAL.Enum;
+using GalriTra.Module.DAL.Model;
+using GC.DolphinProtocol.Application;
+using GC.DolphinProtocol.Application.Command;
+using Newtonsoft.Json.Linq;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Xunit;
+using static GalriTra.Module.DAL.Factory.DeviceMqttDataFactory;
+
+namespace GalriTra.Tests
+{
+    /// <summary>
+    /// Talking to a meter (the DeviceSimulator stand-in) as the program does: UDP discovery, then
+    /// the commands of DeviceMqttDataFactory over the program's own broker, all on loopback.
+    /// </summary>
+    public class DeviceMqttTests : IClassFixture<MeterFixture>
+    {
+        private readonly MeterFixture fixture;
+
+        public DeviceMqttTests(MeterFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        private DeviceInfoModel Device => fixture.Device;
+
+        [Fact]
+        public async Task ScanFindsTheStandInOnItsPort()
+        {
+            var device = await MeterFixture.ScanAsync(fixture.UdpPort);
+
+            Assert.Equal(("SIM0001", "Admin", DeviceModelEnum.TUS_6_4, "127.0.0.1", fixture.UdpPort), (device.SN, device.User, device.Model, device.IP, device.Port));
+            Assert.Equal(Device.Random, device.Random);
+        }
+
+        [Fact]
+        public async Task HeartBeatIsAnsweredOnlyByAMeterOnTheBroker()
+        {
+            Assert.True(await HeartBeat(Device.SN));
+            Assert.False(await HeartBeat("SIM9999"));
+        }
+
+        [Fact]
+        public async Task LiveDataIsReadAndMoves()
+        {
+            var first = await ReadAllLiveData(Device);
+            var second = await ReadAllLiveData(Device);
+
+            Assert.Equal(4, first.PathState.Length);
+            Assert.Equal(4, first.Velocity.Length);
+            Assert.True(second.Totalizers[0] > first.Totalizers[0]);
+        }
+
+        [Fact]
+        public async Task ConfigChangeTakesEffectWhenLoaded()
+        {
+            var before = await ReadConfig(Device);
+            Assert.Equal(("SIM0001", DeviceModelEnum.TUS_6_4, 4), (before.SerialNumber, before.DeviceModel, before.PathCount));
+
+            Assert.True(await ConfigChange(Device, new JObject { ["DeviceName"] = "Line 7" }));
+            Assert.Equal(before.DeviceName, (await ReadConfig(Device)).DeviceName);
+            Assert.True(await ConfigLoad(Device, "Load"));
+            Assert.Equal("Line 7", (await ReadConfig(Device)).DeviceName);
+        }
+
+        [Fact]
+        public async Task SelectedWaveformPathsAreRecorded()
+        {
+            Assert.True(await SelectWaveform(Device, new List<int> { 2, 10 }));
+            string frame = await ReadWaveformString(Device);
+
+            // StringToWavefom turns this frame into points, which needs WPF; its parse is the same.
+            var waveform = (ReadWaveformResponse)ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(frame));
+            Assert.Equal((2, 10), (waveform.Response.Waveform.Data.WaveformAChannel, waveform.Response.Waveform.Data.WaveformBChannel));
+            Assert.Equal((200, 200), (waveform.UpList.Count, waveform.DownList.Count));
+        }
+
+        [Fact]
+        public async Task HistoricalDataIsReadByIndexAndByTime()
+        {
+            var records = (await HistoricalData(Device, 10, 3, "Minute", 2)).ToList();
+            Assert.Equal(new float[] { 110, 112, 114 }, records.Select(r => r.Flow[0]));
+
+            var all = await HistoricalDataByTime(Device, DateTime.Now.AddHours(-3), DateTime.Now, "Minute");
+            Assert.Equal((120, 1, 120), (all.Datas.Count, all.CurrentStartIndex, all.CurrentStopIndex));
+            var none = await HistoricalDataByTime(Device, DateTime.Now.AddHours(1), DateTime.Now.AddHours(2), "Minute");
+            Assert.Equal((0, 0, 0), (none.Datas.Count, none.CurrentStartIndex, none.CurrentStopIndex));
+        }
+
+        [Fact]
+        public async Task AlarmsAreReadAndAnAcknowledgedOneIsNoLongerActive()
+        {
+            var log = await ReadAlarmLogs(Device);
+            Assert.Equal(new[] { 1, 2, 3 }, log.Select(a => a.Index));
+            Assert.Equal((30105, DateTime.MaxValue), (log[1].Alarm, log[1].ClearTime));
+            Assert.Equal(new[] { 2, 3 }, (await ReadAlarmLogsInfo(Device)).Select(a => a.Index));
+            Assert.Equal(3, (await ReadAlarmLogsByTime(Device, DateTime.Now.AddHours(-3), DateTime.Now)).AlarmInfo.Count);
+
+            Assert.True(await AckAlarm(Device, new List<int> { 2 }));
+            Assert.Equal(new[] { 3 }, (await ReadAlarmLogsInfo(Device)).Select(a => a.Index));
+            Assert.Equal((int)EAlarmAck.ManualClear, (await ReadAlarmLogs(Device))[1].Ack);
+        }
+
+        [Fact]
+        public async Task EventsAreReadAndOneIsDeleted()
+        {
+            var events = await ReadEvents(Device);
+            Assert.Equal(new[] { 1, 2, 3, 4, 5 }, events.Select(e => e.Index));
+
+            Assert.True(await DelectEvent(Device, events[0]));
+            Assert.Equal(new[] { 2, 3, 4, 5 }, (await ReadEvents(Device)).Select(e => e.Index));
+            var byTime = await ReadEventsByTime(Device, DateTime.Now.AddHours(-3), DateTime.Now);
+            Assert.Equal((4, 2, 5), (byTime.EventInfo.Count, byTime.CurrentStartIndex, byTime.CurrentStopIndex));
+        }
+
+        [Fact]
+        public async Task UsersAreListedAddedAndDeleted()
+        {
+            Assert.Equal(new[] { "Admin", "Service" }, (await UserList(Device)).Select(u => u.User));
+
+            var user = new UserModel { User = "Operator", PassWord = "op-1", Identification = IdentificationEnum.Casual };
+            Assert.True(await AddUser(Device, user));
+            Assert.Equal(IdentificationEnum.Casual, (await UserList(Device)).Single(u => u.User == "Operator").Identification);
+            user.PassWord = "op-2";
+            Assert.True(await ChangeUserPassword(Device, user));
+            Assert.True(await DeleteUser(Device, new List<UserModel> { user }));
+            Assert.DoesNotContain("Operator", (await UserList(Device)).Select(u => u.User));
+        }
+
+        [Fact]
+        public async Task SetTimeSetsTheMeterClock()
+        {
+            var time = new DateTime(2030, 1, 2, 3, 4, 5);
+            try
+            {
+                Assert.True(await SetTime(Device, time));
+                Assert.InRange((await ReadAllLiveData(Device)).Time, time, time.AddSeconds(10));
+            }
+            finally
+            {
+                await SetTime(Device, DateTime.Now);
+            }
+        }
+
+        [Fact]
+        public async Task ModbusAndAnalogCalibrationListsAreWrittenAndReadBack()
+        {
+            var modbus = await ReadModbusMasterDeviceConfigList(Device);
+            Assert.Equal(32, modbus.Count);
+            modbus[0].Description = "Pressure";
+            modbus[0].DataType = DataTypeEnum.DobuleABCDEFGH;
+            modbus[0].IsEnable = false;
+            modbus[0].DefaultValue = 1.5f;
+            Assert.True(await ChangeModbusMasterDeviceConfigList(Device, modbus));
+            var row = (await ReadModbusMasterDeviceConfigList(Device))[0];
+            Assert.Equal(("Pressure", DataTypeEnum.DobuleABCDEFGH, false, 1.5f, FunctionCodeEnum.ReadHoldingRegister), (row.Description, row.DataType, row.IsEnable, row.DefaultValue, row.FunctionCode));
+
+            var calibration = await ReadAnalogInputResultScalingCalList(Device);
+            calibration.InputScalingCalMeas[0] = 4.1f;
+            calibration.InputScalingCalAccur[0] = 3.9f;
+            Assert.True(await ChangeAnalogInputResultScalingCalList(Device, calibration));
+            var back = await ReadAnalogInputResultScalingCalList(Device);
+            Assert.Equal(calibration.InputScalingCalMeas, back.InputScalingCalMeas);
+            Assert.Equal(calibration.InputScalingCalAccur, back.InputScalingCalAccur);
+        }
+
+        [Fact]
+        public async Task SelfCheckPassesOrGivesTheMeterReason()
+        {
+            Assert.True((await DeviceSelfCheck(Device, DeviceSelfTestEnum.MCU)).ResultBool);
+
+            var hart = await DeviceSelfCheck(Device, DeviceSelfTestEnum.Hart);
+            Assert.Equal((false, "NotFitted"), (hart.ResultBool, hart.Error));
+        }
+
+        [Fact]
+        public async Task ReplyWithAWrongCheckValueIsReportedAsAnError()
+        {
+            var (_, device) = await fixture.StartMeterAsync("SIM0002", true);
+
+            Assert.Null(await ReadAllLiveData(device));
+            var selfCheck = await DeviceSelfCheck(device, DeviceSelfTestEnum.MCU);
+            Assert.False(selfCheck.ResultBool);
+            Assert.Contains("CheckValue JsonError", selfCheck.Error);
+        }
+    }
+}
