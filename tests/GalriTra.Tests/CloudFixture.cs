@@ -14,8 +14,8 @@ namespace GalriTra.Tests
 {
     /// <summary>
     /// The cloud API stand-in on a free loopback port, serving the certificate GALRITRA_CLOUD_CERT
-    /// names (made and trusted with its make-cert.sh when the variable is not set), and the
-    /// program's cloud client pointed at it.
+    /// names (else the one .ci/run makes, made and trusted here with make-cert.sh when missing),
+    /// and the program's cloud client pointed at it.
     /// </summary>
     public class CloudFixture : IAsyncLifetime
     {
@@ -96,6 +96,10 @@ namespace GalriTra.Tests
         {
             string script = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(sourcePath), "..", "..", "stubs", "CloudServer", "make-cert.sh"));
             string folder = Path.Combine(Path.GetTempPath(), "galritra-cloud-cert");
+            if (File.Exists(Path.Combine(folder, "localhost.pfx")))
+            {
+                return Path.Combine(folder, "localhost.pfx");
+            }
             var bash = Process.Start(new ProcessStartInfo("bash")
             {
                 ArgumentList = { "-c", "source \"$0\" \"$1\" >&2 && echo \"$GALRITRA_CLOUD_CERT\"", script, folder },
