@@ -36,13 +36,10 @@ namespace GalriTra.Shell.Views {
             set { this.SetValue(CtrlKeysProperty, value); }
         }
 
-        /// <summary>
-        /// Registered under "Key", the CLR property name, rather than the field name.
-        /// </summary>
-        public static readonly DependencyProperty KeysProperty = DependencyProperty.Register("Key", typeof(System.Windows.Forms.Keys), typeof(UCHotkey), new PropertyMetadata(System.Windows.Forms.Keys.None));
+        public static readonly DependencyProperty KeyProperty = DependencyProperty.Register("Key", typeof(System.Windows.Forms.Keys), typeof(UCHotkey), new PropertyMetadata(System.Windows.Forms.Keys.None));
         public System.Windows.Forms.Keys Key {
-            get { return (System.Windows.Forms.Keys)this.GetValue(KeysProperty); }
-            set { this.SetValue(KeysProperty, value); }
+            get { return (System.Windows.Forms.Keys)this.GetValue(KeyProperty); }
+            set { this.SetValue(KeyProperty, value); }
         }
 
         private KeyItemViewModel ViewModel {

@@ -112,4 +112,12 @@ namespace GalriTra.Tests
             return certificate;
         }
     }
+
+    /// <summary>
+    /// The cloud client is process-wide: the classes that use the stand-in share one and run alone.
+    /// </summary>
+    [CollectionDefinition(nameof(CloudFixture), DisableParallelization = true)]
+    public class CloudCollection : ICollectionFixture<CloudFixture>
+    {
+    }
 }

@@ -14,7 +14,8 @@ namespace GalriTra.Tests
     /// The cloud calls of DeviceHttpDataFactory over HTTPS against the cloud API stand-in and its
     /// seeded manufacturer and devices.
     /// </summary>
-    public class DeviceHttpTests : IClassFixture<CloudFixture>
+    [Collection(nameof(CloudFixture))]
+    public class DeviceHttpTests
     {
         private readonly CloudFixture fixture;
 

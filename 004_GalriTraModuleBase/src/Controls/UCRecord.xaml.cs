@@ -78,6 +78,14 @@ namespace GalriTra.Module.Base.Controls
         }
 
         /// <summary>
+        /// Seeks to the slider's position once it is released.
+        /// </summary>
+        private void RecordPlaySlider_PreviewMouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            ViewModel?.SliderPreviewMouseLeftButtonUp.Execute(null);
+        }
+
+        /// <summary>
         /// Setting IsChecked from code does not raise Click, so the reopening animation is run here
         /// by hand.
         /// </summary>

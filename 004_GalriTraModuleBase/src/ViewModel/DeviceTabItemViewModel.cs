@@ -199,9 +199,9 @@ namespace GalriTra.Module.Base.ViewModel
                         {
                             return;
                         }
-                        // Closing a module returns a Normal device to reading from the device
+                        // Closing a module returns an Online device to reading from the device
                         // itself rather than the cloud.
-                        if(DeviceInfo.State==StateEnum.Normal)
+                        if(DeviceInfo.State==StateEnum.Online)
                         {
                             DeviceInfo.DataFromCloud = false;
                         }
@@ -305,10 +305,10 @@ namespace GalriTra.Module.Base.ViewModel
             cancellationTokenSource = new CancellationTokenSource();
             Task.Factory.StartNew(async () =>
             {
-                // The loop ends on its own once UpdataState moves the device out of Normal (for
+                // The loop ends on its own once UpdataState moves the device out of Online (for
                 // example to Cloud) or once OnClose cancels the token, and after it ends
                 // ResotreSleep runs once. Each pass calls PreventSleep again.
-                while (deviceInfo.State == StateEnum.Normal && !cancellationTokenSource.IsCancellationRequested)
+                while (deviceInfo.State == StateEnum.Online && !cancellationTokenSource.IsCancellationRequested)
                 {
                     try
                     {
@@ -393,24 +393,24 @@ namespace GalriTra.Module.Base.ViewModel
 
         private void UpdataState()
         {
-            // A serial number missing from LastReceiveTimeList makes a Normal device switch to
+            // A serial number missing from LastReceiveTimeList makes an Online device switch to
             // Cloud. That switch also stops the polling loop.
             if (!DeviceMqttDataFactory.LastReceiveTimeList.ContainsKey(deviceInfo.SN))
             {
                 ShowJsonViewModel.Instance.AddCloudData("UpdataState >>" + DeviceMqttDataFactory.LastReceiveTimeList.Count().ToString());
-                if (deviceInfo.State == StateEnum.Normal)
+                if (deviceInfo.State == StateEnum.Online)
                 {
                     deviceInfo.State = StateEnum.Cloud;
                 }
             }
-            // Cloud state always shows an unknown (null) status. Normal shows true only when
+            // Cloud state always shows an unknown (null) status. Online shows true only when
             // alarms have not already set false, so the alarm result from PublishLivedata is kept.
             if (deviceInfo.State == StateEnum.Cloud)
             {
                 Status = null;
             }
             else
-            if (deviceInfo.State == StateEnum.Normal && status != false)
+            if (deviceInfo.State == StateEnum.Online && status != false)
             {
                 Status = true;
             }

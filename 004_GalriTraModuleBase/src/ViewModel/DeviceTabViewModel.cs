@@ -51,7 +51,7 @@ namespace GalriTra.Module.Base.ViewModel
 
         public ObservableCollection<DeviceTabItemViewModel> Items
         {
-            set { items = items; }
+            set { items = value; }
             get { return items; }
         }
 
@@ -160,10 +160,10 @@ namespace GalriTra.Module.Base.ViewModel
         private void CloseTabItem(DeviceTabItemViewModel deviceTabItem)
         {
             DeviceTabItemViewModel deviceTabItemViewModel = deviceTabItem;
-            // The Logout state and timestamp are saved before the recent group is refreshed, so
+            // The Offline state and timestamp are saved before the recent group is refreshed, so
             // the list shows the device as logged out.
             deviceTabItemViewModel.DeviceInfo.OpenTime = DateTime.Now;
-            deviceTabItemViewModel.DeviceInfo.State = Module.DAL.Enum.StateEnum.Logout;
+            deviceTabItemViewModel.DeviceInfo.State = Module.DAL.Enum.StateEnum.Offline;
             NodeFactory.UpdateDevice(deviceTabItemViewModel.DeviceInfo);
             NodeFactory.UpdateRecentlyGroup();
             Items.Remove(deviceTabItemViewModel);
@@ -173,7 +173,7 @@ namespace GalriTra.Module.Base.ViewModel
             deviceTabItemViewModel.OnClose();
             deviceTabItemViewModel.Dispose();
             // A cloud logout is sent only if the SN was still in the alive set. AddAliveDevice
-            // runs only for Logon logins, so other devices end up on the error log instead.
+            // runs only for Online logins, so other devices end up on the error log instead.
             if (DeviceMqttDataFactory.RemoveAliveDevice(deviceTabItemViewModel.DeviceInfo.SN))
             {
                 Task.Run(async () =>
@@ -202,7 +202,7 @@ namespace GalriTra.Module.Base.ViewModel
                 // The record view and the read of fixed device data run in the background, so the
                 // tab is returned before that read completes.
                 deviceTabItemViewModel.CurrentRecordViewModel = Get<RecordViewModel>();
-                if (deviceInfo.State == Module.DAL.Enum.StateEnum.Logon)
+                if (deviceInfo.State == Module.DAL.Enum.StateEnum.Online)
                 {
                     deviceInfo = await DeviceMqttDataFactory.ReadAllFixedData(deviceInfo);
                 }
@@ -219,21 +219,21 @@ namespace GalriTra.Module.Base.ViewModel
             deviceTabItemViewModel.DeviceInfo = deviceInfo;
             // Online devices get module lists matched to their Identification. Offline devices get
             // the general cloud module lists.
-            if (deviceInfo.LoginWay != Module.DAL.Enum.StateEnum.OffLine)
+            if (deviceInfo.LoginWay != Module.DAL.Enum.StateEnum.Offline)
             {
-                deviceTabItemViewModel.DiagnositicItems = new ObservableCollection<DAL.Model.ModuleItemModel>(DAL.Model.DataFactory.GetModuleItem(deviceTabItemViewModel.DeviceInfo.Identification, DAL.DAO.ModuleKind.Diagnostic));
+                deviceTabItemViewModel.DiagnositicItems = new ObservableCollection<DAL.Model.ModuleItemModel>(DAL.Model.DataFactory.GetModuleItem(deviceTabItemViewModel.DeviceInfo.Identification, DAL.DAO.ModuleKind.Diagnositic));
                 deviceTabItemViewModel.LogbookItems = new ObservableCollection<DAL.Model.ModuleItemModel>(DAL.Model.DataFactory.GetModuleItem(deviceTabItemViewModel.DeviceInfo.Identification, DAL.DAO.ModuleKind.Logbook));
-                deviceTabItemViewModel.ConfigItems = new ObservableCollection<DAL.Model.ModuleItemModel>(DAL.Model.DataFactory.GetModuleItem(deviceTabItemViewModel.DeviceInfo.Identification, DAL.DAO.ModuleKind.Configuration));
+                deviceTabItemViewModel.ConfigItems = new ObservableCollection<DAL.Model.ModuleItemModel>(DAL.Model.DataFactory.GetModuleItem(deviceTabItemViewModel.DeviceInfo.Identification, DAL.DAO.ModuleKind.Config));
             }
             else
             {
-                deviceTabItemViewModel.DiagnositicItems = new ObservableCollection<DAL.Model.ModuleItemModel>(DAL.Model.DataFactory.GetCloudModuleItem(Module.DAL.DAO.ModuleKind.Diagnostic));
+                deviceTabItemViewModel.DiagnositicItems = new ObservableCollection<DAL.Model.ModuleItemModel>(DAL.Model.DataFactory.GetCloudModuleItem(Module.DAL.DAO.ModuleKind.Diagnositic));
                 deviceTabItemViewModel.LogbookItems = new ObservableCollection<DAL.Model.ModuleItemModel>(DAL.Model.DataFactory.GetCloudModuleItem(Module.DAL.DAO.ModuleKind.Logbook));
-                deviceTabItemViewModel.ConfigItems = new ObservableCollection<DAL.Model.ModuleItemModel>(DAL.Model.DataFactory.GetCloudModuleItem(Module.DAL.DAO.ModuleKind.Configuration));
+                deviceTabItemViewModel.ConfigItems = new ObservableCollection<DAL.Model.ModuleItemModel>(DAL.Model.DataFactory.GetCloudModuleItem(Module.DAL.DAO.ModuleKind.Config));
             }
-            // Status is true only for a Logon login and null otherwise, so the view can tell a
+            // Status is true only for an Online login and null otherwise, so the view can tell a
             // live device from one that is not live.
-            if (deviceInfo.LoginWay == Module.DAL.Enum.StateEnum.Logon)
+            if (deviceInfo.LoginWay == Module.DAL.Enum.StateEnum.Online)
             {
                 deviceTabItemViewModel.Status = true;
                 DeviceMqttDataFactory.AddAliveDevice(deviceInfo.SN);

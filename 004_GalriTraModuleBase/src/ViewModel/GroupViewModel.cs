@@ -1,5 +1,6 @@
 using GalriTra.Base.Model;
 using GalriTra.Module.DAL.Enum;
+using GalriTra.Util.Extension;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -81,11 +82,11 @@ namespace GalriTra.Module.Base.ViewModel
             get
             {
                 // The icon depends only on GroupEnum.
-                if (GroupEnum == GroupEnum.AllDevices)
+                if (GroupEnum == GroupEnum.All)
                 {
                     return GalriTra.Resource.Images.Icon_Devicelist_Group_AllDevice;
                 }
-                else if (GroupEnum == GroupEnum.RecentlyOpened)
+                else if (GroupEnum == GroupEnum.Recently)
                 {
                     return GalriTra.Resource.Images.Icon_Devicelist_Group_Recently;
                 }

@@ -173,7 +173,7 @@ namespace GalriTra.Module.Base.ViewModel
                 if (DeviceInfo.Isplay)
                 {
                     //查询播放
-                    RecordItemModel recordItemModel = DataFactory.GetRecordItem(DeviceInfo.PlayRecordID);
+                    RecordModel recordItemModel = DataFactory.GetRecordItem(DeviceInfo.PlayRecordID);
                     // The record keeps the configuration as a JSON string. A null or malformed
                     // string throws here, which leaves the constructor waiting.
                     DeviceConfigModel DeviceConfig = JObject.Parse(recordItemModel.DeviceConfig).ToObject<DeviceConfigModel>();

@@ -146,7 +146,7 @@ namespace GalriTra.Module.Base.ViewModel
         /// </summary>
         public bool VerifyMeterPressSensorAtmosphericPress()
         {
-            if (DeviceConfigNew.PressSensorType == PressureSensorTypeEnum.medeng && DeviceConfigNew.AtmosphericPress == 0)
+            if (DeviceConfigNew.PressSensorType == PressureSensorTypeEnum.MeterPressure && DeviceConfigNew.AtmosphericPress == 0)
             {
                 return false;
             }
@@ -173,10 +173,10 @@ namespace GalriTra.Module.Base.ViewModel
         public bool Verify()
         {
             if (DeviceConfig.IsNull() ||
-               DeviceInfo.LoginWay == LoginWayEnum.采集 ||
+               DeviceInfo.LoginWay == StateEnum.Offline ||
                DeviceInfo.Isplay ||
                DeviceConfig.IsOverTime ||
-               DeviceInfo.LoginWay == LoginWayEnum.密码)
+               DeviceInfo.LoginWay == StateEnum.Cloud)
             {
                 return false;
             }
@@ -202,7 +202,7 @@ namespace GalriTra.Module.Base.ViewModel
             bool result = false;
             // When the device is offline, the method returns without a message and nothing is
             // sent.
-            if (DeviceInfo.State == StateEnum.离线)
+            if (DeviceInfo.State == StateEnum.Offline)
             {
                 IsLoading = false;
                 return;

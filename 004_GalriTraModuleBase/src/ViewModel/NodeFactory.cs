@@ -29,14 +29,14 @@ namespace GalriTra.Module.Base.ViewModel
             {
                 ID = NodeFactory.AllGroupID,
                 Title = Resource.Strings.Txt_DeviceList_AllDevices,
-                GroupEnum = DAL.Enum.GroupEnum.AllDevices
+                GroupEnum = DAL.Enum.GroupEnum.All
             };
             Root.AddNode(allDevicesGroup);
             GroupViewModel recentlyGroup = new GroupViewModel
             {
                 ID = NodeFactory.AllGroupID,
                 Title = Resource.Strings.Txt_DeviceList_RecentlyOpened,
-                GroupEnum = DAL.Enum.GroupEnum.RecentlyOpened
+                GroupEnum = DAL.Enum.GroupEnum.Recently
             };
             Root.AddNode(recentlyGroup);
             foreach (var item in Module.DAL.Model.DataFactory.GetGroupItems())
@@ -45,12 +45,12 @@ namespace GalriTra.Module.Base.ViewModel
                 {
                     ID = item.ID,
                     Title = item.Title,
-                    GroupEnum = DAL.Enum.GroupEnum.Group
+                    GroupEnum = DAL.Enum.GroupEnum.Normal
 
                 };
                 Root.AddNode(groupViewModel);
             }
-            foreach (var item in DataFactory.GetDeviceItems())
+            foreach (var item in DataFactory.GetDeviceItems(DAL.Enum.GroupEnum.All))
             {
                 DeviceInfoModel deviceInfoModel = item.MapTo<DAL.DAO.DeviceItem, DAL.Model.DeviceInfoModel>();
                 AddDeviceToGroup(deviceInfoModel);
@@ -95,12 +95,12 @@ namespace GalriTra.Module.Base.ViewModel
             {
                 GroupViewModel groupViewModel = group as GroupViewModel;
                 if (groupViewModel.Nodes.Where(i => (i as DeviceViewModel).SN == deviceInfoModel.SN).Count() > 0) continue;//如果已经包含设备，则不添加
-                if (groupViewModel.GroupEnum == Module.DAL.Enum.GroupEnum.AllDevices)
+                if (groupViewModel.GroupEnum == Module.DAL.Enum.GroupEnum.All)
                 {
                     DeviceViewModel deviceViewModel = new DeviceViewModel(deviceInfoModel);
                     groupViewModel.AddNode(deviceViewModel);
                 }
-                else if (groupViewModel.GroupEnum == Module.DAL.Enum.GroupEnum.RecentlyOpened)
+                else if (groupViewModel.GroupEnum == Module.DAL.Enum.GroupEnum.Recently)
                 {
                     DeviceViewModel deviceViewModel = new DeviceViewModel(deviceInfoModel);
                     groupViewModel.AddNode(deviceViewModel);
@@ -112,7 +112,7 @@ namespace GalriTra.Module.Base.ViewModel
                     // This rebuild replaces the list anyway, keeping the 10 newest by OpenTime.
                     UpdateRecentlyGroup();
                 }
-                else if (groupViewModel.GroupEnum == Module.DAL.Enum.GroupEnum.Group)
+                else if (groupViewModel.GroupEnum == Module.DAL.Enum.GroupEnum.Normal)
                 {
                     // Membership comes from stored group links, not from the tree.
                     if (Module.DAL.Model.DataFactory.GetGroupDeviceSN(groupViewModel.ID).Where(i => i == deviceInfoModel.SN).Count() > 0)
@@ -210,7 +210,7 @@ namespace GalriTra.Module.Base.ViewModel
         }
         public static async void DeleteGroupAsync(GroupViewModel groupViewModel)
         {
-            foreach (var node in groupViewModel.Nodes)
+            foreach (var node in groupViewModel.Nodes.ToList())
             {
 
                 await Task.Run(() =>
@@ -232,7 +232,7 @@ namespace GalriTra.Module.Base.ViewModel
             {
                 ID = Guid.NewGuid().ToString(),
                 Title = groupName,
-                GroupEnum = DAL.Enum.GroupEnum.Group
+                GroupEnum = DAL.Enum.GroupEnum.Normal
             };
             if (Module.DAL.Model.DataFactory.SaveGroup(new DAL.DAO.GroupItem
             {
@@ -292,7 +292,7 @@ namespace GalriTra.Module.Base.ViewModel
             foreach (var item in Root.Groups)
             {
                 GroupViewModel viewModel = item as GroupViewModel;
-                if (viewModel.GroupEnum == DAL.Enum.GroupEnum.Group)
+                if (viewModel.GroupEnum == DAL.Enum.GroupEnum.Normal)
                 {
                     if (DataFactory.GetGroupDeviceSN(viewModel.ID).Where(i => i == SN).Count() > 0)
                     {

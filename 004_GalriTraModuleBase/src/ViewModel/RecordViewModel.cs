@@ -347,7 +347,7 @@ namespace GalriTra.Module.Base.ViewModel
                 // Waits two playback steps at the current speed before publishing the end marker,
                 // which gives the playback loop time to stop. With Interval 0.5 s and Speed 4,
                 // that is 1 s (10,000,000 ticks per second).
-                await Task.Delay(new TimeSpan(Convert.ToInt32(10000000 * CurrentRecord.Interval * SpeedDic[Speed] * 2)));
+                await Task.Delay(new TimeSpan(Convert.ToInt64(10000000 * CurrentRecord.Interval * SpeedDic[Speed] * 2)));
                 PlayDataParameter playDataParameter = new PlayDataParameter();
                 playDataParameter.SN = SN;
                 playDataParameter.IsEnd = true;
@@ -362,7 +362,7 @@ namespace GalriTra.Module.Base.ViewModel
             // Saved device details are copied only when playback starts from index 0 and the
             // device is on. CurrentRecord.DeviceInfo must hold a JSON object, otherwise
             // JObject.Parse throws.
-            if (DeviceInfo.State == DAL.Enum.StateEnum.On && CurrentPlayIndex == 0)
+            if (DeviceInfo.State == DAL.Enum.StateEnum.Online && CurrentPlayIndex == 0)
             {
                 DeviceInfoModel deviceInfoModel = JObject.Parse(CurrentRecord.DeviceInfo)?.ToObject<DeviceInfoModel>();
                 DeviceInfo.MCUSoftNum = deviceInfoModel.MCUSoftNum;
@@ -372,7 +372,7 @@ namespace GalriTra.Module.Base.ViewModel
                 DeviceInfo.MCUHardNum = deviceInfoModel.MCUHardNum;
                 DeviceInfo.APUHardNum = deviceInfoModel.APUHardNum;
                 DeviceInfo.FPGAHardNum = deviceInfoModel.FPGAHardNum;
-                DeviceInfo.COMSoftNum = deviceInfoModel.COMSoftNum;
+                DeviceInfo.COMHardNum = deviceInfoModel.COMHardNum;
                 DeviceInfo.CSQNum = deviceInfoModel.CSQNum;
                 DeviceInfo.ICCIDNum = deviceInfoModel.ICCIDNum;
                 DeviceInfo.IMEINum = deviceInfoModel.IMEINum;
@@ -399,7 +399,7 @@ namespace GalriTra.Module.Base.ViewModel
                     {
                         return;
                     }
-                    await Task.Delay(new TimeSpan(Convert.ToInt32(10000000 * CurrentRecord.Interval * SpeedDic[Speed])), CancelTokenSource.Token);
+                    await Task.Delay(new TimeSpan(Convert.ToInt64(10000000 * CurrentRecord.Interval * SpeedDic[Speed])), CancelTokenSource.Token);
                     // While paused, the loop holds here until IsPlay is set again or playback is
                     // cancelled.
                     while (!IsPlay)
@@ -581,8 +581,8 @@ namespace GalriTra.Module.Base.ViewModel
                                 {
                                     // After 5 waveform reads on a channel, moves to the next
                                     // channel. Once the next channel's number reaches PathCount it
-                                    // wraps back to I.
-                                    CurrentRecord.PathID = (int)CurrentRecord.PathID.Next() >= DeviceConfig.PathCount ? PathID.I : CurrentRecord.PathID.Next();
+                                    // wraps back to Path1.
+                                    CurrentRecord.PathID = (int)CurrentRecord.PathID.Next() >= DeviceConfig.PathCount ? PathID.Path1 : CurrentRecord.PathID.Next();
                                     int path = (int)CurrentRecord.PathID;
                                     // The second channel is always path + 8, as in BeginRecord.
                                     List<int> pathList = new List<int>() { (int)CurrentRecord.PathID, path + 8 };

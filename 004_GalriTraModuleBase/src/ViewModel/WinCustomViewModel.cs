@@ -2,7 +2,6 @@ using GalriTra.Base.Util;
 using GalriTra.Base.ViewModel;
 using GalriTra.Base.Windows;
 using GalriTra.Module.DAL.Factory;
-using GalriTra.Module.DAL.PublicEvent;
 using GalriTra.Module.DAL.PublicParameter;
 using GalriTra.Resource;
 using GalriTra.Util;
@@ -80,7 +79,7 @@ namespace GalriTra.Module.Base.ViewModel
                         case DAL.Enum.LanguageEnum.Russian:
                             dic.Add(itemEnum, "Русский");
                             break;
-                        case DAL.Enum.LanguageEnum.Uzbek:
+                        case DAL.Enum.LanguageEnum.Uzbekistan:
                             dic.Add(itemEnum, "Узбекистан");
                             break;
                         default:
@@ -316,9 +315,13 @@ namespace GalriTra.Module.Base.ViewModel
                     },
                     ExecuteCallback = (obj) =>
                     {
-                        // GetPath returns an empty string when the dialog is cancelled, so
-                        // cancelling clears DataBasePath.
-                        SystemSettingModel.DataBasePath = GetPath();
+                        // GetPath returns an empty string when the dialog is cancelled, which
+                        // keeps the DataBasePath already set.
+                        var path = GetPath();
+                        if (!path.IsNullOrEmpty())
+                        {
+                            SystemSettingModel.DataBasePath = path;
+                        }
                     }
                 };
             }
@@ -667,7 +670,7 @@ namespace GalriTra.Module.Base.ViewModel
                         Task.Run(() =>
                         {
                             IsLoading = true;
-                            var path = "E:\\jietu\\CHM文件实例\\";
+                            var path = Path.Combine(AppFolderUtil.AppFolder, "Doc") + Path.DirectorySeparatorChar;
                             var file = "index.chm";
                             var topic = "index.htm";
                             System.Windows.Forms.Help.ShowHelp(null, path + file, System.Windows.Forms.HelpNavigator.Topic, topic);

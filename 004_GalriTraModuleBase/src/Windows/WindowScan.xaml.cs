@@ -74,7 +74,7 @@ namespace GalriTra.Module.Base.Windows
         /// </summary>
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            var result = GalriTra.Module.DAL.Enum.StateEnum.IDLE;
+            var result = GalriTra.Module.DAL.Enum.StateEnum.Null;
             if (value == null) return result;
             bool state = true;
             if (Boolean.TryParse(value.ToString(), out state))

@@ -3,7 +3,7 @@ using System;
 namespace GalriTra.Module.DAL.Enum
 {
     /// <summary>
-    /// Connection state values, numbered 0 to 4 in declared order.
+    /// Connection state values, numbered from 0 in declared order.
     /// </summary>
     public enum StateEnum
     {
@@ -11,6 +11,10 @@ namespace GalriTra.Module.DAL.Enum
         Offline,
         Cloud,
         Null,
-        Failed
+        Failed,
+        /// <summary>
+        /// The device's own model and name override those in its stored configuration.
+        /// </summary>
+        Conflict
     }
 }

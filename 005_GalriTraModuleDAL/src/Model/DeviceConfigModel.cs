@@ -102,6 +102,13 @@ namespace GalriTra.Module.DAL.Model
         /// </summary>
         public string CloudUserName { get; set; }
 
+        /// <summary>
+        /// The meter's clock. It is not sent as a setting: a save whose changed fields name it sets
+        /// the clock with SetTime instead.
+        /// </summary>
+        [JsonIgnore]
+        public DateTime DeviceTime { get; set; }
+
 
 
 

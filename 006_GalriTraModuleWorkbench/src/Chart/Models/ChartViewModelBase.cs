@@ -44,7 +44,7 @@ namespace GalriTra.Module.Workbench.Chart.Models
                         "P5Dn", "P6Up", "P6Dn","P7Up", "P7Dn", "P8Up", "P8Dn" };
                     PathNums = new int[] { 7,3,-1,6,2,-1,5,1,-1,4,0 };
                 }
-                else if (DeviceConfig?.PathCount == 6 && DeviceConfig?.DeviceModel == Module.DAL.Enum.DeviceModelEnum.模拟表)
+                else if (DeviceConfig?.PathCount == 6 && DeviceConfig?.DeviceModel == Module.DAL.Enum.DeviceModelEnum.TUS)
                 {
                     PathNames = new string[] { "P6", "P3", "", "P5", "P2", "", "P4", "P1" };
                     PathNamesUpAndDn = new string[] { "P1Up", "P1Dn", "P2Up", "P2Dn", "P3Up", "P3Dn", "P4Up", "P4Dn", "P5Up",

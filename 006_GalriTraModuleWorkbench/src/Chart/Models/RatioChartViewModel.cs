@@ -94,9 +94,11 @@ namespace GalriTra.Module.Workbench.Chart.Models
 
         public override void UpdateLiveData(LiveDataModel liveDataModel)
         {
-            lock (new object())
+            lock (HistoricalPoints)
             {
-                var list = HistoricalDateTimes.Where(i => i.Date >= liveDataModel.Time).Select(i => HistoricalDateTimes.IndexOf(i)).ToList();
+                // Indexes of the points stamped at or after the incoming time, highest first, so
+                // each RemoveAt leaves the indexes still to be removed in place.
+                var list = HistoricalDateTimes.Select((time, index) => new { time, index }).Where(i => i.time >= liveDataModel.Time).Select(i => i.index).Reverse().ToList();
                 foreach (var i in list)
                 {
                     HistoricalDateTimes.RemoveAt(i);

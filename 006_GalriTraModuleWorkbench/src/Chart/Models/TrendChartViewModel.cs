@@ -1,9 +1,7 @@
 using C1.WPF.Chart;
-using C1.WPF.Chart.Annotation;
 using GalriTra.Base.ViewModel;
 using GalriTra.Module.DAL.Factory;
 using GalriTra.Module.DAL.Model;
-using GalriTra.Resource.Language;
 using GalriTra.Util.Extension;
 using System;
 using System.Collections.Generic;

@@ -100,7 +100,7 @@ namespace GalriTra.Module.Workbench.Chart.Models
         public override void UpdateLiveData(LiveDataModel liveDataModel)
         {
             // Array sizes are the chord counts plus two end points. 8 paths: chords 0-3 and 4-7.
-            // GCT868 with 6 paths: chords 0-2 and 3-5. Other 6-path meters: chords 0-3 and 4-5. 4
+            // TUS with 6 paths: chords 0-2 and 3-5. Other 6-path meters: chords 0-3 and 4-5. 4
             // paths: chords 0-3 only.
             Point[] points1 = new Point[0];
             Point[] points2 = new Point[0];
@@ -110,7 +110,7 @@ namespace GalriTra.Module.Workbench.Chart.Models
                 points1 = new Point[6];
                 points2 = new Point[6];
             }
-            else if (DeviceConfig.PathCount == 6 && DeviceConfig.DeviceModel == DeviceModelEnum.GCT868)//6路GCT868
+            else if (DeviceConfig.PathCount == 6 && DeviceConfig.DeviceModel == DeviceModelEnum.TUS)//6路TUS
             {
                 points1 = new Point[5];
                 points2 = new Point[5];
@@ -154,9 +154,9 @@ namespace GalriTra.Module.Workbench.Chart.Models
                     points1[i + 1] = new Point(liveDataModel.Velocity[i], DeviceConfig.ChordPosition[i]);
                 }
 
-                // GCT868 6-path meters split their chords 3/3, so plane 2 starts at chord 3. All
+                // TUS 6-path meters split their chords 3/3, so plane 2 starts at chord 3. All
                 // other layouts start plane 2 at chord 4.
-                if (DeviceConfig.PathCount == 6 && DeviceConfig.DeviceModel == DeviceModelEnum.GCT868)
+                if (DeviceConfig.PathCount == 6 && DeviceConfig.DeviceModel == DeviceModelEnum.TUS)
                 {
                     for (int i = 0; i < points2.Length - 2; i++)
                     {
@@ -178,7 +178,7 @@ namespace GalriTra.Module.Workbench.Chart.Models
                     points1[i + 1] = new Point(liveDataModel.Vnorm[i], DeviceConfig.ChordPosition[i]);
                 }
 
-                if (DeviceConfig.PathCount == 6 && DeviceConfig.DeviceModel == DeviceModelEnum.GCT868)
+                if (DeviceConfig.PathCount == 6 && DeviceConfig.DeviceModel == DeviceModelEnum.TUS)
                 {
                     for (int i = 0; i < points2.Length - 2; i++)
                     {
@@ -200,7 +200,7 @@ namespace GalriTra.Module.Workbench.Chart.Models
                     points1[i + 1] = new Point(liveDataModel.StdDevPercent[i], DeviceConfig.ChordPosition[i]);
                 }
 
-                if (DeviceConfig.PathCount == 6 && DeviceConfig.DeviceModel == DeviceModelEnum.GCT868)
+                if (DeviceConfig.PathCount == 6 && DeviceConfig.DeviceModel == DeviceModelEnum.TUS)
                 {
                     for (int i = 0; i < points2.Length - 2; i++)
                     {

@@ -250,7 +250,7 @@ namespace GalriTra.Module.Workbench.Chart.ViewModels
 		{
 			get
 			{
-				return pathStateEnum.HasFlag(PathStateEnum.Path_State_LowPercentGood);
+				return pathStateEnum.HasFlag(PathStateEnum.LowPercentGood);
 			}
 		}
 
@@ -258,7 +258,7 @@ namespace GalriTra.Module.Workbench.Chart.ViewModels
 		{
 			get
 			{
-				return pathStateEnum.HasFlag(PathStateEnum.Path_State_CalculationError);
+				return pathStateEnum.HasFlag(PathStateEnum.Calculationerror);
 			}
 		}
 
@@ -266,7 +266,7 @@ namespace GalriTra.Module.Workbench.Chart.ViewModels
 		{
 			get
 			{
-				return pathStateEnum.HasFlag(PathStateEnum.Path_State_SOSError);
+				return pathStateEnum.HasFlag(PathStateEnum.SOSError);
 			}
 		}
 
@@ -274,7 +274,7 @@ namespace GalriTra.Module.Workbench.Chart.ViewModels
 		{
 			get
 			{
-				return pathStateEnum.HasFlag(PathStateEnum.Path_State_GainHigh);
+				return pathStateEnum.HasFlag(PathStateEnum.GainHigh);
 			}
 		}
 
@@ -282,7 +282,7 @@ namespace GalriTra.Module.Workbench.Chart.ViewModels
 		{
 			get
 			{
-				return pathStateEnum.HasFlag(PathStateEnum.Path_State_GainSplit);
+				return pathStateEnum.HasFlag(PathStateEnum.GainSplit);
 			}
 		}
 
@@ -290,7 +290,7 @@ namespace GalriTra.Module.Workbench.Chart.ViewModels
 		{
 			get
 			{
-				return pathStateEnum.HasFlag(PathStateEnum.Path_State_PathSettling);
+				return pathStateEnum.HasFlag(PathStateEnum.PathSettling);
 			}
 		}
 
@@ -330,7 +330,7 @@ namespace GalriTra.Module.Workbench.Chart.ViewModels
 		{
 			get
 			{
-				return pathEventEnum.HasFlag(PathEventEnum.NO_SIGNAL_UP);
+				return pathEventEnum.HasFlag(PathEventEnum.NoSignalUp);
 			}
 		}
 
@@ -338,7 +338,7 @@ namespace GalriTra.Module.Workbench.Chart.ViewModels
 		{
 			get
 			{
-				return pathEventEnum.HasFlag(PathEventEnum.NO_SIGNAL_DOWN);
+				return pathEventEnum.HasFlag(PathEventEnum.NoSignalDown);
 			}
 		}
 
@@ -346,7 +346,7 @@ namespace GalriTra.Module.Workbench.Chart.ViewModels
 		{
 			get
 			{
-				return pathEventEnum.HasFlag(PathEventEnum.LOW_SNR_UP);
+				return pathEventEnum.HasFlag(PathEventEnum.LowSNRUp);
 			}
 		}
 
@@ -354,7 +354,7 @@ namespace GalriTra.Module.Workbench.Chart.ViewModels
 		{
 			get
 			{
-				return pathEventEnum.HasFlag(PathEventEnum.LOW_SNR_DOWN);
+				return pathEventEnum.HasFlag(PathEventEnum.LowSNRDown);
 			}
 		}
 
@@ -362,7 +362,7 @@ namespace GalriTra.Module.Workbench.Chart.ViewModels
 		{
 			get
 			{
-				return pathEventEnum.HasFlag(PathEventEnum.PathEvent_CorrTest);
+				return pathEventEnum.HasFlag(PathEventEnum.CorrTest);
 			}
 		}
 
@@ -370,7 +370,7 @@ namespace GalriTra.Module.Workbench.Chart.ViewModels
 		{
 			get
 			{
-				return pathEventEnum.HasFlag(PathEventEnum.DEV_TIMMING_UP);
+				return pathEventEnum.HasFlag(PathEventEnum.DevTimingUp);
 			}
 		}
 
@@ -378,7 +378,7 @@ namespace GalriTra.Module.Workbench.Chart.ViewModels
 		{
 			get
 			{
-				return pathEventEnum.HasFlag(PathEventEnum.DEV_TIMMING_DOWN);
+				return pathEventEnum.HasFlag(PathEventEnum.DevTimingDown);
 			}
 		}
 
@@ -386,7 +386,7 @@ namespace GalriTra.Module.Workbench.Chart.ViewModels
 		{
 			get
 			{
-				return pathEventEnum.HasFlag(PathEventEnum.PathEvent_TimimgLimit);
+				return pathEventEnum.HasFlag(PathEventEnum.TimimgLimit);
 			}
 		}
 
@@ -394,7 +394,7 @@ namespace GalriTra.Module.Workbench.Chart.ViewModels
 		{
 			get
 			{
-				return pathEventEnum.HasFlag(PathEventEnum.PathEvent_DeltaDev);
+				return pathEventEnum.HasFlag(PathEventEnum.DeltaDev);
 			}
 		}
 

@@ -1,10 +1,7 @@
 namespace GalriTra.Module.Workbench.Chart.Views
 {
     using C1.WPF.C1Chart;
-    using DAL.Manager;
     using GalriTra.Module.Workbench.Chart.ViewModels;
-    using GalriTra.Module.Workbench.Form.ViewModels;
-    using GalriTra.Module.Workbench.Helper;
     using GalriTra.Util;
     using System.ComponentModel.Composition;
     using System.Reflection;

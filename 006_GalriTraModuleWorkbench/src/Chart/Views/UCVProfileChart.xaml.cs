@@ -1,13 +1,8 @@
 namespace GalriTra.Module.Workbench.Chart.Views
 {
     using C1.WPF.C1Chart;
-    using DAL.Manager;
     using GalriTra.Module.Workbench.Chart.ViewModels;
-    using GalriTra.Module.Workbench.Form.ViewModels;
-    using GalriTra.Module.Workbench.Helper;
-    using GalriTra.Module.Workbench.Views;
     using System.ComponentModel.Composition;
-    using System.Runtime.Remoting.Messaging;
     using System.Windows.Controls;
 
     /// <summary>

@@ -175,16 +175,16 @@ namespace GalriTra.Module.Workbench.CloudShow.ViewModels
 
         /// <summary>
         /// A fresh token source is made on each call so a reload can poll again after an earlier
-        /// Unload. The loop reads the field on every pass, so cancelling the current source stops
-        /// it.
+        /// Unload. Each loop keeps its own source, so the Unload before a reload (as when the
+        /// window rebuilds its columns) ends the old loop instead of leaving it beside the new one.
         /// </summary>
         public void GetCloudLiveData()
         {
-            cancellationTokenSource = new CancellationTokenSource();
+            var tokenSource = cancellationTokenSource = new CancellationTokenSource();
 
             var roodTask = Task.Factory.StartNew(async () =>
             {
-                while (!this.cancellationTokenSource.IsCancellationRequested)
+                while (!tokenSource.IsCancellationRequested)
                 {
 
                     try
@@ -234,7 +234,7 @@ namespace GalriTra.Module.Workbench.CloudShow.ViewModels
                         // Waits one minute even after an unsuccessful result. On cancellation this
                         // throws TaskCanceledException, which is logged below, and the while check
                         // then ends the loop.
-                        await Task.Delay(TimeSpan.FromMinutes(1), this.cancellationTokenSource.Token);
+                        await Task.Delay(TimeSpan.FromMinutes(1), tokenSource.Token);
                     }
                     catch (AggregateException ex)
                     {

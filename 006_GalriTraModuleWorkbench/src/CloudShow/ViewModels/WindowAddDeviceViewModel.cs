@@ -1,23 +1,57 @@
 using GalriTra.Base.ViewModel;
+using GalriTra.Base.Windows;
 using GalriTra.Module.Base.ViewModel;
+using GalriTra.Module.DAL.Factory;
 using GalriTra.Module.DAL.Model;
+using GalriTra.Module.DAL.PublicParameter;
+using GalriTra.Resource;
+using GalriTra.Util;
+using GalriTra.Util.Common;
 using CommonServiceLocator;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel.Composition;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Input;
 
 namespace GalriTra.Module.Workbench.CloudShow.ViewModels
 {
     /// <summary>
-    /// Holds Items for the window's bindings. Its lifecycle overrides only forward to the base.
+    /// The cloud show window's model: the devices that can be shown, and marking one for the show.
+    /// A device is marked by logging it in to the cloud (token and cloud config), setting
+    /// IsCloudShow and saving it; AddDeviceShowParameter then brings it to the window.
     /// </summary>
     [Export]
     [PartCreationPolicy(CreationPolicy.NonShared)]
 
     public class WindowAddDeviceViewModel : RegionViewModel
     {
+        private List<DeviceInfoModel> devices = new List<DeviceInfoModel>();
+        private DeviceInfoModel selectedDevice;
+
+        /// <summary>
+        /// Takes the devices of the device tree and brings back those already marked for the show,
+        /// each logged in to the cloud off the UI thread; one whose login fails is left out.
+        /// </summary>
         public override void OnLoad()
         {
             base.OnLoad();
+            Devices = NodeFactory.Root.Groups[0].Nodes.OfType<DeviceViewModel>().Select(node => node.DeviceInfo).ToList();
+            foreach (DeviceInfoModel device in Devices.Where(item => item.IsCloudShow))
+            {
+                Task.Run(() =>
+                {
+                    if (DeviceHttpDataFactory.IniCloudConfiData(device))
+                    {
+                        RunOnUIThread(() => Publish(new AddDeviceShowParameter { SN = device.SN, DeviceInfo = device }));
+                    }
+                    else
+                    {
+                        Logger.Instance.Warning("Cloud show: no cloud data for " + device.SN);
+                    }
+                });
+            }
         }
 
         public override void Unload()
@@ -44,6 +78,42 @@ namespace GalriTra.Module.Workbench.CloudShow.ViewModels
                 items = value;
             }
 
+        }
+
+        /// <summary>
+        /// All devices of the device tree.
+        /// </summary>
+        public List<DeviceInfoModel> Devices
+        {
+            get { return devices; }
+            set { SetProperty(ref devices, value); }
+        }
+
+        public DeviceInfoModel SelectedDevice
+        {
+            get { return selectedDevice; }
+            set { SetProperty(ref selectedDevice, value); }
+        }
+
+        /// <summary>
+        /// Marks the selected device for the show; a device already shown cannot be added again.
+        /// </summary>
+        public ICommand AddDeviceCommand => new GenericCommand
+        {
+            CanExecuteCallback = obj => SelectedDevice != null && !SelectedDevice.IsCloudShow,
+            ExecuteCallback = obj => AddDevice(SelectedDevice)
+        };
+
+        private void AddDevice(DeviceInfoModel device)
+        {
+            if (!DeviceHttpDataFactory.IniCloudConfiData(device))
+            {
+                WinMessageBox.Warnning(Strings.Txt_dlg_CloudData_warnning, WinMessageBoxButtons.OK);
+                return;
+            }
+            device.IsCloudShow = true;
+            NodeFactory.UpdateDevice(device);
+            Publish(new AddDeviceShowParameter { SN = device.SN, DeviceInfo = device });
         }
     }
 }

@@ -1,7 +1,6 @@
 using GalriTra.Base.Windows;
 using GalriTra.Module.DAL.Model;
 using GalriTra.Module.Workbench.CloudShow.ViewModels;
-using Prism.Commands;
 using System.ComponentModel.Composition;
 using System.Windows;
 using System.Windows.Controls;

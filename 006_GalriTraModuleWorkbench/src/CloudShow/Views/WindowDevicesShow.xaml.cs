@@ -145,15 +145,20 @@ namespace GalriTra.Module.Workbench.CloudShow.Views
         }
 
         /// <summary>
-        /// The SN must match a shown device. IsCloudShow is cleared and the change is passed to
+        /// An SN no shown device has is ignored. IsCloudShow is cleared and the change is passed to
         /// NodeFactory.UpdateDevice. Then both columns are rebuilt so the remaining devices
         /// alternate again.
         /// </summary>
         private void RemoveDeviceShow(RemoveDeviceShowParameter removeDeviceShowParameter)
         {
-            DeviceInfoModel deviceInfo = UCDeviceShows.Where(i => i.ViewModel.SN == removeDeviceShowParameter.SN).FirstOrDefault().ViewModel.DeviceInfo;
+            UCDeviceShow ucDeviceShow = UCDeviceShows.Where(i => i.ViewModel.SN == removeDeviceShowParameter.SN).FirstOrDefault();
+            if (ucDeviceShow == null)
+            {
+                return;
+            }
+            DeviceInfoModel deviceInfo = ucDeviceShow.ViewModel.DeviceInfo;
             deviceInfo.IsCloudShow = false;
-            this.UCDeviceShows.Remove(UCDeviceShows.Where(i => i.ViewModel.SN == removeDeviceShowParameter.SN).FirstOrDefault());
+            this.UCDeviceShows.Remove(ucDeviceShow);
 
             Base.ViewModel.NodeFactory.UpdateDevice(deviceInfo);
 

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
-using Prism.Commands;
 using GalriTra.Module.Base.ViewModel;
-using GalriTra.DAL.Workbench;
-using GalriTra.Module.Workbench.ViewModels;
 using System.Windows;
 using System.Reflection;
 

@@ -2,7 +2,6 @@
 
 using GalriTra.Module.Base.ViewModel;
 using GalriTra.Module.DAL.Enum;
-using GalriTra.Module.DAL.EventArgsModel;
 using GalriTra.Module.DAL.Factory;
 using GalriTra.Module.DAL.Model;
 using GalriTra.Util;
@@ -93,7 +92,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
             };
 
             // 厂家显示全部模式
-            if (DeviceInfo.Identification == IdentificationEnum.GalriTra)
+            if (DeviceInfo.Identification == IdentificationEnum.Manufacturer)
                 FactorType = FactorTypeEnum.Factory;
         }
 
@@ -176,7 +175,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
             get => factorType;
             set
             {
-                SetProperty(ref factorType, value, "OrFactorTypeientation", "CorrectionFactor");
+                SetProperty(ref factorType, value, "FactorType", "CorrectionFactor");
                 SetCurrentFactor();
 
                 UpdateCurenntFlowError();
@@ -275,7 +274,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
         {
             get
             {
-                if (DeviceInfo.Identification == IdentificationEnum.GalriTra)
+                if (DeviceInfo.Identification == IdentificationEnum.Manufacturer)
                     return Visibility.Visible;
                 return Visibility.Collapsed;
             }
@@ -355,7 +354,13 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                         (DeviceInfo.IsCanExecute && CheckCanExecuteSave()),
                         ExecuteCallback = obj =>
                         {
-                            Verify();
+                            // Verify fills props with the fields this mode writes; it is false when
+                            // the login way, playback or an expired config forbid writing.
+                            if (!Verify())
+                            {
+                                GalriTra.Base.Windows.WinMessageBox.Warnning(Resource.Strings.Txt_dlg_NoChange);
+                                return;
+                            }
 
                             // Velocities outside 0–100 block saving of a table.
                             if (props.Contains("PosMFReyN") || props.Contains("NegMFReyN"))
@@ -638,7 +643,8 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
 
         public override bool VerifyIsChanged()
         {
-            var result = false;
+            // The fields of the chosen mode are always written, so this always reports a change.
+            var result = true;
 
             // The property names added here choose which device fields Save writes. They must
             // match the branch Save takes for the same mode, direction and type.

@@ -8,6 +8,12 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
     using System.ComponentModel.Composition;
     using System.Windows.Input;
     using GalriTra.Module.DAL.Enum;
+    using GalriTra.Module.DAL.Factory;
+    using GalriTra.Module.DAL.Model;
+    using GalriTra.Util.JsonHelper;
+    using Newtonsoft.Json;
+    using Newtonsoft.Json.Linq;
+    using System.Linq;
 
     /// <summary>
     /// 选择计量来源vm
@@ -418,15 +424,52 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                 // always execute.
                 return new GenericCommand()
                 {
-                    CanExecuteCallback = (obj) => true,
-                    ExecuteCallback = (obj) =>
+                    CanExecuteCallback = (obj) => DeviceInfo.IsCanExecute,
+                    ExecuteCallback = async (obj) =>
                     {
-                        // Only shows the success message; the selected sources held here are not
-                        // written anywhere by this command.
-                        GalriTra.Base.Windows.WinMessageBox.Info(Resource.Strings.Txt_Dlg_SaveSuccessfully);
+                        // The chosen sources are written as the config screens write theirs: only
+                        // these fields are changed, loaded and read back.
+                        var config = JObject.FromObject(DeviceConfig).ToObject<DeviceConfigModel>();
+                        config.MBTempSource = MeterBodyTemperatureSource;
+                        config.ProcessTempSource = ProcessTemperatureSource;
+                        config.PressureSource = PressureSource;
+                        config.PressSensorType = PressSensorType;
+                        config.DensitySensorType = DensitySensorType;
+                        config.StandardAlgorithm = StandardAlgorithm;
+                        config.DensitySource = DensitySourceEnum;
+                        config.ViscositySource = ViscocitySource;
+                        var props = new List<string> { "MBTempSource", "ProcessTempSource", "PressureSource", "PressSensorType", "DensitySensorType", "StandardAlgorithm", "DensitySource", "ViscositySource" }.Select(i => DeviceConfig.GetJsonDescription(i)).ToList();
+                        var jsetting = new JsonSerializerSettings { ContractResolver = new LimitPropsContractResolver(props, true) };
+                        bool result = await DeviceMqttDataFactory.ConfigChange(DeviceInfo, JObject.Parse(JsonConvert.SerializeObject(config, jsetting)))
+                            && await DeviceMqttDataFactory.ConfigLoad(DeviceInfo, "Load");
+                        DeviceInfo.DeviceConfig = await DeviceMqttDataFactory.ReadConfig(DeviceInfo);
+                        GetConfigData();
+                        if (result)
+                        {
+                            GalriTra.Base.Windows.WinMessageBox.Info(Resource.Strings.Txt_Dlg_SaveSuccessfully);
+                        }
+                        else
+                        {
+                            GalriTra.Base.Windows.WinMessageBox.Warnning(Resource.Strings.Txt_Dlg_SaveFailed);
+                        }
                     },
                 };
             }
+        }
+
+        /// <summary>
+        /// The choices start from the sources the device configuration holds.
+        /// </summary>
+        public override void AfterGetConfigData()
+        {
+            MeterBodyTemperatureSource = DeviceConfig.MBTempSource;
+            ProcessTemperatureSource = DeviceConfig.ProcessTempSource;
+            PressureSource = DeviceConfig.PressureSource;
+            PressSensorType = DeviceConfig.PressSensorType;
+            DensitySensorType = DeviceConfig.DensitySensorType;
+            StandardAlgorithm = DeviceConfig.StandardAlgorithm;
+            DensitySourceEnum = DeviceConfig.DensitySource;
+            ViscocitySource = DeviceConfig.ViscositySource;
         }
     }
 }

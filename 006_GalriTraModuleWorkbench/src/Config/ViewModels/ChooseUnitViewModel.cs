@@ -66,31 +66,31 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                 if (this.UnitSystem == UnitSystemEnum.Imperial)
                 {
                     //英制单位
-                    this.DeviceConfigNew.TemperatureUnits = TemperatureUnitEnum.Degree_F;
+                    this.DeviceConfigNew.TemperatureUnits = TemperatureUnitEnum.F;
                     // Choosing a unit system overwrites every unit listed here, discarding any
                     // unit the user had picked by hand.
-                    this.DeviceConfigNew.PressureUnits = PressureUnitEnum.Psi;
-                    this.DeviceConfigNew.SOSUnits = VelosityUnitEnum.Ft_s;
-                    this.DeviceConfigNew.VelocityUnits = VelosityUnitEnum.Ft_s;
-                    this.DeviceConfigNew.FlowUnits = FlowUnitEnum.Kscf;
+                    this.DeviceConfigNew.PressureUnits = PressureUnitEnum.psig;
+                    this.DeviceConfigNew.SOSUnits = VelosityUnitEnum.fPers;
+                    this.DeviceConfigNew.VelocityUnits = VelosityUnitEnum.fPers;
+                    this.DeviceConfigNew.FlowUnits = FlowUnitEnum.cubicfeetperhour;
                     // Density stays kg/m3 under both systems.
-                    this.DeviceConfigNew.DensityUnits = DensityUnitEnum.kg_m3;
-                    this.DeviceConfigNew.EnergyUnits = EnergyUnitEnum.MMbtuh;
-                    this.DeviceConfigNew.MassUnits = MassUnitEnum.Klbm;
-                    this.DeviceConfigNew.CalorificValuesUnits = CalorificValuesUnitEnum.btu_scf;
+                    this.DeviceConfigNew.DensityUnits = DensityUnitEnum.kgPerm3;
+                    this.DeviceConfigNew.EnergyUnits = EnergyUnitEnum.Btu;
+                    this.DeviceConfigNew.MassUnits = MassUnitEnum.lb;
+                    this.DeviceConfigNew.CalorificValuesUnits = CalorificValuesUnitEnum.BtuPerm3;
                 }
                 else if (this.UnitSystem == UnitSystemEnum.Metric)
                 {
                     //公制单位
-                    this.DeviceConfigNew.TemperatureUnits = TemperatureUnitEnum.Degree_C;
-                    this.DeviceConfigNew.PressureUnits = PressureUnitEnum.KPa;
-                    this.DeviceConfigNew.SOSUnits = VelosityUnitEnum.M_s;
-                    this.DeviceConfigNew.VelocityUnits = VelosityUnitEnum.M_s;
-                    this.DeviceConfigNew.FlowUnits = FlowUnitEnum.M3h;
-                    this.DeviceConfigNew.DensityUnits = DensityUnitEnum.kg_m3;
-                    this.DeviceConfigNew.EnergyUnits = EnergyUnitEnum.GJh;
+                    this.DeviceConfigNew.TemperatureUnits = TemperatureUnitEnum.C;
+                    this.DeviceConfigNew.PressureUnits = PressureUnitEnum.kPa;
+                    this.DeviceConfigNew.SOSUnits = VelosityUnitEnum.mPers;
+                    this.DeviceConfigNew.VelocityUnits = VelosityUnitEnum.mPers;
+                    this.DeviceConfigNew.FlowUnits = FlowUnitEnum.cubicmetersperhour;
+                    this.DeviceConfigNew.DensityUnits = DensityUnitEnum.kgPerm3;
+                    this.DeviceConfigNew.EnergyUnits = EnergyUnitEnum.MJ;
                     this.DeviceConfigNew.MassUnits = MassUnitEnum.kg;
-                    this.DeviceConfigNew.CalorificValuesUnits = CalorificValuesUnitEnum.MJ_m3;
+                    this.DeviceConfigNew.CalorificValuesUnits = CalorificValuesUnitEnum.MJPerm3;
                 }
 
                 // The unit properties are set on DeviceConfigNew itself, so this notification
@@ -180,16 +180,16 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                     // Values without a case here are listed with an empty label.
                     switch ((TimeUnitEnum)item)
                     {
-                        case TimeUnitEnum.s:
+                        case TimeUnitEnum.seconds:
                             des = Resource.Strings.Txt_Function_Config_chooseUnit_TimeUnit_items_seconds;
                             break;
-                        case TimeUnitEnum.Min:
+                        case TimeUnitEnum.minutes:
                             des = Resource.Strings.Txt_Function_Config_chooseUnit_TimeUnit_items_minutes;
                             break;
-                        case TimeUnitEnum.Hour:
+                        case TimeUnitEnum.hours:
                             des = Resource.Strings.Txt_Function_Config_chooseUnit_TimeUnit_items_hours;
                             break;
-                        case TimeUnitEnum.Day:
+                        case TimeUnitEnum.days:
                             des = Resource.Strings.Txt_Function_Config_chooseUnit_TimeUnit_items_days;
                             break;
                     }
@@ -413,22 +413,22 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                         if (this.UnitSystem == UnitSystemEnum.Imperial)
                         {
                             //英制单位
-                            this.DeviceConfigNew.TemperatureUnits = TemperatureUnitEnum.Degree_F;
-                            this.DeviceConfigNew.PressureUnits = PressureUnitEnum.Psi;
-                            this.DeviceConfigNew.SOSUnits = VelosityUnitEnum.Ft_s;
-                            this.DeviceConfigNew.VelocityUnits = VelosityUnitEnum.Ft_s;
-                            this.DeviceConfigNew.FlowUnits = FlowUnitEnum.Kscf;
-                            this.DeviceConfigNew.DensityUnits = DensityUnitEnum.kg_m3;
+                            this.DeviceConfigNew.TemperatureUnits = TemperatureUnitEnum.F;
+                            this.DeviceConfigNew.PressureUnits = PressureUnitEnum.psig;
+                            this.DeviceConfigNew.SOSUnits = VelosityUnitEnum.fPers;
+                            this.DeviceConfigNew.VelocityUnits = VelosityUnitEnum.fPers;
+                            this.DeviceConfigNew.FlowUnits = FlowUnitEnum.cubicfeetperhour;
+                            this.DeviceConfigNew.DensityUnits = DensityUnitEnum.kgPerm3;
                         }
                         else if (this.UnitSystem == UnitSystemEnum.Metric)
                         {
                             //公制单位
-                            this.DeviceConfigNew.TemperatureUnits = TemperatureUnitEnum.Degree_C;
-                            this.DeviceConfigNew.PressureUnits = PressureUnitEnum.KPa;
-                            this.DeviceConfigNew.SOSUnits = VelosityUnitEnum.M_s;
-                            this.DeviceConfigNew.VelocityUnits = VelosityUnitEnum.M_s;
-                            this.DeviceConfigNew.FlowUnits = FlowUnitEnum.M3h;
-                            this.DeviceConfigNew.DensityUnits = DensityUnitEnum.kg_m3;
+                            this.DeviceConfigNew.TemperatureUnits = TemperatureUnitEnum.C;
+                            this.DeviceConfigNew.PressureUnits = PressureUnitEnum.kPa;
+                            this.DeviceConfigNew.SOSUnits = VelosityUnitEnum.mPers;
+                            this.DeviceConfigNew.VelocityUnits = VelosityUnitEnum.mPers;
+                            this.DeviceConfigNew.FlowUnits = FlowUnitEnum.cubicmetersperhour;
+                            this.DeviceConfigNew.DensityUnits = DensityUnitEnum.kgPerm3;
                         }
 
                         // Refreshes bindings that read the unit settings through DeviceConfigNew.
@@ -460,7 +460,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
             // Speed of sound always takes the velocity unit and time is fixed to hours before the
             // change check, so these values count in the comparison whatever the screen showed.
             this.DeviceConfigNew.SOSUnits = this.DeviceConfigNew.VelocityUnits;
-            this.DeviceConfigNew.TimeUnits = TimeUnitEnum.Hour;
+            this.DeviceConfigNew.TimeUnits = TimeUnitEnum.hours;
             // The forced values above are already in DeviceConfigNew when the base class compares
             // it.
             return base.VerifyIsChanged();

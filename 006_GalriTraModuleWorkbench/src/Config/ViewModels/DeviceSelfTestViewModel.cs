@@ -205,7 +205,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                     continue;
                 }
                 //特殊情况
-                if (item.TestItem != DeviceSelfTestEnum.TransducerData && item.TestItem != DeviceSelfTestEnum.HartTempPressValue)
+                if (item.TestItem != DeviceSelfTestEnum.Transducer && item.TestItem != DeviceSelfTestEnum.Hart)
                 {
                   
                     ResultParameter resultParameter = await DeviceMqttDataFactory.DeviceSelfCheck(DeviceInfo, item.TestItem);
@@ -231,7 +231,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                 }
                 else
                 {
-                    if (item.TestItem == DeviceSelfTestEnum.TransducerData)
+                    if (item.TestItem == DeviceSelfTestEnum.Transducer)
                     {
 
                         TestTransducer = true;
@@ -244,7 +244,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                             await Task.Delay(TimeSpan.FromMilliseconds(100));
                         }
                     }
-                    else if (item.TestItem == DeviceSelfTestEnum.HartTempPressValue)
+                    else if (item.TestItem == DeviceSelfTestEnum.Hart)
                     {
                         TestHart = true;
                         Subscribe<LiveDataParameter>(UpdateLiveDataTestHart);//接收数据函数
@@ -308,7 +308,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                     error += "PercentGood:" + liveData.PercentGoodRound.Take(PathCount).ToArrayString() + " ";
                 }
                 // The transducer result is written to the second-to-last item, so this relies on
-                // TransducerData being the second-to-last value of DeviceSelfTestEnum. Reordering
+                // Transducer being the second-to-last value of DeviceSelfTestEnum. Reordering
                 // the enum would put the result on the wrong row.
                 DeviceSelfTestItems[DeviceSelfTestItems.Count() - 2].Result = result;
                 DeviceSelfTestItems[DeviceSelfTestItems.Count() - 2].ErrorReason = error;
@@ -335,7 +335,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                 bool result = true;
                 string error = "";
                 //判断是否是模拟源
-                if (!(DeviceConfig.ProcessTempSource == TemperatureSourceEnum.AnalogInput && DeviceConfig.PressureSource == PressureSourceEnum.AnalogInput))
+                if (!((DeviceConfig.ProcessTempSource == TemperatureSourceEnum.Analog1 || DeviceConfig.ProcessTempSource == TemperatureSourceEnum.Analog2) && (DeviceConfig.PressureSource == PressureSourceEnum.Analog1 || DeviceConfig.PressureSource == PressureSourceEnum.Analog2)))
                 {
                     result = false;
                     string tempSource = Strings.GetString(DeviceConfig.ProcessTempSource.GetEnumDescription());
@@ -356,7 +356,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                     }
 
                 }
-                // The HART result is written to the last item, so HartTempPressValue must remain
+                // The HART result is written to the last item, so Hart must remain
                 // the last value of DeviceSelfTestEnum.
                 DeviceSelfTestItems[DeviceSelfTestItems.Count() - 1].Result = result;
                 DeviceSelfTestItems[DeviceSelfTestItems.Count() - 1].ErrorReason = error;

@@ -246,9 +246,9 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
         {
             IsLoading = true;
             bool result = true;
-            // Nothing is written while the device is measuring, and no message is shown. IsLoading
+            // Nothing is written while the device is offline, and no message is shown. IsLoading
             // stays true until Save clears it.
-            if (DeviceInfo.State == StateEnum.Measuring)
+            if (DeviceInfo.State == StateEnum.Offline)
             {
                 return;
             }

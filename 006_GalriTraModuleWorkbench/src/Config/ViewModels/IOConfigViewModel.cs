@@ -22,7 +22,6 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
-using GalriTra.Module.Base.View;
 
 namespace GalriTra.Module.Workbench.Config.ViewModels
 {
@@ -157,9 +156,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
             set
             {
                 DeviceConfigNew.ModbusAddress[1] = value;
-                // Raises ModbusAddress1 rather than its own name, so a binding to ModbusAddress2
-                // is not told of the change.
-                OnPropertyChanged("ModbusAddress1");
+                OnPropertyChanged("ModbusAddress2");
             }
         }
 
@@ -170,7 +167,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
             set
             {
                 DeviceConfigNew.ModbusAddress[2] = value;
-                OnPropertyChanged("ModbusAddress1");
+                OnPropertyChanged("ModbusAddress3");
             }
         }
 
@@ -204,11 +201,11 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                 // literals; a scale read back with any other value keeps the last unit selected.
                 if (DeviceConfigNew.FlowScale == 35.3147f)
                 {
-                    flow2Units = FlowUnitEnum.CFM;
+                    flow2Units = FlowUnitEnum.cubicfeetperhour;
                 }
                 else if (DeviceConfigNew.FlowScale == 1f)
                 {
-                    flow2Units = FlowUnitEnum.SCMH;
+                    flow2Units = FlowUnitEnum.cubicmetersperhour;
                 }
 
                 return flow2Units;
@@ -216,14 +213,14 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
             set
             {
                 SetProperty<FlowUnitEnum>(ref flow2Units, value);
-                if (flow2Units == FlowUnitEnum.CFM)
+                if (flow2Units == FlowUnitEnum.cubicfeetperhour)
                 {
                     DeviceConfigNew.FlowScale = 35.3147f;
                     // Both units use a time scale of 3600, so only FlowScale tells them apart,
                     // e.g. 35.3147 for cubic feet against 1 for cubic metres.
                     DeviceConfigNew.TimeScale = 3600f;
                 }
-                else if (flow2Units == FlowUnitEnum.SCMH)
+                else if (flow2Units == FlowUnitEnum.cubicmetersperhour)
                 {
                     DeviceConfigNew.FlowScale = 1f;
                     DeviceConfigNew.TimeScale = 3600f;
@@ -620,8 +617,8 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                     }
                     else if(gas_comp_total != 1.0f && gas_comp_total!=0f)
                     {
-                        // The dialog is queued on the UI thread and not awaited, so the send below
-                        // may go out before the user answers and before normalisation.
+                        // RunOnUIThread blocks until the dialog is answered, so the rows are
+                        // normalised before the send below.
                         RunOnUIThread(() =>
                         {
                             bool? res = WinMessageBox.Warnning(string.Format(Strings.Txt_Function_Config_IOConfiguration_Modbus_Gas_Normalization_Warning, gas_comp_total));

@@ -1,7 +1,6 @@
 using C1.WPF.Excel;
 using GalriTra.Base.Util.ExcelReport;
 using GalriTra.Base.Windows;
-using GalriTra.Module.Base.Helper;
 using GalriTra.Module.Base.ViewModel;
 using GalriTra.Module.DAL;
 using GalriTra.Module.DAL.Enum;
@@ -308,7 +307,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
 
         //声参数路径长度标定
         //路径长度标定方法
-        private PathLenthCalibrationEnum pathLenthCalibration = PathLenthCalibrationEnum.CalibrationWaySOS;
+        private PathLenthCalibrationEnum pathLenthCalibration = PathLenthCalibrationEnum.SOSCalibration;
         //标定气体
         private SOSCompositionModel SOSComposition = new SOSCompositionModel
         {
@@ -562,7 +561,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                 SetProperty(ref temperaTure, value);
                 // The theoretical sound speed follows temperature and pressure only when
                 // calibrating by sound speed.
-                if (PathLenthCalibration == PathLenthCalibrationEnum.CalibrationWaySOS)
+                if (PathLenthCalibration == PathLenthCalibrationEnum.SOSCalibration)
                 {
                     TheoreticalSOS = GetSOS();
                 }
@@ -578,7 +577,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
             set
             {
                 SetProperty(ref pressure, value);
-                if (PathLenthCalibration == PathLenthCalibrationEnum.CalibrationWaySOS)
+                if (PathLenthCalibration == PathLenthCalibrationEnum.SOSCalibration)
                 {
                     TheoreticalSOS = GetSOS();
                 }
@@ -1749,27 +1748,38 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
         /// </summary>
         private void DeviceModelChange()
         {
-            // The path count is the part of the model's enum name after the first underscore.
-            DeviceConfigNew.PathCount = Convert.ToInt16(DeviceConfigNew.DeviceModel.ToString().Split('_')[1]);
+            var modelParts = DeviceConfigNew.DeviceModel.ToString().Split('_');
+            var paths = DataFactory.GetPathModels(DeviceConfigNew.DeviceModel).ToList();
+            // The path count is the part of the model's enum name after the first underscore; the
+            // plain TUS names none and has one path per row of its design geometry.
+            int pathCount = modelParts.Length > 1 ? Convert.ToInt16(modelParts[1]) : paths.Count;
+            // The design geometry of each path comes from the program database
+            // (tb_device_configuration). A model without a row for every path is refused, and the
+            // editor keeps the meter's model and paths.
+            if (pathCount == 0 || paths.Count < pathCount)
+            {
+                WinMessageBox.Warnning($"No design path data for {DeviceConfigNew.DeviceModel} in the program database; the model is left unchanged.", WinMessageBoxButtons.OK);
+                DeviceConfigNew.DeviceModel = DeviceConfig.DeviceModel;
+                OnPropertyChanged("DeviceConfigNew");
+                return;
+            }
+            DeviceConfigNew.PathCount = pathCount;
             DeviceConfigNew.Area = Convert.ToSingle(EnumHelper.GetEnumMyDescription<DeviceModelEnum>(DeviceConfigNew.DeviceModel).Split(',')[3]);
             DeviceConfigNew.Diameter = Convert.ToSingle(EnumHelper.GetEnumMyDescription<DeviceModelEnum>(DeviceConfigNew.DeviceModel).Split(',')[2]);
             DeviceConfigNew.DesignDiameter = DeviceConfigNew.Diameter;
             DeviceConfigNew.CTE = 0.000014f;
-            // MinFlow is computed from the CutoffFlow value in effect before the reset to 0.33 on
-            // the next line.
-            DeviceConfigNew.MinFlow = Convert.ToSingle(CutoffFlow * Convert.ToSingle(EnumHelper.GetEnumMyDescription<DeviceModelEnum>(DeviceConfigNew.DeviceModel).Split(',')[5]));
             CutoffFlow = 0.33f;
+            DeviceConfigNew.MinFlow = Convert.ToSingle(CutoffFlow * Convert.ToSingle(EnumHelper.GetEnumMyDescription<DeviceModelEnum>(DeviceConfigNew.DeviceModel).Split(',')[5]));
             DeviceConfigNew.CPE = 0.00000000013f;
             DeviceConfigNew.FreqScale = Convert.ToSingle(EnumHelper.GetEnumMyDescription<DeviceModelEnum>(DeviceConfigNew.DeviceModel).Split(',')[6]);
-            DeviceConfigNew.MBTempSource = TemperatureSourceEnum.InputTempThisMeter;
-            DeviceConfigNew.ProcessTempSource = TemperatureSourceEnum.InputTempThisMeter;
-            DeviceConfigNew.TemperatureInputSourceUnits = TemperatureUnitEnum.CELSIUS;
+            DeviceConfigNew.MBTempSource = TemperatureSourceEnum.RTD;
+            DeviceConfigNew.ProcessTempSource = TemperatureSourceEnum.RTD;
+            DeviceConfigNew.TemperatureInputSourceUnits = TemperatureUnitEnum.C;
             DeviceConfigNew.RTDCalRefLow = 88.22f;
             DeviceConfigNew.RTDCalRefHigh = 132.8f;
             DeviceConfigNew.RTDCalLow= 88.842f;
             DeviceConfigNew.RTDCalHigh = 133.828f;
             OnPropertyChanged("DeviceConfigNew");
-            var paths = DataFactory.GetPathModels(DeviceConfigNew.DeviceModel).ToList();
             Paths.Clear();
             for (int i = 0; i < paths.Count; i++)
             {
@@ -2092,7 +2102,6 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
             {
                 if (liveData.PathState[i] != 0 || liveData.Events[i] != 0)
                 {
-                    Unsubscribe<LiveDataParameter>(UpdateLiveDataZeroMeter);
                     IsLoading = false;
                     RunOnUIThread(() =>
                     {
@@ -2107,18 +2116,20 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                 var indexs = new List<int>() { i, i + 8 };
                 await DeviceMqttDataFactory.SelectWaveform(DeviceInfo, indexs);
                 // The wait of one live-data interval gives the device time to switch waveforms.
-                // Reads then repeat until a waveform for path i arrives.
+                // Reads then repeat, one interval apart and at most 10 more times, until a
+                // waveform for path i arrives.
                 await Task.Delay(new TimeSpan(GlobalDataParameter.LiveDataInterval * TimeSpan.TicksPerSecond));
                 var waveFormModel = await DeviceMqttDataFactory.ReadWaveform(DeviceInfo);
-                // The loop has no retry limit, so it only ends once the device reports this path.
-                while (waveFormModel.Path != i)
+                for (int reads = 0; waveFormModel.Path != i && reads < 10; reads++)
                 {
+                    await Task.Delay(new TimeSpan(GlobalDataParameter.LiveDataInterval * TimeSpan.TicksPerSecond));
                     waveFormModel = await DeviceMqttDataFactory.ReadWaveform(DeviceInfo);
                 }
                 waveFormModel.UpdateData(DeviceConfig.Thresh1[i]);
                 // At least five peaks are needed in each direction, because indices 0 to 4 are
-                // read. Otherwise the path keeps its thresholds.
-                if (waveFormModel.UpPeakPercentitems.Count >= 5 && waveFormModel.DownPeakPercentitems.Count >= 5)
+                // read. Otherwise, or when the device never reported this path, the path keeps
+                // its thresholds.
+                if (waveFormModel.Path == i && waveFormModel.UpPeakPercentitems.Count >= 5 && waveFormModel.DownPeakPercentitems.Count >= 5)
                 {
                     float thresholdDifferenceRatioDecimal = ThresholdDifferenceRatio / 100;
                     // Each threshold lies between two peak percentages, ThresholdDifferenceRatio
@@ -2567,8 +2578,8 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
         {
             // AGA10 is fed °C and absolute kPa, matching the 101.325 default pressure. The
             // composition is a fixed air mix.
-            SOSComposition.TfTemperatureUnit = TemperatureUnitEnum.CELSIUS;
-            SOSComposition.PfPressureUnit = PressureUnitEnum.KilopascalA;
+            SOSComposition.TfTemperatureUnit = TemperatureUnitEnum.C;
+            SOSComposition.PfPressureUnit = PressureUnitEnum.kPa;
             SOSComposition.Tf = this.TemperaTure;
             SOSComposition.Pf = this.Pressure;
             return (float)AGA10Helper.AGA10Execute(SOSComposition).DSOS;

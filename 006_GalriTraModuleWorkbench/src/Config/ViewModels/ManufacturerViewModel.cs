@@ -153,16 +153,16 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                         // DeviceTime, so the device clock is also set. The password is stored only
                         // in DeviceInfo and persisted through NodeFactory; it is not sent as
                         // config.
-                        ResultParameter result = DeviceHttpDataFactory.CloudDeviceInitialize("01621030001001");
+                        ResultParameter result = DeviceHttpDataFactory.CloudDeviceInitialize(SN);
                         if (result.ResultBool)
                         {
                             DeviceCloudInitialModel deviceCloudInitialModel = result.ResultObject as DeviceCloudInitialModel;
                             this.props = new List<string> { nameof(DeviceConfigModel.IV), nameof(DeviceConfigModel.CloudDomainName), nameof(DeviceConfigModel.CloudPort), nameof(DeviceConfigModel.CloudUserName), nameof(DeviceConfigModel.CloudPubTopic), nameof(DeviceConfigModel.DeviceTime) };
                             this.DeviceConfigNew.IV = deviceCloudInitialModel.iv;
-                            this.DeviceConfigNew.CloudDomainName = "telemetry-test.example";
-                            this.DeviceConfigNew.CloudPort = 1883;
+                            this.DeviceConfigNew.CloudDomainName = GlobalDataParameter.MqttDomain;
+                            this.DeviceConfigNew.CloudPort = GlobalDataParameter.MqttPort;
                             this.DeviceConfigNew.CloudUserName = deviceCloudInitialModel.mqttAccount;
-                            this.DeviceConfigNew.CloudPubTopic = "Dolphin/PushData";
+                            this.DeviceConfigNew.CloudPubTopic = GlobalDataParameter.MqttPortTopic;
                             this.DeviceInfo.CloudPassword = deviceCloudInitialModel.customerPassword;
                             NodeFactory.UpdateDevice(this.DeviceInfo);
                             this.Save();
@@ -195,17 +195,18 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                     CanExecuteCallback = (obj) => true,
                     ExecuteCallback = (obj) =>
                     {
-                        // Same steps as CreateAndInitializeCommand, but keyed by this meter's SN.
+                        // Same steps as CreateAndInitializeCommand, for a meter the cloud already
+                        // holds: a dynamic password is fetched instead of creating the device.
                         ResultParameter result =  DeviceHttpDataFactory.CloudGetDynamicPassword(SN);
                         if (result.ResultBool)
                         {
                             DeviceCloudInitialModel deviceCloudInitialModel = result.ResultObject as DeviceCloudInitialModel;
                             this.props = new List<string> { nameof(DeviceConfigModel.IV), nameof(DeviceConfigModel.CloudDomainName), nameof(DeviceConfigModel.CloudPort), nameof(DeviceConfigModel.CloudUserName), nameof(DeviceConfigModel.CloudPubTopic), nameof(DeviceConfigModel.DeviceTime) };
                             this.DeviceConfigNew.IV = deviceCloudInitialModel.iv;
-                            this.DeviceConfigNew.CloudDomainName = "telemetry-test.example";
-                            this.DeviceConfigNew.CloudPort = 1883;
+                            this.DeviceConfigNew.CloudDomainName = GlobalDataParameter.MqttDomain;
+                            this.DeviceConfigNew.CloudPort = GlobalDataParameter.MqttPort;
                             this.DeviceConfigNew.CloudUserName = deviceCloudInitialModel.mqttAccount;
-                            this.DeviceConfigNew.CloudPubTopic = "Dolphin/PushData";
+                            this.DeviceConfigNew.CloudPubTopic = GlobalDataParameter.MqttPortTopic;
                             this.DeviceInfo.CloudPassword = deviceCloudInitialModel.customerPassword;
                             NodeFactory.UpdateDevice(this.DeviceInfo);
                             this.Save();
@@ -275,7 +276,15 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                     CanExecuteCallback = (obj) => true,
                     ExecuteCallback = (obj) =>
                     {
-                        string password = DeviceHttpDataFactory.CloudGetDynamicPassword("00000001").ResultString;
+                        ResultParameter result = DeviceHttpDataFactory.CloudGetDynamicPassword(SN);
+                        if (result.ResultBool)
+                        {
+                            WinMessageBox.Info(result.ResultString, WinMessageBoxButtons.OK);
+                        }
+                        else
+                        {
+                            WinMessageBox.Warnning(GalriTra.Resource.Strings.Txt_dlg_CloudData_warnning, WinMessageBoxButtons.OKCancel);
+                        }
                     }
 
                 };
@@ -304,7 +313,6 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                     CanExecuteCallback = (obj) => true,
                     ExecuteCallback = (obj) =>
                     {
-                        string key = "<api-key>";
                         DateTime beginTime = DateTime.Now.AddYears(-15);
                         DateTime endTime = DateTime.Now.AddDays(3);
                     }
@@ -397,13 +405,13 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
         }
         /// <summary>
         /// Rebuilds props from scratch on every call. The result is always false, with props empty,
-        /// when there is no device config, the device is Established, or Isplay is set.
+        /// when there is no device config, the device is offline, or Isplay is set.
         /// </summary>
         public override bool VerifyIsChanged()
         {
             bool result = false;
             props.Clear();
-            if (DeviceConfig.IsNull() || this.DeviceInfo.State == StateEnum.Established || DeviceInfo.Isplay == true)
+            if (DeviceConfig.IsNull() || this.DeviceInfo.State == StateEnum.Offline || DeviceInfo.Isplay == true)
             {
                 return result;
             }
@@ -454,14 +462,14 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
 
         /// <summary>
         /// Runs on every save path, including the early returns, because the finally block clears
-        /// IsLoading. Nothing is sent while the device state is Established.
+        /// IsLoading. Nothing is sent while the device is offline.
         /// </summary>
         protected override async Task SaveConfig()
         {
             this.IsLoading = true;
             try
             {
-                if (DeviceInfo.State == StateEnum.Established)
+                if (DeviceInfo.State == StateEnum.Offline)
                 {
                     return;
                 }
@@ -570,7 +578,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                 // The contract resolver limits serialization to the names in props, so the device
                 // receives only the changed fields.
                 JsonSerializerSettings jsetting = new JsonSerializerSettings();
-                jsetting.ContractResolver = new JsonHelper.LimitPropsContractResolver(props);
+                jsetting.ContractResolver = new GalriTra.Util.JsonHelper.LimitPropsContractResolver(props);
                 JObject data = JObject.Parse(
                  JsonConvert.SerializeObject(DeviceConfigNew,
                      Newtonsoft.Json.Formatting.None, jsetting));

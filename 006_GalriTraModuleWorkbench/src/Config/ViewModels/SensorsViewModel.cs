@@ -1,13 +1,10 @@
 using GalriTra.Base.Windows;
 using GalriTra.Module.Base.ViewModel;
 using GalriTra.Module.DAL;
-using GalriTra.Module.DAL.Converter;
 using GalriTra.Module.DAL.Enum;
 using GalriTra.Module.DAL.Factory;
 using GalriTra.Module.DAL.Model;
 using GalriTra.Util.Extension;
-using Prism.Commands;
-using Prism.Mef.Modularity;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -49,7 +46,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
         /// Time units use fixed resource strings instead of enum descriptions. An enum member added
         /// without a case here gets an empty label.
         /// </summary>
-        public Dictionary<TimeUnitEnum, String> TimeUnitItems { get { var unitItems = new Dictionary<TimeUnitEnum, String>(); foreach (var m in Enum.GetValues(typeof(TimeUnitEnum))) { var mm = ""; switch ((TimeUnitEnum)m) { case TimeUnitEnum.Seconds: mm = Resource.Strings.Txt_Function_Config_chooseUnit_TimeUnit_items_seconds; break; case TimeUnitEnum.Minutes: mm = Resource.Strings.Txt_Function_Config_chooseUnit_TimeUnit_items_minutes; break; case TimeUnitEnum.Hours: mm = Resource.Strings.Txt_Function_Config_chooseUnit_TimeUnit_items_hours; break; case TimeUnitEnum.Days: mm = Resource.Strings.Txt_Function_Config_chooseUnit_TimeUnit_items_days; break; } unitItems.Add((TimeUnitEnum)m, mm); } return unitItems; } }
+        public Dictionary<TimeUnitEnum, String> TimeUnitItems { get { var unitItems = new Dictionary<TimeUnitEnum, String>(); foreach (var m in Enum.GetValues(typeof(TimeUnitEnum))) { var mm = ""; switch ((TimeUnitEnum)m) { case TimeUnitEnum.seconds: mm = Resource.Strings.Txt_Function_Config_chooseUnit_TimeUnit_items_seconds; break; case TimeUnitEnum.minutes: mm = Resource.Strings.Txt_Function_Config_chooseUnit_TimeUnit_items_minutes; break; case TimeUnitEnum.hours: mm = Resource.Strings.Txt_Function_Config_chooseUnit_TimeUnit_items_hours; break; case TimeUnitEnum.days: mm = Resource.Strings.Txt_Function_Config_chooseUnit_TimeUnit_items_days; break; } unitItems.Add((TimeUnitEnum)m, mm); } return unitItems; } }
         public Dictionary<PressureUnitEnum, String> PressureUnitItems { get { var unitItems = new Dictionary<PressureUnitEnum, String>(); foreach (var m in Enum.GetValues(typeof(PressureUnitEnum))) { unitItems.Add((PressureUnitEnum)m, EnumHelper.GetEnumDescription((PressureUnitEnum)m)); } return unitItems; } }
         public Dictionary<DensityUnitEnum, String> DensityUnitItems { get { var unitItems = new Dictionary<DensityUnitEnum, String>(); foreach (var m in Enum.GetValues(typeof(DensityUnitEnum))) { unitItems.Add((DensityUnitEnum)m, EnumHelper.GetEnumDescription((DensityUnitEnum)m)); } return unitItems; } }
         public Dictionary<CalorificValuesUnitEnum, String> CalorificValuesUnitItems { get { var unitItems = new Dictionary<CalorificValuesUnitEnum, String>(); foreach (var m in Enum.GetValues(typeof(CalorificValuesUnitEnum))) { unitItems.Add((CalorificValuesUnitEnum)m, EnumHelper.GetEnumDescription((CalorificValuesUnitEnum)m)); } return unitItems; } }

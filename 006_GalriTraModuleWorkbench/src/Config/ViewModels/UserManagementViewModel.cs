@@ -5,8 +5,6 @@ using GalriTra.Module.DAL.Factory;
 using GalriTra.Module.DAL.Model;
 using GalriTra.Module.Workbench.Config.Windows;
 using GalriTra.Resource;
-using Prism.Commands;
-using Prism.Mef.Modularity;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -55,18 +53,18 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
         /// Enabled only when logged in and at least one row is checked. The row list is copied
         /// before deletion because DeleteUser removes items from UserItems.
         /// </summary>
-        public ICommand ClearMultipleCommand { get { return new GalriTra.Util.GenericCommand { CanExecuteCallback = (obj) => DeviceInfo.State == Module.DAL.Enum.StateEnum.Logined && UserItems.Where(i => i.IsChecked).Count() > 0, ExecuteCallback = (obj) => { var result = WinMessageBox.Warnning(Resource.Strings.Txt_Function_Config_UserManagement_Warning_Delete, WinMessageBoxButtons.OK); if (result == true) { var deleteItems = new List<UserModel>(); foreach (var m in UserItems) { if (m.IsChecked) { deleteItems.Add(m); } } DeleteUser(deleteItems); } } }; } }
-        public ICommand ClearOneCommand { get { return new GalriTra.Util.GenericCommand { CanExecuteCallback = (obj) => DeviceInfo.State == Module.DAL.Enum.StateEnum.Logined, ExecuteCallback = (obj) => { var result = WinMessageBox.Warnning(Resource.Strings.Txt_Function_Config_UserManagement_Warning_Delete, WinMessageBoxButtons.OK); if (result == true) { if (obj is UserModel) { var deleteItems = new List<UserModel>(); var deleteItem = obj as UserModel; deleteItems.Add(deleteItem); DeleteUser(deleteItems); } } } }; } }
+        public ICommand ClearMultipleCommand { get { return new GalriTra.Util.GenericCommand { CanExecuteCallback = (obj) => DeviceInfo.State == Module.DAL.Enum.StateEnum.Online && UserItems.Where(i => i.IsChecked).Count() > 0, ExecuteCallback = (obj) => { var result = WinMessageBox.Warnning(Resource.Strings.Txt_Function_Config_UserManagement_Warning_Delete, WinMessageBoxButtons.OK); if (result == true) { var deleteItems = new List<UserModel>(); foreach (var m in UserItems) { if (m.IsChecked) { deleteItems.Add(m); } } DeleteUser(deleteItems); } } }; } }
+        public ICommand ClearOneCommand { get { return new GalriTra.Util.GenericCommand { CanExecuteCallback = (obj) => DeviceInfo.State == Module.DAL.Enum.StateEnum.Online, ExecuteCallback = (obj) => { var result = WinMessageBox.Warnning(Resource.Strings.Txt_Function_Config_UserManagement_Warning_Delete, WinMessageBoxButtons.OK); if (result == true) { if (obj is UserModel) { var deleteItems = new List<UserModel>(); var deleteItem = obj as UserModel; deleteItems.Add(deleteItem); DeleteUser(deleteItems); } } } }; } }
         /// <summary>
         /// User names are compared exactly. A name already in the loaded list is rejected here
         /// before the device is asked.
         /// </summary>
-        public ICommand AddUserCommand { get { return new GalriTra.Util.GenericCommand { CanExecuteCallback = (obj) => DeviceInfo.State == Module.DAL.Enum.StateEnum.Logined, ExecuteCallback = (obj) => { var dialog = new WinAddUser(WindowType.Add); var result = dialog.ShowDialog(); if (result == true) { if (UserItems.Where(item => item.User == dialog.ReturnValue.User).Count() > 0) { WinMessageBox.Warnning(Resource.Strings.Txt_Function_Config_UserManagement_Warning_RepeatUser, WinMessageBoxButtons.OK); } else AddUser(dialog.ReturnValue); } } }; } }
+        public ICommand AddUserCommand { get { return new GalriTra.Util.GenericCommand { CanExecuteCallback = (obj) => DeviceInfo.State == Module.DAL.Enum.StateEnum.Online, ExecuteCallback = (obj) => { var dialog = new WinAddUser(WindowType.Add); var result = dialog.ShowDialog(); if (result == true) { if (UserItems.Where(item => item.User == dialog.ReturnValue.User).Count() > 0) { WinMessageBox.Warnning(Resource.Strings.Txt_Function_Config_UserManagement_Warning_RepeatUser, WinMessageBoxButtons.OK); } else AddUser(dialog.ReturnValue); } } }; } }
         /// <summary>
-        /// Superadmin accounts never get this command, and a non-UserModel parameter also disables
+        /// Manufacturer accounts never get this command, and a non-UserModel parameter also disables
         /// it.
         /// </summary>
-        public ICommand ChangePasswordCommand { get { return new GalriTra.Util.GenericCommand { CanExecuteCallback = (obj) => DeviceInfo.State == Module.DAL.Enum.StateEnum.Logined && (obj is UserModel && ((UserModel)(obj)).Identification != Module.DAL.Enum.IdentificationEnum.Superadmin), ExecuteCallback = (obj) => { var userModel = obj as UserModel; var dialog = new WinAddUser(WindowType.Modification, userModel); var result = dialog.ShowDialog(); if (result == true) { ChangeUserPassword(dialog.ReturnValue); } } }; } }
+        public ICommand ChangePasswordCommand { get { return new GalriTra.Util.GenericCommand { CanExecuteCallback = (obj) => DeviceInfo.State == Module.DAL.Enum.StateEnum.Online && (obj is UserModel && ((UserModel)(obj)).Identification != Module.DAL.Enum.IdentificationEnum.Manufacturer), ExecuteCallback = (obj) => { var userModel = obj as UserModel; var dialog = new WinAddUser(WindowType.Modification, userModel); var result = dialog.ShowDialog(); if (result == true) { ChangeUserPassword(dialog.ReturnValue); } } }; } }
 
         private void SetAllIsChecked(bool isChecked)
         {

@@ -56,9 +56,8 @@ namespace GalriTra.Module.Workbench.Config.Views
             if (this.MeterMask.Children.Count > 0)
                 return;
 
-            var DLLName = "GalriTra.Module.DAL";
             var typeNamespace = "GalriTra.Module.DAL.Enum.Mask";
-            Assembly asm = Assembly.Load(DLLName);
+            Assembly asm = typeof(GalriTra.Module.DAL.Enum.Mask.MeterMaskEnum).Assembly;
             // Each enum type in this namespace is one mask group; its description must equal both
             // a property name on DeviceConfigNew and the x:Name of a WrapPanel, or its checkboxes
             // bind to nothing or are never shown.

@@ -1,5 +1,4 @@
 using GalriTra.Module.Workbench.Config.ViewModels;
-using GalriTra.Module.Workbench.ViewModels;
 using System.ComponentModel.Composition;
 using System.Windows;
 using System.Windows.Controls;

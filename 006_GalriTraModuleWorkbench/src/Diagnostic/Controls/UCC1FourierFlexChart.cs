@@ -83,7 +83,7 @@ namespace GalriTra.Module.Workbench.Diagnostic.Controls
         /// 图像缩放模式
         /// </summary>
         public static readonly DependencyProperty ChartZoomProperty = DependencyProperty.Register(
-            "ChartZoom", typeof(GalriTra.Module.DAL.Enum.ChartZoomEnum), typeof(UCC1FourierFlexChart), new PropertyMetadata(GalriTra.Module.DAL.Enum.ChartZoomEnum.Xy)
+            "ChartZoom", typeof(GalriTra.Module.DAL.Enum.ChartZoomEnum), typeof(UCC1FourierFlexChart), new PropertyMetadata(GalriTra.Module.DAL.Enum.ChartZoomEnum.XY)
         );
         public GalriTra.Module.DAL.Enum.ChartZoomEnum ChartZoom
         {
@@ -224,7 +224,7 @@ namespace GalriTra.Module.Workbench.Diagnostic.Controls
                     p0 = new Point(flexChart.PlotRect.X, flexChart.PlotRect.Y - sy);
                     p1 = new Point(flexChart.PlotRect.BottomRight.X, flexChart.PlotRect.BottomRight.Y + sy);
                 }
-                else if (ChartZoom == GalriTra.Module.DAL.Enum.ChartZoomEnum.Xy)
+                else if (ChartZoom == GalriTra.Module.DAL.Enum.ChartZoomEnum.XY)
                 {
                     //  缩小XY轴
                     p0 = new Point(flexChart.PlotRect.X - sx, flexChart.PlotRect.Y - sy);
@@ -246,7 +246,7 @@ namespace GalriTra.Module.Workbench.Diagnostic.Controls
                     p0 = new Point(flexChart.PlotRect.X, flexChart.PlotRect.Y + sy);
                     p1 = new Point(flexChart.PlotRect.BottomRight.X, flexChart.PlotRect.BottomRight.Y - sy);
                 }
-                else if (ChartZoom == GalriTra.Module.DAL.Enum.ChartZoomEnum.Xy)
+                else if (ChartZoom == GalriTra.Module.DAL.Enum.ChartZoomEnum.XY)
                 {
                     //  放大XY轴
                     p0 = new Point(flexChart.PlotRect.X + sx, flexChart.PlotRect.Y + sy);
@@ -397,7 +397,7 @@ namespace GalriTra.Module.Workbench.Diagnostic.Controls
         /// 图像缩放模式
         /// </summary>
         public static readonly DependencyProperty ChartZoomProperty = DependencyProperty.Register(
-            "ChartZoom", typeof(GalriTra.Module.DAL.Enum.ChartZoomEnum), typeof(UCC1FlexChart), new PropertyMetadata(GalriTra.Module.DAL.Enum.ChartZoomEnum.Xy)
+            "ChartZoom", typeof(GalriTra.Module.DAL.Enum.ChartZoomEnum), typeof(UCC1FlexChart), new PropertyMetadata(GalriTra.Module.DAL.Enum.ChartZoomEnum.XY)
         );
         public GalriTra.Module.DAL.Enum.ChartZoomEnum ChartZoom
         {
@@ -534,7 +534,7 @@ namespace GalriTra.Module.Workbench.Diagnostic.Controls
                     p0 = new Point(flexChart.PlotRect.X, flexChart.PlotRect.Y - sy);
                     p1 = new Point(flexChart.PlotRect.BottomRight.X, flexChart.PlotRect.BottomRight.Y + sy);
                 }
-                else if (ChartZoom == GalriTra.Module.DAL.Enum.ChartZoomEnum.Xy)
+                else if (ChartZoom == GalriTra.Module.DAL.Enum.ChartZoomEnum.XY)
                 {
                     //  缩小XY轴
                     p0 = new Point(flexChart.PlotRect.X - sx, flexChart.PlotRect.Y - sy);
@@ -556,7 +556,7 @@ namespace GalriTra.Module.Workbench.Diagnostic.Controls
                     p0 = new Point(flexChart.PlotRect.X, flexChart.PlotRect.Y + sy);
                     p1 = new Point(flexChart.PlotRect.BottomRight.X, flexChart.PlotRect.BottomRight.Y - sy);
                 }
-                else if (ChartZoom == GalriTra.Module.DAL.Enum.ChartZoomEnum.Xy)
+                else if (ChartZoom == GalriTra.Module.DAL.Enum.ChartZoomEnum.XY)
                 {
                     //  放大XY轴
                     p0 = new Point(flexChart.PlotRect.X + sx, flexChart.PlotRect.Y + sy);

@@ -20,15 +20,15 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
             // decimals, e.g. 10 m/s to ft/s gives 32.808.
             float retV = velocity;
 
-            if (new_unit == VelosityUnitEnum.FtPerSecond) // ft/s
+            if (new_unit == VelosityUnitEnum.fPers) // ft/s
             {
                 retV = 3.2808f * velocity;
             }
-            else if (new_unit == VelosityUnitEnum.InPerSecond) // in/s
+            else if (new_unit == VelosityUnitEnum.inPers) // in/s
             {
                 retV = 39.37f * velocity;
             }
-            else if (new_unit == VelosityUnitEnum.MPerSecond) // m/s
+            else if (new_unit == VelosityUnitEnum.mPers) // m/s
             {
                 retV = velocity;
             }
@@ -41,15 +41,15 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
         public static double VelocityUnitConversion(double velocity, VelosityUnitEnum new_unit)
         {
             double retV = velocity;
-            if (new_unit == VelosityUnitEnum.FtPerSecond) // ft/s
+            if (new_unit == VelosityUnitEnum.fPers) // ft/s
             {
                 retV = 3.2808001041412354 * velocity;
             }
-            else if (new_unit == VelosityUnitEnum.InPerSecond) // in/s
+            else if (new_unit == VelosityUnitEnum.inPers) // in/s
             {
                 retV = 39.369998931884766 * velocity;
             }
-            else if (new_unit == VelosityUnitEnum.MPerSecond) // m/s
+            else if (new_unit == VelosityUnitEnum.mPers) // m/s
             {
                 retV = velocity;
             }
@@ -65,11 +65,11 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
         {
             float retV = volume;
             // Input is in cubic metres; e.g. 2 m³ gives 70.6294 ft³.
-            if (new_unit == VolumeUnitEnum.M3) // m³
+            if (new_unit == VolumeUnitEnum.cubicmeter) // m³
             {
                 retV = volume;
             }
-            else if (new_unit == VolumeUnitEnum.Ft3) // ft³
+            else if (new_unit == VolumeUnitEnum.cubicfeet) // ft³
             {
                 retV = 35.314724f * volume;
             }
@@ -78,11 +78,11 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
         public static double VolumeUnitConversion(double volume, VolumeUnitEnum new_unit)
         {
             double retV = volume;
-            if (new_unit == VolumeUnitEnum.M3) // m³
+            if (new_unit == VolumeUnitEnum.cubicmeter) // m³
             {
                 retV = volume;
             }
-            else if (new_unit == VolumeUnitEnum.Ft3) // ft³
+            else if (new_unit == VolumeUnitEnum.cubicfeet) // ft³
             {
                 retV = 35.314723968505859 * volume;
             }
@@ -99,17 +99,17 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
             // Input is Celsius; results are rounded to 2 decimals, e.g. 100 °C gives 212 °F and
             // 373.15 K.
             float retV = temperature;
-            if (new_unit == TemperatureUnitEnum.Fahrenheit) // 华氏
+            if (new_unit == TemperatureUnitEnum.F) // 华氏
             {
                 // Multiplying before dividing by 5f keeps the arithmetic in float; e.g. 37 gives
                 // 98.6.
                 retV = temperature * 9 / 5f + 32;
             }
-            else if (new_unit == TemperatureUnitEnum.Celsius) // 摄氏
+            else if (new_unit == TemperatureUnitEnum.C) // 摄氏
             {
                 retV = temperature;
             }
-            else if (new_unit == TemperatureUnitEnum.Kelvin) // 开尔文
+            else if (new_unit == TemperatureUnitEnum.K) // 开尔文
             {
                 retV = temperature + 273.15f;
             }
@@ -121,15 +121,15 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
         public static double TemperatureUnitConversion(double temperature, TemperatureUnitEnum new_unit)
         {
             double retV = temperature;
-            if (new_unit == TemperatureUnitEnum.Fahrenheit) // 华氏
+            if (new_unit == TemperatureUnitEnum.F) // 华氏
             {
                 retV = temperature * 9 / 5.0f + 32;
             }
-            else if (new_unit == TemperatureUnitEnum.Celsius) // 摄氏
+            else if (new_unit == TemperatureUnitEnum.C) // 摄氏
             {
                 retV = temperature;
             }
-            else if (new_unit == TemperatureUnitEnum.Kelvin) // 开尔文
+            else if (new_unit == TemperatureUnitEnum.K) // 开尔文
             {
                 retV = temperature + 273.14999389648438f;
             }
@@ -145,19 +145,19 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
         {
             // Input is in kPa; e.g. 100 kPa gives 14.5 psi, 1.0197 kg/cm², 1 bar or 100000 Pa.
             float retV = Pressure;
-            if (new_unit == PressureUnitEnum.Psi) //磅/英寸²
+            if (new_unit == PressureUnitEnum.psig) //磅/英寸²
             {
                 retV = 0.145f * Pressure;
             }
-            else if (new_unit == PressureUnitEnum.Kgycm2) // kg/厘米²
+            else if (new_unit == PressureUnitEnum.kgfPercm2) // kg/厘米²
             {
                 retV = 0.0101972f * Pressure;
             }
-            else if (new_unit == PressureUnitEnum.Bar) // 巴
+            else if (new_unit == PressureUnitEnum.bar) // 巴
             {
                 retV = 0.01f * Pressure;
             }
-            else if (new_unit == PressureUnitEnum.KPa) // 千帕
+            else if (new_unit == PressureUnitEnum.kPa) // 千帕
             {
                 retV = Pressure;
             }
@@ -173,19 +173,19 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
         public static double PressureUnitConversion(double Pressure, PressureUnitEnum new_unit)
         {
             double retV = Pressure;
-            if (new_unit == PressureUnitEnum.Psi) //磅/英寸²
+            if (new_unit == PressureUnitEnum.psig) //磅/英寸²
             {
                 retV = 0.14499999582767487 * Pressure;
             }
-            else if (new_unit == PressureUnitEnum.Kgycm2) // kg/厘米²
+            else if (new_unit == PressureUnitEnum.kgfPercm2) // kg/厘米²
             {
                 retV = 0.010197199881076813 * Pressure;
             }
-            else if (new_unit == PressureUnitEnum.Bar) // 巴
+            else if (new_unit == PressureUnitEnum.bar) // 巴
             {
                 retV = 0.009999999776482582 * Pressure;
             }
-            else if (new_unit == PressureUnitEnum.KPa) // 千帕
+            else if (new_unit == PressureUnitEnum.kPa) // 千帕
             {
                 retV = Pressure;
             }
@@ -203,13 +203,13 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
         /// <returns></returns>
         public static float FlowUnitConversion(float flow, FlowUnitEnum new_unit)
         {
-            // Input is in m³/min; e.g. 2 gives 70.6294 ft³/min.
+            // Input is in m³/h; e.g. 2 gives 70.6294 ft³/h.
             float retV = flow;
-            if (new_unit == FlowUnitEnum.Ft3PerMinute)
+            if (new_unit == FlowUnitEnum.cubicfeetperhour)
             {
                 retV = 35.3147f * flow;
             }
-            else if (new_unit == FlowUnitEnum.M3PerMinute)
+            else if (new_unit == FlowUnitEnum.cubicmetersperhour)
             {
                 retV = flow;
             }
@@ -225,19 +225,19 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
         {
             // Input is in metres; e.g. 1.5 m gives 1500, 4.9213 ft or 59.0551 in.
             float retV = length;
-            if (new_unit == LengthUnitEnum.Before1000MToMm)
+            if (new_unit == LengthUnitEnum.millimeter)
             {
                 retV = 1000 * length;
             }
-            else if (new_unit == LengthUnitEnum.Ft)
+            else if (new_unit == LengthUnitEnum.foot)
             {
                 retV = 3.28084f * length;
             }
-            else if (new_unit == LengthUnitEnum.In)
+            else if (new_unit == LengthUnitEnum.inch)
             {
                 retV = 39.37008f * length;
             }
-            else if (new_unit == LengthUnitEnum.M)
+            else if (new_unit == LengthUnitEnum.meter)
             {
                 retV = length;
             }

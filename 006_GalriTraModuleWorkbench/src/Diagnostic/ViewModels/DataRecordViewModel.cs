@@ -329,7 +329,7 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
 
         /// <summary>
         /// Property names hidden from the alphabetical Excel export unless the device
-        /// identification is H_Inner. Entries must match C# property names, not JSON names, because
+        /// identification is Manufacturer. Entries must match C# property names, not JSON names, because
         /// they are compared with PropertyInfo.Name.
         /// </summary>
         private List<string> maskproperties = new List<string> {
@@ -717,7 +717,7 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
                         XLStyle style = new XLStyle(book);
                         DateTimeFormatInfo dt = CultureInfo.CurrentCulture.DateTimeFormat;
                         style.Format = XLStyle.FormatDotNetToXL(dt.ShortDatePattern + " " + dt.ShortTimePattern);
-                        sheet[i + 1, 1].Style = style;
+                        sheet[i, 1].Style = style;
                         LoadString = $"{(i / (recordModel.RecordCount * 1.00)):P1}";
                     }
                 });
@@ -801,9 +801,9 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
                     foreach (var p in properties)
                     {
                         // Properties listed in maskproperties are dropped from the sheet unless
-                        // the device identification is H_Inner. The same test is repeated in the
+                        // the device identification is Manufacturer. The same test is repeated in the
                         // row loop so that header and data columns stay aligned.
-                        if (DeviceInfo.Identification != IdentificationEnum.H_Inner && maskproperties.Contains(p.Name))
+                        if (DeviceInfo.Identification != IdentificationEnum.Manufacturer && maskproperties.Contains(p.Name))
                         {
                             continue;
                         }
@@ -857,7 +857,7 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
                         sheet[i, index++].Value = liveData.Time.ToString("G");
                         foreach (var p in properties)
                         {
-                            if (DeviceInfo.Identification != IdentificationEnum.H_Inner && maskproperties.Contains(p.Name))
+                            if (DeviceInfo.Identification != IdentificationEnum.Manufacturer && maskproperties.Contains(p.Name))
                             {
                                 continue;
                             }
@@ -890,7 +890,7 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
                         var style = new XLStyle(book);
                         DateTimeFormatInfo dt = CultureInfo.CurrentCulture.DateTimeFormat;
                         style.Format = XLStyle.FormatDotNetToXL(dt.ShortDatePattern + " " + dt.ShortTimePattern);
-                        sheet[i + 1, 1].Style = style;
+                        sheet[i, 1].Style = style;
                         // Progress is shown as a percentage with one decimal. For example, row 5
                         // of 200 gives 0.025 and shows "2.5%". The multiplication by 1.00 forces
                         // floating-point division.

@@ -1,10 +1,9 @@
 using C1.WPF.Docking;
 using GalriTra.Base.Windows;
-using GalriTra.Module.Base.Events;
 using GalriTra.Module.Base.ViewModel;
-using GalriTra.Module.DAL.Communication;
-using GalriTra.Module.DAL.DataCommunication;
 using GalriTra.Module.DAL.PublicParameter;
+using GalriTra.Module.Workbench.Chart.Models;
+using GalriTra.Module.Workbench.Chart.Views;
 using GalriTra.Resource;
 using GalriTra.Util;
 using GalriTra.Util.DragDrop;
@@ -285,9 +284,9 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
             var x = new C1DockTabControl();
             x.CanUserFloat = false;
             var tab = new C1DockTabItem();
-            // Charts of type UnKnown have no view model bound, so the view keeps whatever
+            // Charts of type None have no view model bound, so the view keeps whatever
             // DataContext it inherits.
-            if (itemModel.ChartType != DAL.Enum.ChartType.UnKnown)
+            if (itemModel.ChartType != ChartsEnum.None)
             {
                 tab.DataContext = itemModel.ChartViewModel;
             }
@@ -299,6 +298,35 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
             tab.Tag = itemModel.Tag;
             x.Items.Add(tab);
             c1DockControl.Items.Add(x);
+        }
+
+        /// <summary>
+        /// Offers one chart on the page. Its view model, if any, is set up for this device's
+        /// configuration and the chart type; the view is built again from Tag whenever a pane
+        /// shows it.
+        /// </summary>
+        protected void AddChartItem(string chartName, string chartDisplayName, ChartsEnum chartType, ChartViewModelBase chartViewModel, Type viewType)
+        {
+            if (!chartViewModel.IsNull())
+            {
+                chartViewModel.DeviceConfig = DeviceConfig;
+                chartViewModel.ChartType = chartType;
+            }
+            ChartItems.Add(new DockControlItemModel() { ChartName = chartName, ChartDisplayName = chartDisplayName, ChartType = chartType, ChartViewModel = chartViewModel, Tag = viewType.AssemblyQualifiedName });
+        }
+
+        /// <summary>
+        /// Offers one trend chart per trend type; the type is set after the configuration, because
+        /// the trend builds one series per configured path.
+        /// </summary>
+        protected void AddTrendItems()
+        {
+            foreach (TrendTypeEnum trendType in Enum.GetValues(typeof(TrendTypeEnum)))
+            {
+                var trendChart = new TrendChartViewModel();
+                AddChartItem("Trend" + trendType, Strings.Txt_Function_Diagnostic_LiveData_TrendChart + " " + Strings.GetString(trendType.GetEnumDescription()), ChartsEnum.Trend, trendChart, typeof(UCTrendChart));
+                trendChart.TrendType = trendType;
+            }
         }
 
         private void C1DockTabControl_MouseDoubleClick(object sender, MouseButtonEventArgs e)
@@ -314,9 +342,9 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
             {
                 foreach (var dockTabItem in ChartItems)
                 {
-                    // This applies the same UnKnown rule as OpenChart and also skips entries with
+                    // This applies the same None rule as OpenChart and also skips entries with
                     // no chart view model.
-                    if (dockTabItem.ChartType != DAL.Enum.ChartType.UnKnown && !dockTabItem.ChartViewModel.IsNull())
+                    if (dockTabItem.ChartType != ChartsEnum.None && !dockTabItem.ChartViewModel.IsNull())
                     {
                         dockTabItem.ChartViewModel.UpdateFingerprint(fingerprintParameter.Fingerprint);
                     }

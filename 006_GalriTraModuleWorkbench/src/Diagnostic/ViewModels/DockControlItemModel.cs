@@ -1,6 +1,5 @@
 using GalriTra.Base.ViewModel;
 using GalriTra.Module.Workbench.Chart.Models;
-using GalriTra.Resource.Resources.Images;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -35,7 +34,7 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
         /// <summary>
         /// 图表名称，一个唯一的标识，用于获取具体的图表实例
         /// </summary>
-        public string ChartName { get => chartName; set => SetProperty(ref chartName, value, "Name"); }
+        public string ChartName { get => chartName; set => SetProperty(ref chartName, value); }
 
         /// <summary>
         /// 图表显示名称，用于绑定到UI进行显示

@@ -34,7 +34,7 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
 
 		private bool isSingle = true;
 
-		private ChartZoomEnum chartZoom = ChartZoomEnum.ALL;
+		private ChartZoomEnum chartZoom = ChartZoomEnum.XY;
 
 		private LiveDataModel currentLiveDataModel = new LiveDataModel();
 
@@ -175,7 +175,7 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
 		{
 			get
 			{
-				return (base.DeviceInfo.Identification != IdentificationEnum.F) ? Visibility.Collapsed : Visibility.Visible;
+				return (base.DeviceInfo.Identification != IdentificationEnum.Manufacturer) ? Visibility.Collapsed : Visibility.Visible;
 			}
 		}
 
@@ -262,6 +262,11 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
 							Logger.Instance.Error("WaveForm>>Error", innerException);
 						}
 					}
+					catch (Exception ex)
+					{
+						// An awaited failure arrives unwrapped; it is logged and polling goes on.
+						Logger.Instance.Error("WaveForm>>Error", ex);
+					}
 				}
 			}, TaskCreationOptions.LongRunning);
 		}
@@ -302,7 +307,7 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
 					// thresholds shown, so toggling IsShowThreshold takes effect on the next
 					// waveform.
 					CurrentWaveForm.ClearThreshold();
-					if (base.DeviceInfo.Identification == IdentificationEnum.F)
+					if (base.DeviceInfo.Identification == IdentificationEnum.Manufacturer)
 					{
 						if (IsShowThreshold)
 						{
@@ -345,7 +350,7 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
 						CurrentWaveForm.ClearUpdateCrossingPoint();
 						// Crossing points use the up and down times just copied into
 						// CurrentPathData.
-						if (base.DeviceInfo.Identification == IdentificationEnum.F && IsShowThreshold)
+						if (base.DeviceInfo.Identification == IdentificationEnum.Manufacturer && IsShowThreshold)
 						{
 							CurrentWaveForm.UpdateCrossingPoint(CurrentPathData.TUPus, CurrentPathData.TDOWNus);
 						}

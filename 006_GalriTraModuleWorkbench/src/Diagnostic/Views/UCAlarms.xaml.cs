@@ -1,6 +1,4 @@
-using C1.WPF;
 using GalriTra.Module.Workbench.Diagnostic.ViewModels;
-using GalriTra.Workspace;
 using System.ComponentModel.Composition;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,4 +1,3 @@
-using C1.WPF;
 using GalriTra.Module.Workbench.Diagnostic.ViewModels;
 using GalriTra.Resource;
 using System.ComponentModel.Composition;
@@ -58,12 +57,11 @@ namespace GalriTra.Module.Workbench.Diagnostic.Views
         }
 
         /// <summary>
-        /// Fires on every keystroke and also when the cell text is first filled, passing the grid's
-        /// current item, which may be null or a row other than the edited one.
+        /// Saves the comment once its box loses focus, for the row the box belongs to.
         /// </summary>
-        private void commentTextBox_TextChanged(object sender, TextChangedEventArgs e)
+        private void commentTextBox_LostFocus(object sender, RoutedEventArgs e)
         {
-            object grid = dataGridRecord.CurrentItem;
+            object grid = (sender as TextBox).DataContext;
             ViewModel.ReviseCommentCommand(grid);
         }
 

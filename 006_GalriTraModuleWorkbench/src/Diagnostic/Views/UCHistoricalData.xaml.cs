@@ -1,9 +1,7 @@
-using C1.WPF;
 using C1.WPF.Chart;
 using C1.WPF.Docking;
 using GalriTra.Module.Workbench.Chart.Models;
 using GalriTra.Module.Workbench.Chart.ViewModels;
-using GalriTra.Module.Workbench.Diagnostic.Services;
 using GalriTra.Module.Workbench.Diagnostic.ViewModels;
 using GalriTra.Util.Extension;
 using CommonServiceLocator;

@@ -1,0 +1,143 @@
+using GalriTra.Base.ViewModel;
+using GalriTra.Base.Windows;
+using GalriTra.Module.DAL.Enum;
+using GalriTra.Module.DAL.Factory;
+using GalriTra.Module.DAL.Model;
+using GalriTra.Module.DAL.PublicParameter;
+using GalriTra.Resource;
+using GalriTra.Util;
+using GalriTra.Util.Extension;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.Threading.Tasks;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace GalriTra.Module.Base.ViewModel
+{
+    /// <summary>
+    /// The login dialog for one meter (DeviceInfo, set by the opener): logs in over UDP with a
+    /// user and password, or opens the meter offline with a chosen identification. Either way the
+    /// meter is saved to the device list when new and LoginDeviceParameter is published, on which
+    /// the device tabs open it. Each window gets its own instance.
+    /// </summary>
+    [Export]
+    [PartCreationPolicy(CreationPolicy.NonShared)]
+    public class WinLoginViewModel : RegionViewModel
+    {
+        private DeviceInfoModel deviceInfo;
+        private string user;
+        private IdentificationEnum identification;
+        private bool isLoading;
+
+        /// <summary>
+        /// Asks the window to close: raised once the meter has been opened.
+        /// </summary>
+        public event Action CloseEvent;
+
+        /// <summary>
+        /// The meter to open; an online login needs one found by a scan (its IP, port and Random).
+        /// Setting it takes its user as the default user.
+        /// </summary>
+        public DeviceInfoModel DeviceInfo
+        {
+            get { return deviceInfo; }
+            set
+            {
+                SetProperty(ref deviceInfo, value);
+                User = value?.User;
+            }
+        }
+
+        public string User { get => user; set => SetProperty(ref user, value); }
+
+        /// <summary>
+        /// The identification an offline opening takes.
+        /// </summary>
+        public IdentificationEnum Identification { get => identification; set => SetProperty(ref identification, value); }
+
+        /// <summary>
+        /// True while a login waits for the meter's answer.
+        /// </summary>
+        public bool IsLoading { get => isLoading; set => SetProperty(ref isLoading, value); }
+
+        public Dictionary<IdentificationEnum, string> IdentificationItems
+        {
+            get
+            {
+                Dictionary<IdentificationEnum, string> dic = new Dictionary<IdentificationEnum, string>();
+                foreach (IdentificationEnum itemEnum in System.Enum.GetValues(typeof(IdentificationEnum)))
+                {
+                    dic.Add(itemEnum, Strings.GetString(itemEnum.GetEnumDescription()));
+                }
+                return dic;
+            }
+        }
+
+        /// <summary>
+        /// Logs in with the password of the PasswordBox given as parameter.
+        /// </summary>
+        public ICommand LoginCommand => new GenericCommand()
+        {
+            CanExecuteCallback = obj => !IsLoading && !DeviceInfo.IsNull() && !DeviceInfo.IP.IsNullOrEmpty() && !User.IsNullOrEmpty(),
+            ExecuteCallback = async obj => await Login((obj as PasswordBox)?.Password)
+        };
+
+        public ICommand OfflineCommand => new GenericCommand()
+        {
+            CanExecuteCallback = obj => !IsLoading && !DeviceInfo.IsNull(),
+            ExecuteCallback = obj => OpenOffline()
+        };
+
+        /// <summary>
+        /// Sends the login; the answer arrives on the UDP thread. A refused, failed or unanswered
+        /// login leaves the dialog open with a warning.
+        /// </summary>
+        public async Task Login(string password)
+        {
+            IsLoading = true;
+            DeviceInfo.User = User;
+            DeviceInfo.PassWord = password;
+            DeviceInfo.LoginWay = StateEnum.Online;
+            await DeviceUDPDataFactory.Login(DeviceInfo, AfterLogin);
+        }
+
+        private void AfterLogin(DeviceInfoModel loginDevice)
+        {
+            IsLoading = false;
+            RunOnUIThread(() =>
+            {
+                if (loginDevice.IsNull() || loginDevice.State != StateEnum.Online)
+                {
+                    WinMessageBox.Warnning(Strings.Txt_dlg_Login_Failed, WinMessageBoxButtons.OK);
+                    return;
+                }
+                Open();
+            });
+        }
+
+        /// <summary>
+        /// Opens the meter without a connection: its modules are then those of the cloud.
+        /// </summary>
+        public void OpenOffline()
+        {
+            DeviceInfo.LoginWay = StateEnum.Offline;
+            DeviceInfo.State = StateEnum.Offline;
+            DeviceInfo.Identification = Identification;
+            Open();
+        }
+
+        private void Open()
+        {
+            if (DataFactory.GetDeviceItem(DeviceInfo.SN).IsNull())
+            {
+                NodeFactory.AddDevice(DeviceInfo);
+            }
+            // The dialog closes before the meter is handed on, so a scan dialog that closes on
+            // the same event is no longer covered by it.
+            CloseEvent?.Invoke();
+            Publish(new LoginDeviceParameter { DeviceInfo = DeviceInfo });
+        }
+    }
+}

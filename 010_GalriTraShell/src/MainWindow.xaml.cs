@@ -1,0 +1,129 @@
+using CommonServiceLocator;
+using GalriTra.Base.Windows;
+using GalriTra.Module.Base.ViewModel;
+using GalriTra.Module.Base.Windows;
+using GalriTra.Module.Workbench.CloudShow.Views;
+using GalriTra.Resource;
+using GalriTra.Shell.ViewModel;
+using GalriTra.Shell.Views;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace GalriTra.Shell
+{
+    /// <summary>
+    /// The main window: the device tree, the device tabs, the app tiles, and the menu that opens
+    /// the dialogs. Parts come from the service locator the bootstrapper set.
+    /// </summary>
+    public partial class MainWindow : Window
+    {
+        private readonly DeviceTabViewModel deviceTabViewModel = ServiceLocator.Current.GetInstance<DeviceTabViewModel>();
+
+        public MainWindow()
+        {
+            InitializeComponent();
+            treeDevices.ItemsSource = NodeFactory.Root.Nodes;
+            modules.Content = ServiceLocator.Current.GetInstance<UCModules>();
+            workbench.DataContext = deviceTabViewModel;
+            // The tabs open on LoginDeviceParameter, which the view model hears from now on.
+            deviceTabViewModel.OnLoad();
+            Closed += (sender, e) => deviceTabViewModel.Unload();
+        }
+
+        private void Workbench_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (e.Source == workbench)
+            {
+                deviceTabViewModel.SelectionChangedCommand.Execute(workbench.SelectedItem);
+            }
+        }
+
+        private void Scan_Click(object sender, RoutedEventArgs e)
+        {
+            ServiceLocator.Current.GetInstance<WindowScan>().ShowDialog();
+        }
+
+        /// <summary>
+        /// Opens the login dialog for the device selected in the tree.
+        /// </summary>
+        private void Login_Click(object sender, RoutedEventArgs e)
+        {
+            if (treeDevices.SelectedItem is DeviceViewModel device)
+            {
+                var windowLogin = ServiceLocator.Current.GetInstance<WindowLogin>();
+                windowLogin.ViewModel.DeviceInfo = device.DeviceInfo;
+                windowLogin.ShowDialog();
+            }
+        }
+
+        /// <summary>
+        /// The new device goes into the group selected in the tree, if any.
+        /// </summary>
+        private void AddDevice_Click(object sender, RoutedEventArgs e)
+        {
+            var windowAddDevice = new WindowAddDevice();
+            if (windowAddDevice.ShowDialog() == true)
+            {
+                NodeFactory.AddDevice(windowAddDevice.ReturnValue, (treeDevices.SelectedItem as GroupViewModel)?.ID ?? "");
+            }
+        }
+
+        private void AddGroup_Click(object sender, RoutedEventArgs e)
+        {
+            var windowAddGroup = new WindowAddGroup();
+            if (windowAddGroup.ShowDialog() == true)
+            {
+                NodeFactory.AddGroup(windowAddGroup.ReturnValue);
+            }
+        }
+
+        /// <summary>
+        /// Removes the selected device from its group (and from the program once it is in none), or
+        /// the selected group.
+        /// </summary>
+        private void Delete_Click(object sender, RoutedEventArgs e)
+        {
+            if (treeDevices.SelectedItem is DeviceViewModel device
+                && WinMessageBox.Warnning(Strings.Txt_dlg_DeleteDevice_warning) == true)
+            {
+                NodeFactory.DeleteGroupDevice(device);
+            }
+            else if (treeDevices.SelectedItem is GroupViewModel group
+                && WinMessageBox.Warnning(Strings.Txt_dlg_DeleteGroup_warnning) == true)
+            {
+                NodeFactory.DeleteGroup(group);
+            }
+        }
+
+        private void CloudShow_Click(object sender, RoutedEventArgs e)
+        {
+            ServiceLocator.Current.GetInstance<WindowDevicesShow>().Show();
+        }
+
+        /// <summary>
+        /// Settings, network connection, help or about, by the menu item's Tag. The settings also
+        /// hold the shortcut list, saved when the window closes.
+        /// </summary>
+        private void Custom_Click(object sender, RoutedEventArgs e)
+        {
+            var windowCustom = ServiceLocator.Current.GetInstance<WindowCustom>();
+            var mainViewModel = ServiceLocator.Current.GetInstance<MainViewModel>();
+            ((TabControl)windowCustom.Content).Items.Add(new TabItem { Header = "Shortcuts", Content = new UCHotkeyList { ItemSource = mainViewModel.Hotkeys } });
+            windowCustom.ShowWithType((string)((MenuItem)sender).Tag);
+            mainViewModel.SaveHotkeys();
+        }
+
+        /// <summary>
+        /// The manufacturer window, after a manufacturer login to the cloud.
+        /// </summary>
+        private void Manufacturer_Click(object sender, RoutedEventArgs e)
+        {
+            var windowLoginManufacturer = ServiceLocator.Current.GetInstance<WindowLoginManufacturer>();
+            windowLoginManufacturer.ShowDialog();
+            if (windowLoginManufacturer.Result == MessageBoxResult.OK)
+            {
+                ServiceLocator.Current.GetInstance<WindowManufacturer>().ShowDialog();
+            }
+        }
+    }
+}
