@@ -31,7 +31,8 @@ namespace GalriTra.Shell
                 new AssemblyCatalog(typeof(ModuleBaseModule).Assembly),
                 new AssemblyCatalog(typeof(WorkbenchModule).Assembly),
                 new AssemblyCatalog(typeof(MainViewModel).Assembly));
-            var container = new CompositionContainer(catalog);
+            // Thread-safe: parts are also taken from worker threads (a tab's recorder).
+            var container = new CompositionContainer(catalog, true);
             var batch = new CompositionBatch();
             batch.AddExportedValue<IEventAggregator>(new EventAggregator());
             batch.AddExportedValue<IRegionManager>(new RegionManager());

@@ -2,6 +2,8 @@ using CommonServiceLocator;
 using GalriTra.Base.Windows;
 using GalriTra.Module.Base.ViewModel;
 using GalriTra.Module.Base.Windows;
+using GalriTra.Module.DAL.Enum;
+using GalriTra.Module.DAL.PublicParameter;
 using GalriTra.Module.Workbench.CloudShow.Views;
 using GalriTra.Resource;
 using GalriTra.Shell.ViewModel;
@@ -24,7 +26,7 @@ namespace GalriTra.Shell
             InitializeComponent();
             treeDevices.ItemsSource = NodeFactory.Root.Nodes;
             modules.Content = ServiceLocator.Current.GetInstance<UCModules>();
-            workbench.DataContext = deviceTabViewModel;
+            DataContext = deviceTabViewModel;
             // The tabs open on LoginDeviceParameter, which the view model hears from now on.
             deviceTabViewModel.OnLoad();
             Closed += (sender, e) => deviceTabViewModel.Unload();
@@ -79,7 +81,7 @@ namespace GalriTra.Shell
 
         /// <summary>
         /// Removes the selected device from its group (and from the program once it is in none), or
-        /// the selected group.
+        /// the selected user group; the all-devices and recently-opened groups stay.
         /// </summary>
         private void Delete_Click(object sender, RoutedEventArgs e)
         {
@@ -88,11 +90,19 @@ namespace GalriTra.Shell
             {
                 NodeFactory.DeleteGroupDevice(device);
             }
-            else if (treeDevices.SelectedItem is GroupViewModel group
+            else if (treeDevices.SelectedItem is GroupViewModel group && group.GroupEnum == GroupEnum.Normal
                 && WinMessageBox.Warnning(Strings.Txt_dlg_DeleteGroup_warnning) == true)
             {
                 NodeFactory.DeleteGroup(group);
             }
+        }
+
+        /// <summary>
+        /// Reads the live data of every open device once, while manual refresh is on.
+        /// </summary>
+        private void Refresh_Click(object sender, RoutedEventArgs e)
+        {
+            deviceTabViewModel.Publish(new ManualRefreshParameter());
         }
 
         private void CloudShow_Click(object sender, RoutedEventArgs e)

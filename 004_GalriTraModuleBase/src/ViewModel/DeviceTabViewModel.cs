@@ -245,6 +245,9 @@ namespace GalriTra.Module.Base.ViewModel
             }
             // Prism controls are set up last, after the device info and module lists are in place.
             deviceTabItemViewModel.IniPrismControl();
+            // The tab hears playback, language changes and manual refreshes until CloseTabItem
+            // calls its OnClose.
+            deviceTabItemViewModel.OnLoad();
             return deviceTabItemViewModel;
         }
 
