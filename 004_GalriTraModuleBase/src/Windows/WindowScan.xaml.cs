@@ -70,7 +70,7 @@ namespace GalriTra.Module.Base.Windows
 
         /// <summary>
         /// Checked maps to the parameter state; unchecked, null or text that does not parse as a
-        /// boolean all give IDLE.
+        /// boolean all give Null.
         /// </summary>
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {

@@ -303,7 +303,7 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
 					{
 						CurrentWaveForm.DownDataItems.Add(downDataItem);
 					}
-					// Threshold lines are cleared every update and redrawn only for type F with
+					// Threshold lines are cleared every update and redrawn only for Manufacturer with
 					// thresholds shown, so toggling IsShowThreshold takes effect on the next
 					// waveform.
 					CurrentWaveForm.ClearThreshold();
