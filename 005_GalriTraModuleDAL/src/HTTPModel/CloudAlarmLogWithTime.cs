@@ -10,9 +10,9 @@ namespace GalriTra.Module.DAL.HTTPModel
     public class CloudAlarmLogWithTime
     {
         /// <summary>
-        /// Timestamp held as an int.
+        /// When the cloud stored the alarm (Unix ms).
         /// </summary>
-        public int ts { get; set; }
+        public long ts { get; set; }
         public AlarmModel value { get; set; }
     }
 }
