@@ -186,7 +186,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
             "OutputScalingmAHigh",
         };
         public List<string> PropsExclude = new List<string>{
-            "IP",
+            "LANIPAddress",
             "NetMask",
             "DefaultGateway",
             "DNSServer1",
