@@ -1,5 +1,6 @@
 using GalriTra.Module.DAL.Enum;
 using GalriTra.Module.DAL.Model;
+using GalriTra.Module.DAL.Protocol;
 using GC.DolphinProtocol.Application;
 using GC.DolphinProtocol.Application.Command;
 using Newtonsoft.Json.Linq;
@@ -124,10 +125,27 @@ namespace GalriTra.Tests
             var user = new UserModel { User = "Operator", PassWord = "op-1", Identification = IdentificationEnum.Casual };
             Assert.True(await AddUser(Device, user));
             Assert.Equal(IdentificationEnum.Casual, (await UserList(Device)).Single(u => u.User == "Operator").Identification);
-            user.PassWord = "op-2";
-            Assert.True(await ChangeUserPassword(Device, user));
             Assert.True(await DeleteUser(Device, new List<UserModel> { user }));
             Assert.DoesNotContain("Operator", (await UserList(Device)).Select(u => u.User));
+        }
+
+        [Fact]
+        public async Task AWriteTheMeterRefusesFails()
+        {
+            var admin = new UserModel { User = "Admin", PassWord = "ad-2", Identification = IdentificationEnum.Casual };
+            Assert.False(await AddUser(Device, admin));
+            Assert.Equal(new[] { ("Admin", IdentificationEnum.Administrator), ("Service", IdentificationEnum.Maintenance) }, (await UserList(Device)).Select(u => (u.User, u.Identification)));
+
+            Assert.True(await ChangeUserPassword(Device, admin));
+            Assert.False(await ChangeUserPassword(Device, new UserModel { User = "Nobody", PassWord = "x" }));
+        }
+
+        [Fact]
+        public async Task AReadTheMeterRefusesGivesNull()
+        {
+            var wrongKey = new DeviceInfoModel { SN = Device.SN, Random = Device.Random, PassWord = "wrong" };
+
+            Assert.Null(await ReadAllLiveData(wrongKey));
         }
 
         [Fact]
@@ -185,6 +203,26 @@ namespace GalriTra.Tests
             var selfCheck = await DeviceSelfCheck(device, DeviceSelfTestEnum.MCU);
             Assert.False(selfCheck.ResultBool);
             Assert.Contains("CheckValue JsonError", selfCheck.Error);
+        }
+    }
+
+    /// <summary>
+    /// The SmartLink client across a restart of the program's broker. The restart drops the meters
+    /// on the broker, so it runs in the collection of DataFactoryTests, apart from DeviceMqttTests.
+    /// </summary>
+    [Collection(nameof(DataFactoryTests))]
+    public class MqttReconnectTests : IClassFixture<MeterFixture>
+    {
+        [Fact]
+        public async Task ClientIsConnectedAgainAfterTheBrokerRestarts()
+        {
+            await MqttSLServer.Stop();
+            for (int i = 0; i < 50 && mqttSLClient.IsConnected; i++) await Task.Delay(100);
+            Assert.False(mqttSLClient.IsConnected);
+
+            await MqttSLServer.StartMQTTServer();
+            for (int i = 0; i < 50 && !mqttSLClient.IsConnected; i++) await Task.Delay(100);
+            Assert.True(mqttSLClient.IsConnected);
         }
     }
 }

@@ -113,8 +113,8 @@ namespace GalriTra.Module.DAL.Factory
             return result;
         }
         /// <summary>
-        /// Signed logout command. Returns true only when a reply arrives in time and its body has
-        /// no "JsonError".
+        /// Signed logout command. Returns true only when a reply arrives in time, its body has no
+        /// "JsonError" and the meter's Result is "OK".
         /// </summary>
         public static async Task<bool> Logout(DeviceInfoModel deviceInfoModel)
         {
@@ -139,14 +139,21 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--Logout>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
                 }
+                var logoutResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as LogoutResponse;
+                if (logoutResponse.Response.Result != "OK")
+                {
+                    Logger.Instance.Error("Received--Logout>>Result:" + sn + " " + logoutResponse.Response.Result);
+                    return;
+                }
                 result = true;
             });
             await t;
             return result;
         }
         /// <summary>
-        /// Reads the device's user list. On timeout or a "JsonError" reply the list comes back
-        /// empty rather than null, so callers cannot tell "no users" from "no answer".
+        /// Reads the device's user list. On timeout, a "JsonError" reply or a Result other than
+        /// "OK" the list comes back empty rather than null, so callers cannot tell "no users" from
+        /// "no answer".
         /// </summary>
         public static async Task<List<UserModel>> UserList(DeviceInfoModel deviceInfoModel)
         {
@@ -175,6 +182,11 @@ namespace GalriTra.Module.DAL.Factory
                 // The "as" cast gives null if the parsed message is of another type, and the loop
                 // below would then throw inside the task. That exception resurfaces at the await.
                 var userListResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as UserListResponse;
+                if (userListResponse.Response.Result != "OK")
+                {
+                    Logger.Instance.Error("Received--UserList>>Result:" + sn + " " + userListResponse.Response.Result);
+                    return;
+                }
                 // Each Level string is parsed case-insensitively into IdentificationEnum; a level
                 // with no matching name throws and aborts the whole list.
                 foreach (var item in userListResponse.Response.UserList)
@@ -216,6 +228,12 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--DeleteUser>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
                 }
+                var deleteUserResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as DeleteUserResponse;
+                if (deleteUserResponse.Response.Result != "OK")
+                {
+                    Logger.Instance.Error("Received--DeleteUser>>Result:" + sn + " " + deleteUserResponse.Response.Result);
+                    return;
+                }
                 result = true;
             });
             await t;
@@ -251,6 +269,12 @@ namespace GalriTra.Module.DAL.Factory
                 if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--ChangeUserPassword>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
+                    return;
+                }
+                var changeUserPasswordResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as ChangeUserPasswordResponse;
+                if (changeUserPasswordResponse.Response.Result != "OK")
+                {
+                    Logger.Instance.Error("Received--ChangeUserPassword>>Result:" + sn + " " + changeUserPasswordResponse.Response.Result);
                     return;
                 }
                 result = true;
@@ -291,6 +315,12 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--AddUser>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
                 }
+                var addUserResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as AddUserResponse;
+                if (addUserResponse.Response.Result != "OK")
+                {
+                    Logger.Instance.Error("Received--AddUser>>Result:" + sn + " " + addUserResponse.Response.Result);
+                    return;
+                }
                 result = true;
             });
             await t;
@@ -299,7 +329,8 @@ namespace GalriTra.Module.DAL.Factory
         /// <summary>
         /// Returns the raw ResultParameter instead of a bool, with a fixed 10-second window. A
         /// reply whose body has "JsonError" is only logged and still comes back with ResultBool
-        /// true. Callers must inspect ResultString for that case.
+        /// true. Callers must inspect ResultString for that case. A Result other than "OK" comes
+        /// back with ResultBool false and the Result as Error.
         /// </summary>
         public static async Task<ResultParameter> ForceCurrent(DeviceInfoModel deviceInfoModel, int channel, int current, int stop = 0)
         {
@@ -329,6 +360,13 @@ namespace GalriTra.Module.DAL.Factory
                 {
                     Logger.Instance.Error($"Received--ForceCurrent>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
+                }
+                var forceCurrentResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as ForceCurrentResponse;
+                if (forceCurrentResponse.Response.Result != "OK")
+                {
+                    Logger.Instance.Error("Received--ForceCurrent>>Result:" + sn + " " + forceCurrentResponse.Response.Result);
+                    response.ResultBool = false;
+                    response.Error = forceCurrentResponse.Response.Result;
                 }
             });
             await t;
@@ -363,13 +401,20 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ForceFrequency>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
                 }
+                var forceFrecencyResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as ForceFrecencyResponse;
+                if (forceFrecencyResponse.Response.Result != "OK")
+                {
+                    Logger.Instance.Error("Received--ForceFrequency>>Result:" + sn + " " + forceFrecencyResponse.Response.Result);
+                    response.ResultBool = false;
+                    response.Error = forceFrecencyResponse.Response.Result;
+                }
             });
             await t;
             return response;
         }
         /// <summary>
-        /// Returns null when the reply times out or carries "JsonError", so callers must check for
-        /// null before using the model.
+        /// Returns null when the reply times out, carries "JsonError" or a Result other than "OK",
+        /// so callers must check for null before using the model.
         /// </summary>
         public static async Task<LiveDataModel> ReadAllLiveData(DeviceInfoModel deviceInfoModel)
         {
@@ -395,6 +440,11 @@ namespace GalriTra.Module.DAL.Factory
                     return;
                 }
                 var readAllLiveDataResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as ReadAllLiveDataResponse;
+                if (readAllLiveDataResponse.Response.Result != "OK")
+                {
+                    Logger.Instance.Error("Received--ReadAllLiveData>>Result:" + sn + " " + readAllLiveDataResponse.Response.Result);
+                    return;
+                }
                 result = new LiveDataModel(readAllLiveDataResponse.Response.Data);
             });
             await t;
@@ -427,6 +477,11 @@ namespace GalriTra.Module.DAL.Factory
                     return;
                 }
                 var readConfigResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as ReadConfigResponse;
+                if (readConfigResponse.Response.Result != "OK")
+                {
+                    Logger.Instance.Error("Received--ReadConfig>>Result:" + sn + " " + readConfigResponse.Response.Result);
+                    return;
+                }
                 // An empty string is passed as the second argument, the same way every time.
                 result = new DeviceConfigModel(readConfigResponse.Response.Data, "");
             });
@@ -508,6 +563,12 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ConfigChange>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
                 }
+                var configChangeResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as ConfigChangeResponse;
+                if (configChangeResponse.Response.Result != "OK")
+                {
+                    Logger.Instance.Error("Received--ConfigChange>>Result:" + sn + " " + configChangeResponse.Response.Result);
+                    return;
+                }
                 result = true;
             });
             await t;
@@ -538,6 +599,12 @@ namespace GalriTra.Module.DAL.Factory
                 if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--ConfigLoad>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
+                    return;
+                }
+                var configLoadResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as ConfigLoadResponse;
+                if (configLoadResponse.Response.Result != "OK")
+                {
+                    Logger.Instance.Error("Received--ConfigLoad>>Result:" + sn + " " + configLoadResponse.Response.Result);
                     return;
                 }
                 result = true;
@@ -574,6 +641,12 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--SelectWaveform>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
                 }
+                var selectWaveformPathResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as SelectWaveformPathResponse;
+                if (selectWaveformPathResponse.Response.Result != "OK")
+                {
+                    Logger.Instance.Error("Received--SelectWaveform>>Result:" + sn + " " + selectWaveformPathResponse.Response.Result);
+                    return;
+                }
                 result = true;
             });
             await t;
@@ -606,6 +679,11 @@ namespace GalriTra.Module.DAL.Factory
                     return;
                 }
                 var readWaveformResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as ReadWaveformResponse;
+                if (readWaveformResponse.Response.Result != "OK")
+                {
+                    Logger.Instance.Error("Received--ReadWaveform>>Result:" + sn + " " + readWaveformResponse.Response.Result);
+                    return;
+                }
                 // Path is taken from the A channel field of the reply.
                 result.Path = readWaveformResponse.Response.Waveform.Data.WaveformAChannel;
                 foreach (var item in readWaveformResponse.UpList)
@@ -645,7 +723,7 @@ namespace GalriTra.Module.DAL.Factory
         }
         /// <summary>
         /// Returns the whole raw reply, not just the body, so StringToWavefom can parse it later.
-        /// It returns an empty string on timeout or a "JsonError" reply.
+        /// It returns an empty string on timeout, a "JsonError" reply or a Result other than "OK".
         /// </summary>
         public static async Task<string> ReadWaveformString(DeviceInfoModel deviceInfoModel)
         {
@@ -668,6 +746,12 @@ namespace GalriTra.Module.DAL.Factory
                 if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--ReadWaveform>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
+                    return;
+                }
+                var readWaveformResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as ReadWaveformResponse;
+                if (readWaveformResponse.Response.Result != "OK")
+                {
+                    Logger.Instance.Error("Received--ReadWaveform>>Result:" + sn + " " + readWaveformResponse.Response.Result);
                     return;
                 }
                 result = response.ResultString;
@@ -700,6 +784,12 @@ namespace GalriTra.Module.DAL.Factory
                 if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--ZeroMeter>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
+                    return;
+                }
+                var zeroMeterResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as ZeroMeterResponse;
+                if (zeroMeterResponse.Response.Result != "OK")
+                {
+                    Logger.Instance.Error("Received--ZeroMeter>>Result:" + sn + " " + zeroMeterResponse.Response.Result);
                     return;
                 }
                 result = true;
@@ -740,6 +830,11 @@ namespace GalriTra.Module.DAL.Factory
                     return;
                 }
                 var historicalDataResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as HistoricalDataResponse;
+                if (historicalDataResponse.Response.Result != "OK")
+                {
+                    Logger.Instance.Error("Received--HistoricalData>>Result:" + sn + " " + historicalDataResponse.Response.Result);
+                    return;
+                }
                 // Select is lazy. The LiveDataModel objects are built only when the caller
                 // enumerates the result, and each new enumeration builds new instances.
                 result = historicalDataResponse.HistoricalList.Select(p => new LiveDataModel(JObject.Parse(p)));
@@ -776,6 +871,11 @@ namespace GalriTra.Module.DAL.Factory
                     return;
                 }
                 var alarmLogResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as AlarmLogResponse;
+                if (alarmLogResponse.Response.Result != "OK")
+                {
+                    Logger.Instance.Error("Received--ReadAlarmLogs>>Result:" + sn + " " + alarmLogResponse.Response.Result);
+                    return;
+                }
                 foreach (var item in alarmLogResponse.Response.LogList)
                 {
                     var alarmModel = new AlarmModel();
@@ -815,6 +915,11 @@ namespace GalriTra.Module.DAL.Factory
                     return;
                 }
                 var eventLogResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as ReadEventsResponse;
+                if (eventLogResponse.Response.Result != "OK")
+                {
+                    Logger.Instance.Error("Received--ReadEvents>>Result:" + sn + " " + eventLogResponse.Response.Result);
+                    return;
+                }
                 foreach (var item in eventLogResponse.EventList)
                 {
                     var eventModel = new EventModel();
@@ -853,6 +958,11 @@ namespace GalriTra.Module.DAL.Factory
                     return;
                 }
                 var alarmLogInfoResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as AlarmLogInfoResponse;
+                if (alarmLogInfoResponse.Response.Result != "OK")
+                {
+                    Logger.Instance.Error("Received--ReadAlarmLogsInfo>>Result:" + sn + " " + alarmLogInfoResponse.Response.Result);
+                    return;
+                }
                 foreach (var item in alarmLogInfoResponse.Response.LogList)
                 {
                     var alarmModel = new AlarmModel();
@@ -892,6 +1002,12 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--AckAlarms>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
                 }
+                var ackAlarmResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as AckAlarmResponse;
+                if (ackAlarmResponse.Response.Result != "OK")
+                {
+                    Logger.Instance.Error("Received--AckAlarms>>Result:" + sn + " " + ackAlarmResponse.Response.Result);
+                    return;
+                }
                 result = true;
             });
             await t;
@@ -926,6 +1042,12 @@ namespace GalriTra.Module.DAL.Factory
                 if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--ClearEventsRequest>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
+                    return;
+                }
+                var delectEventResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as DelectEventResponse;
+                if (delectEventResponse.Response.Result != "OK")
+                {
+                    Logger.Instance.Error("Received--ClearEventsRequest>>Result:" + sn + " " + delectEventResponse.Response.Result);
                     return;
                 }
                 result = true;
@@ -963,6 +1085,12 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--SetTime>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
                 }
+                var setTimeResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as SetTimeResponse;
+                if (setTimeResponse.Response.Result != "OK")
+                {
+                    Logger.Instance.Error("Received--SetTime>>Result:" + sn + " " + setTimeResponse.Response.Result);
+                    return;
+                }
                 result = true;
             });
             await t;
@@ -995,6 +1123,12 @@ namespace GalriTra.Module.DAL.Factory
                 if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--ResetTotalizers>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
+                    return;
+                }
+                var resetTotalizersResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as ResetTotalizersResponse;
+                if (resetTotalizersResponse.Response.Result != "OK")
+                {
+                    Logger.Instance.Error("Received--ResetTotalizers>>Result:" + sn + " " + resetTotalizersResponse.Response.Result);
                     return;
                 }
                 result = true;
@@ -1034,6 +1168,11 @@ namespace GalriTra.Module.DAL.Factory
                     return;
                 }
                 var historicalDataByTimeResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as HistoricalDataByTimeResponse;
+                if (historicalDataByTimeResponse.Response.Result != "OK")
+                {
+                    Logger.Instance.Error("Received--HistoricalDataByTime>>Result:" + sn + " " + historicalDataByTimeResponse.Response.Result);
+                    return;
+                }
                 foreach (var item in historicalDataByTimeResponse.Response.DataList)
                 {
                     var liveDataModel = new LiveDataModel(item);
@@ -1084,6 +1223,11 @@ namespace GalriTra.Module.DAL.Factory
                     return;
                 }
                 var readAlarmLogsByTimeResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as FilterAlarmLogsResponse;
+                if (readAlarmLogsByTimeResponse.Response.Result != "OK")
+                {
+                    Logger.Instance.Error("Received--ReadAlarmLogsByTime>>Result:" + sn + " " + readAlarmLogsByTimeResponse.Response.Result);
+                    return;
+                }
                 foreach (var item in readAlarmLogsByTimeResponse.Response.LogList)
                 {
                     result.AlarmInfo.Add(NewAlarmModel(item));
@@ -1133,6 +1277,11 @@ namespace GalriTra.Module.DAL.Factory
                     return;
                 }
                 var readEventsByTimeResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as FilterEventLogsResponse;
+                if (readEventsByTimeResponse.Response.Result != "OK")
+                {
+                    Logger.Instance.Error("Received--ReadEventsByTime>>Result:" + sn + " " + readEventsByTimeResponse.Response.Result);
+                    return;
+                }
                 foreach (var item in readEventsByTimeResponse.Response.LogList)
                 {
                     result.EventInfo.Add(NewEventModel(item));
@@ -1175,6 +1324,11 @@ namespace GalriTra.Module.DAL.Factory
                     return;
                 }
                 var readModbusMasterDeviceConfigListResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as ReadModbusMasterDeviceConfigListResponse;
+                if (readModbusMasterDeviceConfigListResponse.Response.Result != "OK")
+                {
+                    Logger.Instance.Error("Received--ReadModbusMasterDeviceConfigList>>Result:" + sn + " " + readModbusMasterDeviceConfigListResponse.Response.Result);
+                    return;
+                }
                 foreach (var item in readModbusMasterDeviceConfigListResponse.ModbusList)
                 {
                     var modbusModel = new ModbusModel();
@@ -1223,6 +1377,11 @@ namespace GalriTra.Module.DAL.Factory
                     return;
                 }
                 var readAnalogInputResultScalingCalListResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as ReadAnalogInputResultScalingCalListResponse;
+                if (readAnalogInputResultScalingCalListResponse.Response.Result != "OK")
+                {
+                    Logger.Instance.Error("Received--ReadAnalogInputResultScalingCalList>>Result:" + sn + " " + readAnalogInputResultScalingCalListResponse.Response.Result);
+                    return;
+                }
                 result.InputScalingCalMeas = readAnalogInputResultScalingCalListResponse.Response.Measure.ToArray();
                 result.InputScalingCalAccur = readAnalogInputResultScalingCalListResponse.Response.Accurate.ToArray();
             });
@@ -1266,6 +1425,12 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ChangeModbusMasterDeviceConfigList>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
                 }
+                var changeModbusMasterDeviceConfigListResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as ChangeModbusMasterDeviceConfigListResponse;
+                if (changeModbusMasterDeviceConfigListResponse.Response.Result != "OK")
+                {
+                    Logger.Instance.Error("Received--ChangeModbusMasterDeviceConfigList>>Result:" + sn + " " + changeModbusMasterDeviceConfigListResponse.Response.Result);
+                    return;
+                }
                 result = true;
             });
             await t;
@@ -1300,6 +1465,12 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ChangeAnalogInputResultScalingCalList>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
                 }
+                var changeAnalogInputResultScalingCalListResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as ChangeAnalogInputResultScalingCalListResponse;
+                if (changeAnalogInputResultScalingCalListResponse.Response.Result != "OK")
+                {
+                    Logger.Instance.Error("Received--ChangeAnalogInputResultScalingCalList>>Result:" + sn + " " + changeAnalogInputResultScalingCalListResponse.Response.Result);
+                    return;
+                }
                 result = true;
             });
             await t;
@@ -1330,6 +1501,12 @@ namespace GalriTra.Module.DAL.Factory
                 if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--COMBoardIntoTestMode>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
+                    return;
+                }
+                var cOMBoardIntoTestModeResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as COMBoardIntoTestModeResponse;
+                if (cOMBoardIntoTestModeResponse.Response.Result != "OK")
+                {
+                    Logger.Instance.Error("Received--COMBoardIntoTestMode>>Result:" + sn + " " + cOMBoardIntoTestModeResponse.Response.Result);
                     return;
                 }
                 result = true;
@@ -1430,9 +1607,9 @@ namespace GalriTra.Module.DAL.Factory
                 List<string> list;
                 while (true)
                 {
-                    // While disconnected the loop only waits, 3 seconds per pass. The heartbeat
-                    // counter and the expiry check are both paused, so devices are not dropped
-                    // during an outage.
+                    // While disconnected the loop only waits, 3 seconds per pass, as the client
+                    // connects again by itself. The heartbeat counter and the expiry check are
+                    // both paused, so devices are not dropped during an outage.
                     if (mqttSLClient?.IsConnected == false)
                     {
                         await Task.Delay(new TimeSpan(TimeSpan.TicksPerSecond * 3));

@@ -49,7 +49,8 @@ namespace GalriTra.Module.DAL.Protocol
         public ConcurrentDictionary<int, string> ReceivedMessages { get; } = new ConcurrentDictionary<int, string>();
 
         /// <summary>
-        /// Connects and subscribes. A failure is logged and leaves IsConnected false.
+        /// Connects and subscribes. A failure is logged and leaves IsConnected false. After a drop
+        /// (broker restarted, network blip) it connects again every second until Stop().
         /// </summary>
         public async Task Start()
         {
@@ -62,6 +63,26 @@ namespace GalriTra.Module.DAL.Protocol
             {
                 Receive(e.ApplicationMessage.ConvertPayloadToString());
                 return Task.CompletedTask;
+            };
+            client.DisconnectedAsync += async e =>
+            {
+                // Failed attempts raise this event too, without ClientWasConnected: one loop per drop.
+                while (e.ClientWasConnected && mqttClient == client && !client.IsConnected)
+                {
+                    await Task.Delay(TimeSpan.FromSeconds(1));
+                    try
+                    {
+                        await client.ConnectAsync(client.Options);
+                        if (topic != null)
+                        {
+                            await client.SubscribeAsync(topic);
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        Logger.Instance.Error($"MQTT reconnect {ServerUrl}:{Port} failed", ex);
+                    }
+                }
             };
             var builder = new MqttClientOptionsBuilder()
                 .WithTcpServer(ServerUrl, Port)
