@@ -3,6 +3,7 @@ using GalriTra.Base.Windows;
 using GalriTra.Module.Base.ViewModel;
 using GalriTra.Module.Base.Windows;
 using GalriTra.Module.DAL.Enum;
+using GalriTra.Module.DAL.Model;
 using GalriTra.Module.DAL.PublicParameter;
 using GalriTra.Module.Workbench.CloudShow.Views;
 using GalriTra.Resource;
@@ -70,11 +71,19 @@ namespace GalriTra.Shell
             }
         }
 
+        /// <summary>
+        /// A name already taken by a group, or by a built-in one, is refused as a rename is.
+        /// </summary>
         private void AddGroup_Click(object sender, RoutedEventArgs e)
         {
             var windowAddGroup = new WindowAddGroup();
             if (windowAddGroup.ShowDialog() == true)
             {
+                if (DataFactory.GetGroup(windowAddGroup.ReturnValue))
+                {
+                    WinMessageBox.Warnning(Strings.Txt_dlg_Group_Name_Repetitive, WinMessageBoxButtons.OK);
+                    return;
+                }
                 NodeFactory.AddGroup(windowAddGroup.ReturnValue);
             }
         }

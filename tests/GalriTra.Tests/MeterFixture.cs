@@ -102,7 +102,7 @@ namespace GalriTra.Tests
         /// The steps of DeviceUDPDataFactory.Login, which cannot run here because it reads the
         /// program version from the WPF string resources.
         /// </summary>
-        private static async Task<DeviceInfoModel> LoginAsync(DeviceInfoModel device)
+        public static async Task<DeviceInfoModel> LoginAsync(DeviceInfoModel device)
         {
             device.PassWord = Password;
             device.RandomKey = Security.Get32DigitHEXString();

@@ -74,10 +74,28 @@ namespace GalriTra.Tests
             Assert.Equal(fixture.Device.Random, device.Random);
         }
 
+        /// <summary>
+        /// A meter from the device list has no Random: the login dialog finds it again at its IP and
+        /// port, and the meter then accepts the login.
+        /// </summary>
+        [Fact]
+        public async Task LoginFindsTheRandomOfAMeterFromTheDeviceList()
+        {
+            var login = new WinLoginViewModel { DeviceInfo = new DeviceInfoModel { SN = "SIM0001", User = "Admin", IP = "127.0.0.1", Port = fixture.UdpPort } };
+
+            Assert.True(await login.FindRandom());
+            Assert.Equal(StateEnum.Online, (await MeterFixture.LoginAsync(login.DeviceInfo)).State);
+        }
+
         [Fact]
         public void OpeningOfflinePublishesTheMeterForItsTabAndClosesTheDialog()
         {
             Assert.True(DataFactory.SaveDevice(new DeviceItem { SN = "SIM0001", Name = "Meter 1", Model = "TUS_6_4", OpenTime = DateTime.Now, CloudPassword = "" }, ""));
+            // The tree the program builds from the device list at start.
+            var allDevices = new GroupViewModel();
+            allDevices.AddNode(new DeviceViewModel(new DeviceInfoModel { SN = "SIM0001" }));
+            typeof(NodeFactory).GetProperty(nameof(NodeFactory.Root)).SetValue(null, new GroupViewModel());
+            NodeFactory.Root.AddNode(allDevices);
             var locator = new Locator();
             ServiceLocator.SetLocatorProvider(() => locator);
             var opened = new List<DeviceInfoModel>();

@@ -10,6 +10,7 @@ using GalriTra.Util.Extension;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -37,8 +38,8 @@ namespace GalriTra.Module.Base.ViewModel
         public event Action CloseEvent;
 
         /// <summary>
-        /// The meter to open; an online login needs one found by a scan (its IP, port and Random).
-        /// Setting it takes its user as the default user.
+        /// The meter to open; an online login needs its IP and port, and its Random, which a meter
+        /// from the device list has not yet. Setting it takes its user as the default user.
         /// </summary>
         public DeviceInfoModel DeviceInfo
         {
@@ -91,8 +92,9 @@ namespace GalriTra.Module.Base.ViewModel
         };
 
         /// <summary>
-        /// Sends the login; the answer arrives on the UDP thread. A refused, failed or unanswered
-        /// login leaves the dialog open with a warning.
+        /// Sends the login, after finding the meter first when it has no Random; the answer arrives
+        /// on the UDP thread. A refused, failed or unanswered login leaves the dialog open with a
+        /// warning.
         /// </summary>
         public async Task Login(string password)
         {
@@ -100,7 +102,24 @@ namespace GalriTra.Module.Base.ViewModel
             DeviceInfo.User = User;
             DeviceInfo.PassWord = password;
             DeviceInfo.LoginWay = StateEnum.Online;
+            if (DeviceInfo.Random.IsNullOrEmpty() && !await FindRandom())
+            {
+                AfterLogin(null);
+                return;
+            }
             await DeviceUDPDataFactory.Login(DeviceInfo, AfterLogin);
+        }
+
+        /// <summary>
+        /// Asks the meter at its IP and port for its Random, as the scan dialog finds one; false
+        /// when it does not answer.
+        /// </summary>
+        public async Task<bool> FindRandom()
+        {
+            var found = new TaskCompletionSource<DeviceInfoModel>();
+            await DeviceUDPDataFactory.StartScan(string.Empty, found.SetResult, DeviceInfo.IP, DeviceInfo.Port);
+            DeviceInfo.Random = (await found.Task)?.Random;
+            return !DeviceInfo.Random.IsNullOrEmpty();
         }
 
         private void AfterLogin(DeviceInfoModel loginDevice)
@@ -133,6 +152,12 @@ namespace GalriTra.Module.Base.ViewModel
             if (DataFactory.GetDeviceItem(DeviceInfo.SN).IsNull())
             {
                 NodeFactory.AddDevice(DeviceInfo);
+            }
+            else
+            {
+                // A meter from the scan is another instance than the tree's, whose OpenTime orders
+                // the recently opened group.
+                NodeFactory.Root.Groups[0].Nodes.Cast<DeviceViewModel>().First(device => device.SN == DeviceInfo.SN).DeviceInfo.OpenTime = DateTime.Now;
             }
             // The dialog closes before the meter is handed on, so a scan dialog that closes on
             // the same event is no longer covered by it.

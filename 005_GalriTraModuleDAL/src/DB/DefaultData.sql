@@ -3,7 +3,7 @@
 -- DataFactory.AllModule; GetCloudModuleItem lists the cloud ones from here).
 INSERT INTO tb_system_settings (id, language, database_path, export_path, cloud_ip, cloud_port, tbId, is_test,
     livedata_refresh_interval, temperature_unit, flow_unit, velosity_unit, pressure_unit)
-VALUES (1, 1, '', '', '127.0.0.1', 0, '', 0, 1, 1, 0, 0, 3);
+VALUES (1, 1, '', '', 'localhost', 8443, '', 0, 1, 1, 0, 0, 3);
 
 INSERT INTO tb_generic_settings (id, func_name, func_commnet, func_option, str_value, default_value) VALUES
     (1, 'StoragePath', '', 0, '', ''),
