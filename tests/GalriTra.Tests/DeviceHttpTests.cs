@@ -1,7 +1,10 @@
 using GalriTra.Module.DAL.Enum;
+using GalriTra.Module.DAL.HTTPModel;
 using GalriTra.Module.DAL.Model;
 using GalriTra.Module.DAL.PublicParameter;
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
@@ -104,6 +107,30 @@ namespace GalriTra.Tests
             var configuration = (DeviceConfigModel)result.ResultObject;
             Assert.Equal("Station A", configuration.DeviceName);
             Assert.InRange(configuration.ts, DateTimeOffset.Now.AddHours(-49).ToUnixTimeMilliseconds(), DateTimeOffset.Now.AddHours(-47).ToUnixTimeMilliseconds());
+        }
+
+        [Fact]
+        public async Task HourlyRecordsAreReadByTimeRange()
+        {
+            var device = LoggedInDevice();
+
+            var result = await CloudGetData<LiveDataModel>(device, HTTPDataType.Record_Hour, DateTime.Now.AddHours(-10), DateTime.Now);
+
+            Assert.True(result.ResultBool, result.Error);
+            var records = (List<LiveDataModel>)result.ResultObject;
+            Assert.Equal(10, records.Count);
+            Assert.Equal(TimeSpan.FromHours(1), records[1].Time - records[0].Time);
+        }
+
+        [Fact]
+        public async Task EventsAreReadByTimeRange()
+        {
+            var device = LoggedInDevice();
+
+            var result = await CloudGetData<CloudEventLogWithTime>(device, HTTPDataType.Event, DateTime.Now.AddHours(-2), DateTime.Now);
+
+            var events = ((List<CloudEventLogWithTime>)result.ResultObject).Select(item => item.value).ToList();
+            Assert.Equal((2, "Configuration changed"), (events.Single().EventInt, events.Single().Description));
         }
 
         [Fact]

@@ -589,6 +589,9 @@ namespace GalriTra.Module.DAL.Factory
                         switch (dataType)
                         {
                             case HTTPDataType.LiveData:
+                            case HTTPDataType.Record_Minute:
+                            case HTTPDataType.Record_Hour:
+                            case HTTPDataType.Record_Day:
                                 // T must be able to bind from the object returned for the
                                 // requested key. All four cases perform the same conversion and
                                 // differ only in the label.

@@ -35,7 +35,7 @@ namespace GalriTra.Module.DAL.Model
         public List<PeakPercentItem> DownPeakPercentitems { get; private set; } = new List<PeakPercentItem>();
 
         /// <summary>
-        /// Amplitude spectra of the traces, X in MHz (see UpdateFourier).
+        /// Amplitude spectra of the traces, X in Hz (see UpdateFourier).
         /// </summary>
         public ObservableCollection<Point> UpFourierItems { get; } = new ObservableCollection<Point>();
 
@@ -45,7 +45,25 @@ namespace GalriTra.Module.DAL.Model
         /// The three signal detection thresholds shown, as fractions of the largest peak; empty
         /// when none are shown.
         /// </summary>
-        public float[] Thresholds { get => thresholds; private set => SetProperty(ref thresholds, value); }
+        public float[] Thresholds { get => thresholds; private set => SetProperty(ref thresholds, value, nameof(Thresholds), nameof(ThresholdLines)); }
+
+        /// <summary>
+        /// The lines drawn for Thresholds across the traces: +threshold1..3, then -threshold1..3,
+        /// each times the largest sample of both traces; empty lines when none are shown.
+        /// </summary>
+        public List<Point>[] ThresholdLines
+        {
+            get
+            {
+                var points = UpDataItems.Concat(DownDataItems).ToList();
+                var levels = thresholds.Concat(thresholds.Select(t => -t)).ToList();
+                return Enumerable.Range(0, 6).Select(i => i >= levels.Count || points.Count == 0 ? new List<Point>() : new List<Point>
+                {
+                    new Point(points.Min(p => p.X), levels[i] * points.Max(p => p.Y)),
+                    new Point(points.Max(p => p.X), levels[i] * points.Max(p => p.Y)),
+                }).ToArray();
+            }
+        }
 
         /// <summary>
         /// The arrival points on each trace at the measured transit times.
@@ -154,7 +172,7 @@ namespace GalriTra.Module.DAL.Model
                     re += points[j].Y * Math.Cos(angle);
                     im -= points[j].Y * Math.Sin(angle);
                 }
-                spectrum.Add(new Point(k / (n * spacing), 2 * Math.Sqrt(re * re + im * im) / n));
+                spectrum.Add(new Point(k * 1e6 / (n * spacing), 2 * Math.Sqrt(re * re + im * im) / n));
             }
         }
     }

@@ -354,13 +354,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                         (DeviceInfo.IsCanExecute && CheckCanExecuteSave()),
                         ExecuteCallback = obj =>
                         {
-                            // Verify fills props with the fields this mode writes; it is false when
-                            // the login way, playback or an expired config forbid writing.
-                            if (!Verify())
-                            {
-                                GalriTra.Base.Windows.WinMessageBox.Warnning(Resource.Strings.Txt_dlg_NoChange);
-                                return;
-                            }
+                            Verify();
 
                             // Velocities outside 0–100 block saving of a table.
                             if (props.Contains("PosMFReyN") || props.Contains("NegMFReyN"))
@@ -643,8 +637,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
 
         public override bool VerifyIsChanged()
         {
-            // The fields of the chosen mode are always written, so this always reports a change.
-            var result = true;
+            var result = false;
 
             // The property names added here choose which device fields Save writes. They must
             // match the branch Save takes for the same mode, direction and type.

@@ -1758,7 +1758,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
             // editor keeps the meter's model and paths.
             if (pathCount == 0 || paths.Count < pathCount)
             {
-                WinMessageBox.Warnning($"No design path data for {DeviceConfigNew.DeviceModel} in the program database; the model is left unchanged.", WinMessageBoxButtons.OK);
+                WinMessageBox.Warnning(string.Format(Strings.GetString("txt_Function_Config_Initialization_DeviceModel_NoPathWarning"), DeviceConfigNew.DeviceModel), WinMessageBoxButtons.OK);
                 DeviceConfigNew.DeviceModel = DeviceConfig.DeviceModel;
                 OnPropertyChanged("DeviceConfigNew");
                 return;

@@ -279,6 +279,8 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                         ResultParameter result = DeviceHttpDataFactory.CloudGetDynamicPassword(SN);
                         if (result.ResultBool)
                         {
+                            this.DeviceInfo.CloudPassword = (result.ResultObject as DeviceCloudInitialModel).customerPassword;
+                            NodeFactory.UpdateDevice(this.DeviceInfo);
                             WinMessageBox.Info(result.ResultString, WinMessageBoxButtons.OK);
                         }
                         else

@@ -1,33 +1,52 @@
 using GalriTra.Base.Windows;
 using GalriTra.Module.Base.ViewModel;
+using GalriTra.Module.DAL.Enum;
 using GalriTra.Module.DAL.Factory;
+using GalriTra.Module.DAL.HTTPModel;
 using GalriTra.Module.DAL.Model;
 using GalriTra.Resource;
 using GalriTra.Util;
+using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel.Composition;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Input;
 
 namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
 {
     /// <summary>
     /// The event-log page: the meter's event log, read when the page opens or on refresh; events
-    /// are cleared on the meter one at a time or all together.
+    /// are cleared on the meter one at a time or all together. For a device whose data come from
+    /// the cloud, the cloud's events within a time span.
     /// </summary>
     [Export]
     [PartCreationPolicy(CreationPolicy.NonShared)]
     public class EventsViewModel : ModuleBaseViewModel
     {
+        private DateTime startTime = DateTime.Now.AddDays(-1);
+        private DateTime endTime = DateTime.Now;
+
         /// <summary>
         /// 事件日志
         /// </summary>
         public ObservableCollection<EventModel> EventItems { get; } = new ObservableCollection<EventModel>();
 
+        /// <summary>
+        /// Start of the span read from the cloud.
+        /// </summary>
+        public DateTime StartTime { get => startTime; set => SetProperty(ref startTime, value); }
+
+        /// <summary>
+        /// End of the span read from the cloud.
+        /// </summary>
+        public DateTime EndTime { get => endTime; set => SetProperty(ref endTime, value); }
+
         public override void OnLoad()
         {
             base.OnLoad();
-            if (DeviceInfo.IsCanExecute)
+            if (DeviceInfo.IsCanExecute || DeviceInfo.DataFromCloud)
             {
                 ReadEvents();
             }
@@ -38,7 +57,7 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
         /// </summary>
         public ICommand RefreshCommand => new GenericCommand()
         {
-            CanExecuteCallback = obj => DeviceInfo.IsCanExecute && !IsLoading,
+            CanExecuteCallback = obj => (DeviceInfo.IsCanExecute || DeviceInfo.DataFromCloud) && !IsLoading,
             ExecuteCallback = obj => ReadEvents()
         };
 
@@ -84,13 +103,23 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
         private async void ReadEvents()
         {
             IsLoading = true;
-            var events = await DeviceMqttDataFactory.ReadEvents(DeviceInfo);
+            var events = DeviceInfo.DataFromCloud ? await ReadCloudEvents() : await DeviceMqttDataFactory.ReadEvents(DeviceInfo);
             EventItems.Clear();
             foreach (var item in events)
             {
                 EventItems.Add(item);
             }
             IsLoading = false;
+        }
+
+        /// <summary>
+        /// The cloud keeps each event with the time it was sent; an empty list stands for a failed
+        /// request.
+        /// </summary>
+        private async Task<List<EventModel>> ReadCloudEvents()
+        {
+            var result = await DeviceHttpDataFactory.CloudGetData<CloudEventLogWithTime>(DeviceInfo, HTTPDataType.Event, StartTime, EndTime);
+            return result.ResultBool ? ((List<CloudEventLogWithTime>)result.ResultObject).Select(item => item.value).ToList() : new List<EventModel>();
         }
     }
 }

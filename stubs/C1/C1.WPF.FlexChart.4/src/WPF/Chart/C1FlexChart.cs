@@ -215,7 +215,8 @@ namespace C1.WPF.Chart
                 Plot item = plots[s];
                 var pen = new Pen(item.Brush, item.Series.Style?.StrokeThickness ?? 1);
                 Point[] points = item.Points.Select(p => ToPixel(p, plot, range)).ToArray();
-                if (ChartType == ChartType.Column)
+                ChartType chartType = item.Series.ChartType ?? ChartType;
+                if (chartType == ChartType.Column)
                 {
                     double width = Math.Max(1, plot.Width / Math.Max(1, Math.Max(range.Width, points.Length)) * 0.8 / Math.Max(1, columns));
                     double zero = ToPixel(new Point(0, Math.Min(Math.Max(0, range.Top), range.Bottom)), plot, range).Y;
@@ -225,7 +226,7 @@ namespace C1.WPF.Chart
                         drawingContext.DrawRectangle(item.Series.Style?.Fill ?? item.Brush, null, new Rect(new Point(left, zero), new Point(left + width, point.Y)));
                     }
                 }
-                else if (ChartType == ChartType.Line)
+                else if (chartType == ChartType.Line)
                 {
                     for (int i = 1; i < points.Length; i++)
                     {

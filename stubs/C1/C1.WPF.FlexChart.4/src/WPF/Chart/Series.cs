@@ -32,6 +32,9 @@ namespace C1.WPF.Chart
         public static readonly DependencyProperty VisibilityProperty =
             DependencyProperty.Register("Visibility", typeof(SeriesVisibility), typeof(Series), new PropertyMetadata(SeriesVisibility.Visible));
 
+        public static readonly DependencyProperty ChartTypeProperty =
+            DependencyProperty.Register("ChartType", typeof(ChartType?), typeof(Series));
+
         /// <summary>
         /// The items of this series; when null the chart's ItemsSource is used.
         /// </summary>
@@ -75,6 +78,15 @@ namespace C1.WPF.Chart
         {
             get { return (SeriesVisibility)GetValue(VisibilityProperty); }
             set { SetValue(VisibilityProperty, value); }
+        }
+
+        /// <summary>
+        /// How this series is drawn; when null, as the chart's ChartType says.
+        /// </summary>
+        public ChartType? ChartType
+        {
+            get { return (ChartType?)GetValue(ChartTypeProperty); }
+            set { SetValue(ChartTypeProperty, value); }
         }
 
         protected override Freezable CreateInstanceCore()
