@@ -23,7 +23,8 @@ make_cloud_cert()
         cp "$dir/localhost.crt" /usr/local/share/ca-certificates/galritra-cloud-localhost.crt
         update-ca-certificates >/dev/null 2>&1 || return 1
     else
-        cat "${SSL_CERT_FILE:-/etc/ssl/certs/ca-certificates.crt}" "$dir/localhost.crt" > "$dir/ca-bundle.crt"
+        cat "${SSL_CERT_FILE:-/etc/ssl/certs/ca-certificates.crt}" "$dir/localhost.crt" > "$dir/ca-bundle.crt.new" || return 1
+        mv "$dir/ca-bundle.crt.new" "$dir/ca-bundle.crt" || return 1
         export SSL_CERT_FILE="$dir/ca-bundle.crt" CURL_CA_BUNDLE="$dir/ca-bundle.crt"
     fi
     export GALRITRA_CLOUD_CERT="$dir/localhost.pfx"

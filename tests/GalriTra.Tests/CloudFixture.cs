@@ -5,6 +5,8 @@ using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
@@ -13,9 +15,9 @@ using Xunit;
 namespace GalriTra.Tests
 {
     /// <summary>
-    /// The cloud API stand-in on a free loopback port, serving the certificate GALRITRA_CLOUD_CERT
-    /// names (else the one .ci/run makes, made and trusted here with make-cert.sh when missing),
-    /// and the program's cloud client pointed at it.
+    /// The cloud API stand-in on a free loopback port, with its MQTT broker on another, serving the
+    /// certificate GALRITRA_CLOUD_CERT names (else the one .ci/run makes, made and trusted here with
+    /// make-cert.sh when missing), and the program's cloud client pointed at it.
     /// </summary>
     public class CloudFixture : IAsyncLifetime
     {
@@ -31,6 +33,11 @@ namespace GalriTra.Tests
 
         public int Port { get; private set; }
 
+        /// <summary>
+        /// The port of the stand-in's MQTT broker (TLS) on localhost.
+        /// </summary>
+        public int MqttPort { get; private set; }
+
         public async Task InitializeAsync()
         {
             string dll = typeof(CloudFixture).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().Single(a => a.Key == "CloudServer").Value;
@@ -39,9 +46,13 @@ namespace GalriTra.Tests
             {
                 certificate = await MakeCertificateAsync();
             }
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            MqttPort = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
             server = Process.Start(new ProcessStartInfo("dotnet")
             {
-                ArgumentList = { dll, "--port", "0", "--cert", certificate },
+                ArgumentList = { dll, "--port", "0", "--mqtt-port", MqttPort.ToString(), "--cert", certificate },
                 RedirectStandardOutput = true,
                 UseShellExecute = false,
             });

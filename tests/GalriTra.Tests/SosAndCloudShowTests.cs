@@ -2,8 +2,11 @@ using GalriTra.Module.DAL.Enum;
 using GalriTra.Module.DAL.Factory;
 using GalriTra.Module.DAL.Helper;
 using GalriTra.Module.DAL.Model;
+using GalriTra.Module.DAL.Protocol;
+using GalriTra.Module.Workbench.Config.ViewModels;
 using GalriTra.Module.Workbench.Diagnostic.ViewModels;
 using System;
+using System.Security.Cryptography.X509Certificates;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -12,15 +15,18 @@ namespace GalriTra.Tests
     /// <summary>
     /// The SOS calculator's speed of sound (AGA10Helper on a SOSCompositionModel set up as the
     /// calculator screens set it: pressure in absolute kPa, temperature in °C), and the cloud
-    /// show's trends (total, SOS, flow) against the cloud API stand-in. The view models of both
-    /// screens derive from WPF types or build WPF chart series and cannot be created here, so the
-    /// tests go through the code they call.
+    /// show's trends (total, SOS, flow) and the configuration it adds a meter with, against the cloud
+    /// API stand-in. The view models of these screens derive from WPF types or build WPF chart
+    /// series and cannot be created here, so the tests go through the code they call.
     /// </summary>
     [Collection(nameof(CloudFixture))]
     public class SosAndCloudShowTests
     {
+        private readonly CloudFixture fixture;
+
         public SosAndCloudShowTests(CloudFixture fixture)
         {
+            this.fixture = fixture;
             // The gas model takes its default units, and the live samples their display units,
             // from the system setting, which would otherwise be read from the program database.
             GlobalDataParameter.SystemSetting = new SystemSettingModel();
@@ -83,6 +89,43 @@ namespace GalriTra.Tests
             Assert.Equal(sample.MeterSOS, sample.MeterSOSWithUnit, 2);
             Assert.InRange(sample.FlowWithUnit[0], 80, 160);
             Assert.InRange(sample.Time.ToLocalTime(), DateTime.Now.AddMinutes(-2), DateTime.Now);
+        }
+
+        /// <summary>
+        /// The initialization wizard registers a new meter, sends it the cloud settings and pushes
+        /// the meter's configuration to the cloud over MQTT (TLS) as the registered account; until
+        /// then the cloud show cannot add the meter, afterwards its add reads that configuration.
+        /// </summary>
+        [Fact]
+        public async Task AMeterTheWizardPushedIsAddedToTheCloudShowWithItsConfiguration()
+        {
+            GlobalDataParameter.MqttDomain = "localhost";
+            GlobalDataParameter.MqttPort = fixture.MqttPort;
+            Assert.True((await fixture.LoginManufacturerAsync()).ResultBool);
+            string sn = "01621030002001";
+            var initial = (DeviceCloudInitialModel)DeviceHttpDataFactory.CloudDeviceInitialize(sn).ResultObject;
+            var device = new DeviceInfoModel { SN = sn, CloudPassword = initial.customerPassword };
+            var config = new DeviceConfigModel
+            {
+                SerialNumber = sn, DeviceName = "Station C", TimeZone = 60, IV = initial.iv, CloudDomainName = GlobalDataParameter.MqttDomain,
+                CloudPort = GlobalDataParameter.MqttPort, CloudUserName = initial.mqttAccount, CloudPubTopic = GlobalDataParameter.MqttPortTopic
+            };
+            Assert.False(DeviceHttpDataFactory.IniCloudConfiData(device));
+
+            var client = new MqttSLClient(GlobalDataParameter.MqttDomain, GlobalDataParameter.MqttPort, config.CloudUserName, "", new X509Certificate(GlobalDataParameter.CerBytes));
+            await client.Start();
+            Assert.True(client.IsConnected);
+            await client.PublishAsync(GlobalDataParameter.MqttPortTopic, MQTTHelper.BuildPayload(new ConfigurationJson { Configuration = config }, "4G"));
+            await client.Stop();
+
+            // The cloud keeps the push as it arrives, a moment after the client has sent it.
+            bool added = false;
+            for (int i = 0; i < 20 && !(added = DeviceHttpDataFactory.IniCloudConfiData(device)); i++)
+            {
+                await Task.Delay(100);
+            }
+            Assert.True(added);
+            Assert.Equal(("Station C", 60, sn), (device.CloudDeviceConfig.DeviceName, device.CloudDeviceConfig.TimeZone, device.CloudDeviceConfig.CloudUserName));
         }
 
         /// <summary>

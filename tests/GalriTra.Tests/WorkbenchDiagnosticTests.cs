@@ -1,10 +1,15 @@
+using GalriTra.Module.DAL;
 using GalriTra.Module.DAL.Factory;
 using GalriTra.Module.DAL.Model;
 using GalriTra.Module.Workbench.Chart.Models;
 using GalriTra.Module.Workbench.Chart.ViewModels;
 using GalriTra.Module.Workbench.Diagnostic.ViewModels;
+using Newtonsoft.Json;
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace GalriTra.Tests
@@ -14,8 +19,8 @@ namespace GalriTra.Tests
     /// pages feed them. Only the charts without WPF-typed members can be created here: the
     /// trend (WPF chart series), ratio (Point), swirl (DoubleCollection) and profile (Point)
     /// charts cannot, nor can any page view model (ModuleBaseViewModel holds a DependencyObject),
-    /// so the alarm list's sync, the fingerprint page and the record export are not reached here
-    /// (the record file round trip is DataFactoryTests').
+    /// so the alarm list's sync and the record export are not reached here (the record file round
+    /// trip is DataFactoryTests'), and FingerprintPageTests takes the fingerprint page's steps.
     /// </summary>
     public class WorkbenchDiagnosticTests
     {
@@ -132,6 +137,60 @@ namespace GalriTra.Tests
             chart.UpdateHistoryConfigParameterListData(new List<ConfigParaListModel>());
 
             Assert.Same(config, Assert.Single(chart.HistoryConfigParameterItems).DeviceConfig);
+        }
+    }
+
+    /// <summary>
+    /// The fingerprint page (FingerprintViewModel) against the meter stand-in, on a temporary
+    /// program database, taking its steps: the live samples the device tab publishes
+    /// (ReadAllLiveData), then CreateCommand merging them (LiveDataModel.GetLivedata) into a
+    /// fingerprint that DataFactory saves, and ApplyCommand reading it back. The broker and the
+    /// program database are process-wide, so it runs in the collection of DataFactoryTests.
+    /// </summary>
+    [Collection(nameof(DataFactoryTests))]
+    public class FingerprintPageTests : IClassFixture<MeterFixture>, IDisposable
+    {
+        private readonly MeterFixture fixture;
+
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "GalriTra.Tests." + Guid.NewGuid().ToString("N"));
+
+        public FingerprintPageTests(MeterFixture fixture)
+        {
+            this.fixture = fixture;
+            Directory.CreateDirectory(folder);
+            SqliteDBContext.DataBaseFile = Path.Combine(folder, "DB.db");
+            GlobalDataParameter.SystemSetting = new SystemSettingModel();
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public async Task AFingerprintIsCreatedFromTheMetersLiveSamples()
+        {
+            var liveDatas = new List<LiveDataModel>() { await DeviceMqttDataFactory.ReadAllLiveData(fixture.Device), await DeviceMqttDataFactory.ReadAllLiveData(fixture.Device) };
+            var fingerprint = new FingerprintModel()
+            {
+                ID = Guid.NewGuid().ToString(),
+                SN = fixture.Device.SN,
+                FlowMin = liveDatas.Min(item => item.FlowWithUnit[0]),
+                FlowMax = liveDatas.Max(item => item.FlowWithUnit[0]),
+                PressureMin = liveDatas.Min(item => item.PressureWithUnit),
+                PressureMax = liveDatas.Max(item => item.PressureWithUnit),
+                TempMin = liveDatas.Min(item => item.TemperatureWithUnit),
+                TempMax = liveDatas.Max(item => item.TemperatureWithUnit),
+                DataPoints = liveDatas.Count,
+                LiveData = JsonConvert.SerializeObject(LiveDataModel.GetLivedata(liveDatas)),
+            };
+            Assert.True(DataFactory.SaveFingerprint(fingerprint));
+
+            var saved = Assert.Single(DataFactory.GetFingerprintItems(fixture.Device.SN));
+            var merged = JsonConvert.DeserializeObject<LiveDataModel>(saved.LiveData);
+            Assert.Equal(2, saved.DataPoints);
+            Assert.Equal(4, merged.StdDevPercent.Length);
+            Assert.InRange(merged.Flow[0], saved.FlowMin, saved.FlowMax);
         }
     }
 }

@@ -114,11 +114,11 @@ namespace GalriTra.Module.DAL.Factory
             if (Convert.ToBoolean(AppConfigUtil.GetValue("isOfficialServer")))
             {
                 TbId = "<tb-id>";
-                // Only the official server URL comes from configuration; the test values are fixed
-                // here.
+                // The official server URL and MQTT host and port come from configuration (the host
+                // and port fall back to these values); the test values are fixed here.
                 HttpUrl = AppConfigUtil.GetValue("VelsadexHttpUrl");
-                MqttDomain = "telemetry.iot.example";
-                MqttPort = 1883;
+                MqttDomain = AppConfigUtil.GetValue("VelsadexMqttDomain") ?? "telemetry.iot.example";
+                MqttPort = Convert.ToInt32(AppConfigUtil.GetValue("VelsadexMqttPort") ?? "1883");
             }
             else
             {

@@ -7,8 +7,9 @@ using System.Text.Json.Nodes;
 namespace CloudServer
 {
     /// <summary>
-    /// A device as the cloud keeps it. LiveData is generated from the time alone (the same ts gives
-    /// the same values); other keys (Configuration, Alarm, Event, ...) are stored items.
+    /// A device as the cloud keeps it. LiveData and the minute, hour and day records are generated
+    /// from the time alone (the same ts gives the same values); other keys (Configuration, Alarm,
+    /// Event, ...) are stored items.
     /// </summary>
     public class CloudDevice
     {
@@ -18,6 +19,14 @@ namespace CloudServer
         public const long PeriodMs = 60000;
         private const long OriginMs = 1704067200000;
         private const int Paths = 4;
+
+        /// <summary>
+        /// The generated keys and the time between two of their items, in ms.
+        /// </summary>
+        private static readonly Dictionary<string, long> Steps = new Dictionary<string, long>
+        {
+            ["LiveData"] = PeriodMs, ["Record_Minute"] = 60000, ["Record_Hour"] = 3600000, ["Record_Day"] = 86400000
+        };
 
         public string DeviceNo { get; set; }
         public string DeviceId { get; set; }
@@ -54,27 +63,45 @@ namespace CloudServer
         /// </summary>
         public List<JsonObject> Read(string key, long from, long to, int limit)
         {
-            if (key == "LiveData")
+            if (Steps.TryGetValue(key, out long step))
             {
                 var items = new List<JsonObject>();
-                for (long ts = to - to % PeriodMs; ts >= Math.Max(from, SinceTs) && items.Count < limit; ts -= PeriodMs)
+                for (long ts = to - to % step; ts >= Math.Max(from, SinceTs) && items.Count < limit; ts -= step)
                 {
                     items.Add(LiveData(ts));
                 }
                 items.Reverse();
                 return items;
             }
-            if (!Series.TryGetValue(key, out var list))
+            lock (Series)
             {
-                return new List<JsonObject>();
+                if (!Series.TryGetValue(key, out var list))
+                {
+                    return new List<JsonObject>();
+                }
+                return list.Where(i => (long)i["ts"] >= from && (long)i["ts"] <= to).OrderBy(i => (long)i["ts"])
+                    .TakeLast(limit).Select(i => (JsonObject)i.DeepClone()).ToList();
             }
-            return list.Where(i => (long)i["ts"] >= from && (long)i["ts"] <= to).OrderBy(i => (long)i["ts"])
-                .TakeLast(limit).Select(i => (JsonObject)i.DeepClone()).ToList();
         }
 
         /// <summary>
-        /// One live sample in the meter's field names: flow swings around 120 m3/h in an hour,
-        /// temperature over a day, and the totalizer is the flow's integral since 2024-01-01.
+        /// Stores an item (with its "ts") under the key.
+        /// </summary>
+        public void Add(string key, JsonObject item)
+        {
+            lock (Series)
+            {
+                if (!Series.TryGetValue(key, out var list))
+                {
+                    Series[key] = list = new List<JsonObject>();
+                }
+                list.Add(item);
+            }
+        }
+
+        /// <summary>
+        /// One live sample (or record) in the meter's field names: flow swings around 120 m3/h in an
+        /// hour, temperature over a day, and the totalizer is the flow's integral since 2024-01-01.
         /// </summary>
         public JsonObject LiveData(long ts)
         {

@@ -27,7 +27,8 @@ namespace CloudServer
 
         /// <summary>
         /// Reads a seed file: userDomain, secret, manufacturers {account: password} and devices
-        /// [{deviceNo, password, historyHours, series {key: [items with ts or minutesAgo]}}].
+        /// [{deviceNo, password, historyHours, series {key: [items with ts or minutesAgo]}}]; a member
+        /// of an item's value given as {"minutesAgo": n} becomes that local time, as a meter writes it.
         /// </summary>
         public static CloudStore Load(string seedPath)
         {
@@ -55,6 +56,11 @@ namespace CloudServer
                         var entry = (JsonObject)node.DeepClone();
                         entry["ts"] = (long?)entry["ts"] ?? now - (long)entry["minutesAgo"] * 60000;
                         entry.Remove("minutesAgo");
+                        var value = entry["value"] as JsonObject ?? new JsonObject();
+                        foreach (var member in value.Where(m => m.Value is JsonObject time && time["minutesAgo"] != null).ToList())
+                        {
+                            value[member.Key] = DateTime.Now.AddMinutes(-(double)member.Value["minutesAgo"]).ToString("yyyy-MM-dd HH:mm:ss");
+                        }
                         return entry;
                     }).ToList();
                 }
@@ -185,6 +191,38 @@ namespace CloudServer
                 string token = NewToken();
                 deviceTokens[token] = device.DeviceId;
                 return ("00", "success", new JsonObject { ["XAuthorization"] = "Bearer " + token, ["deviceId"] = device.DeviceId });
+            }
+        }
+
+        /// <summary>
+        /// The cloud knows a device's MQTT connection by its account (the mqttAccount issued at
+        /// registration) alone: the program connects with an empty password.
+        /// </summary>
+        public bool IsMqttAccount(string account)
+        {
+            lock (gate)
+            {
+                return account != null && devices.ContainsKey(account);
+            }
+        }
+
+        /// <summary>
+        /// Keeps what a device pushed over MQTT, a frame whose last line is a JSON object such as
+        /// {"Configuration": {...}}: under each of its keys an item stamped now, with the whole object
+        /// as value (the shape of the seed's Configuration items), so it is the latest of that key.
+        /// </summary>
+        public void Push(string account, string frame)
+        {
+            CloudDevice device;
+            lock (gate)
+            {
+                device = devices[account];
+            }
+            var body = JsonNode.Parse(frame.Split("\r\n").Last()).AsObject();
+            long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            foreach (string key in body.Select(member => member.Key).ToList())
+            {
+                device.Add(key, new JsonObject { ["ts"] = now, ["value"] = body.DeepClone() });
             }
         }
 

@@ -29,7 +29,13 @@ namespace DeviceSimulator
     {
         private static readonly string[] HistoryProfile = { "Time", "Flow", "VELOCITY", "SOS", "Temperature", "Pressure" };
         private static readonly string[] ModbusProfile = { "Description", "SlaveAddress", "FunctionCode", "StartAddr", "Enable", "DataType", "Unit", "DefaultValue", "MinValue", "MaxValue" };
-        private const int PathCount = 4;
+        private static readonly Dictionary<string, string> ResetTypes = new Dictionary<string, string>
+        {
+            ["ResetTotalizers"] = "Totalizers",
+            ["ResetBaseTotalizers"] = "BaseTotalizers",
+            ["ResetEnergyTotalizers"] = "Energys",
+            ["ResetMassTotalizers"] = "Mass",
+        };
 
         private readonly object sync = new object();
         private readonly string sn;
@@ -47,12 +53,17 @@ namespace DeviceSimulator
         private readonly Dictionary<string, string> userPasswords = new Dictionary<string, string>();
         private readonly List<AlarmLogResponse.Body.AlarmLogInfo> alarms = new List<AlarmLogResponse.Body.AlarmLogInfo>();
         private readonly List<ReadEventsResponse.Body.EventInfo> events = new List<ReadEventsResponse.Body.EventInfo>();
-        private readonly List<object[]> history = new List<object[]>();
         private List<List<object>> modbusRows;
         private List<string> modbusProfile = ModbusProfile.ToList();
         private List<float> calMeasure = new List<float> { 4, 8, 12, 16, 20, 4, 8, 12, 16, 20 };
         private List<float> calAccurate = new List<float> { 4, 8, 12, 16, 20, 4, 8, 12, 16, 20 };
-        private double[] totalizers = { 1200.5, 0, 1200.5, 0, 0, 0, 0, 0, 0 };
+        private readonly Dictionary<string, double[]> totalizers = new Dictionary<string, double[]>
+        {
+            ["Totalizers"] = new double[] { 1200.5, 0, 1200.5, 0, 0, 0, 0, 0, 0 },
+            ["BaseTotalizers"] = new double[] { 1150.2, 0, 1150.2, 0, 0, 0, 0, 0, 0 },
+            ["Energys"] = new double[] { 45210, 0, 45210, 0, 0, 0, 0, 0, 0 },
+            ["Mass"] = new double[] { 860.4, 0, 860.4, 0, 0, 0, 0, 0, 0 },
+        };
         private int waveformA;
         private int waveformB = 8;
 
@@ -68,7 +79,7 @@ namespace DeviceSimulator
                 ["DeviceName"] = "Meter stand-in",
                 ["Company"] = "",
                 ["TimeZone"] = 480,
-                ["NumberPaths"] = PathCount,
+                ["NumberPaths"] = 4,
                 ["Diam"] = 0.2,
                 ["Thresh1"] = new JArray(0.3, 0.3, 0.3, 0.3, 0.3, 0.3, 0.3, 0.3),
             };
@@ -82,11 +93,6 @@ namespace DeviceSimulator
             for (int i = 1; i <= 5; i++)
             {
                 events.Add(new ReadEventsResponse.Body.EventInfo { Index = i, Time = Text(t0.AddMinutes(20 * i)), Event = i, Description = $"Event {i}" });
-            }
-            for (int i = 0; i < 120; i++)
-            {
-                var time = started.AddMinutes(i - 120);
-                history.Add(new object[] { Text(time), Paths(p => 100 + i + p), Paths(p => 5 + i / 100.0 + p / 10.0), Paths(p => 340 + p), 20 + i / 60.0, 101.3 });
             }
             modbusRows = Enumerable.Range(0, 32).Select(i => new List<object> { $"Register {i + 1}", 1, 3, 100 + 2 * i, i < 4 ? 1 : 0, 9, "", 0f, 0f, 100f }).ToList();
         }
@@ -274,7 +280,7 @@ namespace DeviceSimulator
                 case HistoricalDataRequest historical:
                     return Historical(id, historical.Request);
                 case HistoricalDataByTimeRequest byTime:
-                    return HistoricalByTime(id, Parse(byTime.Request.StartTime), Parse(byTime.Request.EndTime));
+                    return HistoricalByTime(id, byTime.Request.Type, Parse(byTime.Request.StartTime), Parse(byTime.Request.EndTime));
                 case AlarmLogRequest alarmLog:
                     return Reply<AlarmLogResponse, AlarmLogResponse.Body>(id, b => b.LogList = alarms.Skip(alarmLog.Request.StartIndex).Take(alarmLog.Request.ReadCount).ToList());
                 case AlarmLogInfoRequest _:
@@ -303,9 +309,12 @@ namespace DeviceSimulator
                     return Reply<SetTimeResponse, SetTimeResponse.Body>(id, null);
                 case ResetTotalizersRequest reset:
                     var values = reset.Request.Totalizers;
-                    for (int i = 0; i < values.Count && i < totalizers.Length - 1; i++)
+                    foreach (var totalizer in reset.Request.Type.Where(ResetTypes.ContainsKey).Select(type => totalizers[ResetTypes[type]]))
                     {
-                        totalizers[i] = values[i];
+                        for (int i = 0; i < values.Count && i < totalizer.Length - 1; i++)
+                        {
+                            totalizer[i] = values[i];
+                        }
                     }
                     return Reply<ResetTotalizersResponse, ResetTotalizersResponse.Body>(id, null);
                 case ReadModbusMasterDeviceConfigListRequest _:
@@ -380,7 +389,7 @@ namespace DeviceSimulator
         private string Historical(int id, HistoricalDataRequest.Body request)
         {
             int step = Math.Max(1, request.Step);
-            var records = history.Skip(request.StartIndex).Where((r, i) => i % step == 0).Take(request.Cnt).Select(r => r.ToList()).ToList();
+            var records = History(request.Type).Skip(request.StartIndex).Where((r, i) => i % step == 0).Take(request.Cnt).Select(r => r.ToList()).ToList();
             return Reply<HistoricalDataResponse, HistoricalDataResponse.Body>(id, b => b.HistoricalData = new HistoricalDataResponse.Body.HistoricalDataInfo
             {
                 Profile = HistoryProfile.ToList(),
@@ -391,8 +400,9 @@ namespace DeviceSimulator
             });
         }
 
-        private string HistoricalByTime(int id, DateTime start, DateTime end)
+        private string HistoricalByTime(int id, string type, DateTime start, DateTime end)
         {
+            var history = History(type);
             var indexes = Enumerable.Range(0, history.Count).Where(i => InRange((string)history[i][0], start, end)).ToList();
             return Reply<HistoricalDataByTimeResponse, HistoricalDataByTimeResponse.Body>(id, b =>
             {
@@ -425,37 +435,110 @@ namespace DeviceSimulator
         }
 
         /// <summary>
-        /// Live values of the four paths; flow and velocity follow a slow sine of the meter clock,
-        /// and the totalizers grow with it.
+        /// Live values of the configured paths (NumberPaths); flow and velocity follow a slow sine
+        /// of the meter clock, and the totalizers grow with it. Every field the program reads is
+        /// sent: the per-path values, the meter and gas values, two analog inputs, two analog and
+        /// frequency outputs and the 21 gas components.
         /// </summary>
         private JObject LiveData()
         {
             double seconds = (DateTime.Now - started).TotalSeconds;
             double wave = Math.Sin(seconds / 5);
-            totalizers[0] += 0.1;
-            totalizers[2] += 0.1;
-            return new JObject
+            double meterVelocity = Math.Round(5 + wave, 3);
+            double flow = Math.Round(150 + 30 * wave, 3);
+            Func<int, double> velocity = p => Math.Round(5 + wave + p / 10.0, 3);
+            foreach (var totalizer in totalizers.Values)
+            {
+                totalizer[0] += 0.1;
+                totalizer[2] += 0.1;
+            }
+            var data = new JObject
             {
                 ["Time"] = Text(Now),
                 ["MeterState"] = 0,
+                ["MCUState"] = 0,
+                ["APUState"] = 0,
+                ["FPGAState"] = 0,
+                ["CloudComState"] = 0,
+                ["Cksum"] = 0x5A3C,
+                ["SWCksum"] = new JArray(0x1A2B, 0x3C4D, 0x5E6F, 0x7081),
+                ["InputStates"] = new JArray(0, 0),
+                ["InputStateRTD"] = 0,
+                ["OutputStates"] = new JArray(0, 0),
+                ["NumSamp"] = (int)seconds,
                 ["PATHSTATE"] = new JArray(Paths(p => 0)),
                 ["Events"] = new JArray(Paths(p => 0)),
                 ["PercentGood"] = new JArray(Paths(p => 100)),
                 ["SNRUp"] = new JArray(Paths(p => 60 + p)),
                 ["SNRDn"] = new JArray(Paths(p => 61 + p)),
+                ["SNRAvg"] = new JArray(Paths(p => 60.5 + p)),
                 ["GainUp"] = new JArray(Paths(p => 40 + p)),
                 ["GainDn"] = new JArray(Paths(p => 41 + p)),
+                ["GainAvg"] = new JArray(Paths(p => 40.5 + p)),
                 ["TUP"] = new JArray(Paths(p => 0.000592 + p * 0.000001)),
                 ["TDOWN"] = new JArray(Paths(p => 0.000590 + p * 0.000001)),
-                ["VELOCITY"] = new JArray(Paths(p => Math.Round(5 + wave + p / 10.0, 3))),
+                ["DELTAT"] = new JArray(Paths(p => 0.000002)),
+                ["StdDev"] = new JArray(Paths(p => 0.00000001 * (1 + p))),
+                ["StdDevPercent"] = new JArray(Paths(p => 0.5 + p / 10.0)),
+                ["DTDevLim"] = new JArray(Paths(p => 0.00000006)),
+                ["VELOCITY"] = new JArray(Paths(velocity)),
+                ["Vnorm"] = new JArray(Paths(p => Math.Round(velocity(p) / meterVelocity, 4))),
                 ["SOS"] = new JArray(Paths(p => 340.0 + p / 10.0)),
-                ["Flow"] = new JArray(Paths(p => Math.Round(150 + 30 * wave, 3))),
-                ["MeterVelocity"] = Math.Round(5 + wave, 3),
+                ["Flow"] = new JArray(Paths(p => flow)),
+                ["MeterVelocity"] = meterVelocity,
                 ["MeterSOS"] = 340.2,
+                ["AGASOS"] = 340.0,
                 ["Temperature"] = 20.5,
+                ["TempMB"] = 35.0,
                 ["Pressure"] = 101.3,
-                ["Totalizers"] = new JArray(totalizers),
+                ["CalorificValues"] = 38.2,
+                ["ZFactor"] = 0.998,
+                ["Zf"] = 0.998,
+                ["Zb"] = 0.9997,
+                ["Density"] = 0.7,
+                ["CorrectDensity"] = 0.68,
+                ["Viscosity"] = 0.011,
+                ["Reyn"] = Math.Round(260000 * meterVelocity),
+                ["MeterFactor"] = 1.0,
+                ["PF"] = 0.85,
+                ["Swirl"] = 0.05,
+                ["AR"] = 1.0,
+                ["PB"] = 1.0,
+                ["AnalogInputValueEngineeringUnits"] = new JArray(20.5, 101.3),
+                ["AnalogInputValueEUCali"] = new JArray(20.5, 101.3),
+                ["ScaledAnalogInputValuemA"] = new JArray(10.56, 12.1),
+                ["RawAnalogInputValuemA"] = new JArray(10.57, 12.11),
+                ["RTDInputValue"] = 20.5,
+                ["RTDInputValue(ohms)"] = 107.99,
+                ["RawRTDInputValue(ohms)"] = 108.0,
+                ["AnalogOutputValueEngineeringUnits"] = new JArray(flow, meterVelocity),
+                ["ScaledAnalogOutputValuemA"] = new JArray(4 + flow * 16 / 300, 4 + meterVelocity * 16 / 10),
+                ["RawAnalogOutputValuemA"] = new JArray(4 + flow * 16 / 300, 4 + meterVelocity * 16 / 10),
+                ["FrequencyOutputValueHz"] = new JArray(flow * 10, flow * 10),
+                ["GCData"] = new JArray(0.02, 0.015, 0, 0, 0, 0, 0.9, 0.045, 0.012, 0.003, 0.003, 0, 0.001, 0.001, 0, 0, 0, 0, 0, 0, 0),
+                ["CSQ"] = 23,
             };
+            for (int range = 0; range < 10; range++)
+            {
+                data["Vnorm" + range] = new JArray(Paths(p => 1));
+            }
+            foreach (var totalizer in totalizers)
+            {
+                data[totalizer.Key] = new JArray(totalizer.Value);
+            }
+            return data;
+        }
+
+        /// <summary>
+        /// 120 records of the given type (Second, Minute, Hour or Day; Minute when another) up to
+        /// the start of the meter, one per step of that type.
+        /// </summary>
+        private List<object[]> History(string type)
+        {
+            var step = type == "Second" ? TimeSpan.FromSeconds(1) : type == "Hour" ? TimeSpan.FromHours(1) : type == "Day" ? TimeSpan.FromDays(1) : TimeSpan.FromMinutes(1);
+            return Enumerable.Range(0, 120)
+                .Select(i => new object[] { Text(started - step * (120 - i)), Paths(p => 100 + i + p), Paths(p => 5 + i / 100.0 + p / 10.0), Paths(p => 340 + p), 20 + i / 60.0, 101.3 })
+                .ToList();
         }
 
         private ReadAllFixedDataResponse.Body.FixedDataInfo FixedData()
@@ -508,9 +591,9 @@ namespace DeviceSimulator
 
         private DateTime Now => DateTime.Now + clockOffset;
 
-        private static double[] Paths(Func<int, double> value)
+        private double[] Paths(Func<int, double> value)
         {
-            return Enumerable.Range(0, PathCount).Select(value).ToArray();
+            return Enumerable.Range(0, (int)config["NumberPaths"]).Select(value).ToArray();
         }
 
         private static string Text(DateTime time)
