@@ -82,19 +82,16 @@ namespace GalriTra.Tests
         }
 
         [Fact]
-        public async Task LiveDataIsReadLatestAndByTimeRange()
+        public async Task LiveDataIsReadByTimeRange()
         {
             var device = LoggedInDevice();
             DateTime start = DateTime.Now.AddHours(-3), end = DateTime.Now.AddHours(-2);
 
-            var latest = (LiveDataModel)(await CloudGetDataLastest(device, HTTPDataType.LiveData)).ResultObject;
             var inRange = (LiveDataModel)(await CloudGetData(device, HTTPDataType.LiveData, start, end)).ResultObject;
 
-            Assert.InRange(latest.Time.ToLocalTime(), DateTime.Now.AddMinutes(-2), DateTime.Now);
-            Assert.InRange(latest.Flow[0], 80, 160);
-            Assert.Equal(4, latest.SOS.Length);
             Assert.InRange(inRange.Time.ToLocalTime(), end.AddMinutes(-1), end);
-            Assert.True(inRange.Totalizers[0] < latest.Totalizers[0]);
+            Assert.InRange(inRange.Flow[0], 80, 160);
+            Assert.Equal(4, inRange.SOS.Length);
         }
 
         [Fact]

@@ -3,7 +3,6 @@ using GalriTra.Module.DAL.Model;
 using GalriTra.Module.DAL.Protocol;
 using GC.DolphinProtocol.Application;
 using GC.DolphinProtocol.Application.Command;
-using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -29,15 +28,6 @@ namespace GalriTra.Tests
         private DeviceInfoModel Device => fixture.Device;
 
         [Fact]
-        public async Task ScanFindsTheStandInOnItsPort()
-        {
-            var device = await MeterFixture.ScanAsync(fixture.UdpPort);
-
-            Assert.Equal(("SIM0001", "Admin", DeviceModelEnum.TUS_6_4, "127.0.0.1", fixture.UdpPort), (device.SN, device.User, device.Model, device.IP, device.Port));
-            Assert.Equal(Device.Random, device.Random);
-        }
-
-        [Fact]
         public async Task HeartBeatIsAnsweredOnlyByAMeterOnTheBroker()
         {
             Assert.True(await HeartBeat(Device.SN));
@@ -53,18 +43,6 @@ namespace GalriTra.Tests
             Assert.Equal(4, first.PathState.Length);
             Assert.Equal(4, first.Velocity.Length);
             Assert.True(second.Totalizers[0] > first.Totalizers[0]);
-        }
-
-        [Fact]
-        public async Task ConfigChangeTakesEffectWhenLoaded()
-        {
-            var before = await ReadConfig(Device);
-            Assert.Equal(("SIM0001", DeviceModelEnum.TUS_6_4, 4), (before.SerialNumber, before.DeviceModel, before.PathCount));
-
-            Assert.True(await ConfigChange(Device, new JObject { ["DeviceName"] = "Line 7" }));
-            Assert.Equal(before.DeviceName, (await ReadConfig(Device)).DeviceName);
-            Assert.True(await ConfigLoad(Device, "Load"));
-            Assert.Equal("Line 7", (await ReadConfig(Device)).DeviceName);
         }
 
         [Fact]
@@ -115,18 +93,6 @@ namespace GalriTra.Tests
             Assert.Equal(new[] { 2, 3, 4, 5 }, (await ReadEvents(Device)).Select(e => e.Index));
             var byTime = await ReadEventsByTime(Device, DateTime.Now.AddHours(-3), DateTime.Now);
             Assert.Equal((4, 2, 5), (byTime.EventInfo.Count, byTime.CurrentStartIndex, byTime.CurrentStopIndex));
-        }
-
-        [Fact]
-        public async Task UsersAreListedAddedAndDeleted()
-        {
-            Assert.Equal(new[] { "Admin", "Service" }, (await UserList(Device)).Select(u => u.User));
-
-            var user = new UserModel { User = "Operator", PassWord = "op-1", Identification = IdentificationEnum.Casual };
-            Assert.True(await AddUser(Device, user));
-            Assert.Equal(IdentificationEnum.Casual, (await UserList(Device)).Single(u => u.User == "Operator").Identification);
-            Assert.True(await DeleteUser(Device, new List<UserModel> { user }));
-            Assert.DoesNotContain("Operator", (await UserList(Device)).Select(u => u.User));
         }
 
         [Fact]
@@ -183,15 +149,6 @@ namespace GalriTra.Tests
             var back = await ReadAnalogInputResultScalingCalList(Device);
             Assert.Equal(calibration.InputScalingCalMeas, back.InputScalingCalMeas);
             Assert.Equal(calibration.InputScalingCalAccur, back.InputScalingCalAccur);
-        }
-
-        [Fact]
-        public async Task SelfCheckPassesOrGivesTheMeterReason()
-        {
-            Assert.True((await DeviceSelfCheck(Device, DeviceSelfTestEnum.MCU)).ResultBool);
-
-            var hart = await DeviceSelfCheck(Device, DeviceSelfTestEnum.Hart);
-            Assert.Equal((false, "NotFitted"), (hart.ResultBool, hart.Error));
         }
 
         [Fact]

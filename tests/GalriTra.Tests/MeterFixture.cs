@@ -91,7 +91,7 @@ namespace GalriTra.Tests
             return (port, device);
         }
 
-        public static async Task<DeviceInfoModel> ScanAsync(int port)
+        private static async Task<DeviceInfoModel> ScanAsync(int port)
         {
             var found = new TaskCompletionSource<DeviceInfoModel>();
             await DeviceUDPDataFactory.StartScan("Admin", device => found.TrySetResult(device), "127.0.0.1", port);

@@ -46,6 +46,7 @@ namespace GalriTra.Tests
         public async Task SiteInfoSaveSendsOnlyTheChangedFieldsAndReadsThemBack()
         {
             var deviceConfig = await ReadConfig(Device);
+            Assert.Equal(("SIM0001", DeviceModelEnum.TUS_6_4, 4), (deviceConfig.SerialNumber, deviceConfig.DeviceModel, deviceConfig.PathCount));
             var deviceConfigNew = JObject.FromObject(deviceConfig).ToObject<DeviceConfigModel>();
             deviceConfigNew.DeviceName = "Station 4";
             deviceConfigNew.Company = "Gas works";
@@ -64,6 +65,7 @@ namespace GalriTra.Tests
             Assert.Equal(new[] { "DeviceName", "Company" }, data.Properties().Select(p => p.Name));
 
             Assert.True(await ConfigChange(Device, data));
+            Assert.Equal(deviceConfig.DeviceName, (await ReadConfig(Device)).DeviceName);
             Assert.True(await ConfigLoad(Device, "Load"));
             var back = await ReadConfig(Device);
             Assert.Equal(("Station 4", "Gas works", deviceConfig.SerialNumber, deviceConfig.DeviceModel), (back.DeviceName, back.Company, back.SerialNumber, back.DeviceModel));
@@ -81,6 +83,7 @@ namespace GalriTra.Tests
                 new UserModel { User = "Shift A", PassWord = "a-1", Identification = IdentificationEnum.Casual, IsChecked = true },
                 new UserModel { User = "Shift B", PassWord = "b-1", Identification = IdentificationEnum.Maintenance, IsChecked = true },
             };
+            Assert.Equal(new[] { "Admin", "Service" }, (await UserList(Device)).Select(u => u.User));
             foreach (var user in added)
             {
                 Assert.True(await AddUser(Device, user));
@@ -117,6 +120,8 @@ namespace GalriTra.Tests
 
             Assert.Equal(new[] { "TurnOffOLEDCheck", "TurnOffPulseIOCheck", "TurnOffDIgitalIOCheck" }, stopped);
             Assert.True((await DeviceSelfCheck(Device, DeviceSelfTestEnum.MCU)).ResultBool);
+            var hart = await DeviceSelfCheck(Device, DeviceSelfTestEnum.Hart);
+            Assert.Equal((false, "NotFitted"), (hart.ResultBool, hart.Error));
         }
     }
 }
