@@ -2,6 +2,7 @@ using GalriTra.Module.DAL.Factory;
 using GalriTra.Resource;
 using GalriTra.Util.Extension;
 using System;
+using System.Globalization;
 using System.Windows;
 
 namespace GalriTra.Shell
@@ -14,10 +15,17 @@ namespace GalriTra.Shell
     {
         protected override async void OnStartup(StartupEventArgs e)
         {
+            // The meter's and the model tables' numbers are invariant text ("0.007088218"), parsed by the current culture.
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             base.OnStartup(e);
             // The settings window swaps this dictionary by its Source, the language's description.
             var language = GlobalDataParameter.SystemSetting.Language;
             Resources.MergedDictionaries.Add(new ResourceDictionary { Source = new Uri(language.GetDescription()) });
+            // The cloud address saved in the settings replaces AppConfig.ini's, as saving it does.
+            if (!GlobalDataParameter.SystemSetting.CloudIP.IsNullOrEmpty())
+            {
+                DeviceHttpDataFactory.UpdateRestClient(GlobalDataParameter.SystemSetting.CloudIP, GlobalDataParameter.SystemSetting.CloudPort);
+            }
             if (GlobalDataParameter.IsAmerican)
             {
                 Styles.AmericanVersion();

@@ -3,12 +3,15 @@ using GalriTra.Base.Windows;
 using GalriTra.Module.Base.ViewModel;
 using GalriTra.Module.Base.Windows;
 using GalriTra.Module.DAL.Enum;
+using GalriTra.Module.DAL.Factory;
 using GalriTra.Module.DAL.Model;
 using GalriTra.Module.DAL.PublicParameter;
 using GalriTra.Module.Workbench.CloudShow.Views;
 using GalriTra.Resource;
 using GalriTra.Shell.ViewModel;
 using GalriTra.Shell.Views;
+using System.Linq;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -60,15 +63,71 @@ namespace GalriTra.Shell
         }
 
         /// <summary>
-        /// The new device goes into the group selected in the tree, if any.
+        /// The new device goes into the group selected in the tree, if any. A device already listed
+        /// goes in as stored, keeping its address, user and cloud settings.
         /// </summary>
         private void AddDevice_Click(object sender, RoutedEventArgs e)
         {
             var windowAddDevice = new WindowAddDevice();
             if (windowAddDevice.ShowDialog() == true)
             {
-                NodeFactory.AddDevice(windowAddDevice.ReturnValue, (treeDevices.SelectedItem as GroupViewModel)?.ID ?? "");
+                NodeFactory.AddDevice(Listed(windowAddDevice.ReturnValue), (treeDevices.SelectedItem as GroupViewModel)?.ID ?? "");
             }
+        }
+
+        /// <summary>
+        /// The tree's instance of a device with this SN, else the device itself.
+        /// </summary>
+        private static DeviceInfoModel Listed(DeviceInfoModel device)
+        {
+            return NodeFactory.Root.Groups[0].Nodes.OfType<DeviceViewModel>().FirstOrDefault(node => node.SN == device.SN)?.DeviceInfo ?? device;
+        }
+
+        /// <summary>
+        /// Writes the selected device, with its records and fingerprints, to a device file.
+        /// </summary>
+        private async void ExportDevice_Click(object sender, RoutedEventArgs e)
+        {
+            if (!(treeDevices.SelectedItem is DeviceViewModel device))
+            {
+                return;
+            }
+            var sfd = new Microsoft.Win32.SaveFileDialog { FileName = device.SN, DefaultExt = GlobalDataParameter.DeviceDefaultExt, AddExtension = true, InitialDirectory = GlobalDataParameter.SystemSetting.ExportPath };
+            if (sfd.ShowDialog() != true)
+            {
+                return;
+            }
+            if (await Task.Run(() => DataMigrationFactory.ExportDevice(sfd.FileName, device.SN, progress => { })))
+            {
+                WinMessageBox.Info(Strings.Txt_dlg_Export_Successfully);
+            }
+            else
+            {
+                WinMessageBox.Warnning(Strings.Txt_dlg_Export_Failed, WinMessageBoxButtons.OK);
+            }
+        }
+
+        /// <summary>
+        /// Reads a device file into the group selected in the tree, if any; a file that holds no
+        /// device, or is no device file, imports nothing.
+        /// </summary>
+        private async void ImportDevice_Click(object sender, RoutedEventArgs e)
+        {
+            var ofd = new Microsoft.Win32.OpenFileDialog { DefaultExt = GlobalDataParameter.DeviceDefaultExt, Filter = "Device|*." + GlobalDataParameter.DeviceDefaultExt, InitialDirectory = GlobalDataParameter.SystemSetting.ExportPath };
+            if (ofd.ShowDialog() != true)
+            {
+                return;
+            }
+            var groupID = (treeDevices.SelectedItem as GroupViewModel)?.ID ?? "";
+            var device = DataMigrationFactory.GetImportDeviceSN(ofd.FileName) == "" ? null
+                : await Task.Run(() => DataMigrationFactory.ImportDevice(ofd.FileName, groupID, progress => { }));
+            if (device == null)
+            {
+                WinMessageBox.Warnning(Strings.Txt_dlg_Import_Failed, WinMessageBoxButtons.OK);
+                return;
+            }
+            NodeFactory.AddDeviceToGroup(Listed(device));
+            WinMessageBox.Info(Strings.Txt_dlg_Import_Successfully);
         }
 
         /// <summary>

@@ -93,21 +93,24 @@ namespace GalriTra.Tests
             Assert.True(DataFactory.SaveDevice(new DeviceItem { SN = "SIM0001", Name = "Meter 1", Model = "TUS_6_4", OpenTime = DateTime.Now, CloudPassword = "" }, ""));
             // The tree the program builds from the device list at start.
             var allDevices = new GroupViewModel();
-            allDevices.AddNode(new DeviceViewModel(new DeviceInfoModel { SN = "SIM0001" }));
+            var listed = new DeviceInfoModel { SN = "SIM0001" };
+            allDevices.AddNode(new DeviceViewModel(listed));
             typeof(NodeFactory).GetProperty(nameof(NodeFactory.Root)).SetValue(null, new GroupViewModel());
             NodeFactory.Root.AddNode(allDevices);
             var locator = new Locator();
             ServiceLocator.SetLocatorProvider(() => locator);
             var opened = new List<DeviceInfoModel>();
             locator.Events.GetEvent<PubSubEvent<LoginDeviceParameter>>().Subscribe(parameter => opened.Add(parameter.DeviceInfo));
-            var login = new WinLoginViewModel { DeviceInfo = new DeviceInfoModel { SN = "SIM0001" }, Identification = IdentificationEnum.Maintenance };
+            // The meter as the scan found it: it opens as the tree's instance, at the scan's address.
+            var login = new WinLoginViewModel { DeviceInfo = new DeviceInfoModel { SN = "SIM0001", IP = "127.0.0.1" }, Identification = IdentificationEnum.Maintenance };
             bool closed = false;
             login.CloseEvent += () => closed = true;
 
             login.OfflineCommand.Execute(null);
 
             var device = Assert.Single(opened);
-            Assert.Equal((StateEnum.Offline, StateEnum.Offline, IdentificationEnum.Maintenance), (device.LoginWay, device.State, device.Identification));
+            Assert.Same(listed, device);
+            Assert.Equal((StateEnum.Offline, StateEnum.Offline, IdentificationEnum.Maintenance, "127.0.0.1"), (device.LoginWay, device.State, device.Identification, device.IP));
             Assert.True(closed);
         }
     }

@@ -48,8 +48,8 @@ namespace GalriTra.Module.Base.ViewModel
         public override void OnClose()
         {
             base.OnClose();
-            // CurrentRecordViewModel must already be set before the tab closes.
-            CurrentRecordViewModel.OnClose();
+            // A tab closed before GetDevice's background task set its recorder has none yet.
+            CurrentRecordViewModel?.OnClose();
             cancellationTokenSource.Cancel();
             Unsubscribe<PlayDataParameter>(UpdatePlaydata);
             Unsubscribe<ChangeLanguageParameter>(ChangeLanguage);

@@ -205,6 +205,9 @@ namespace GalriTra.Module.Base.ViewModel
                 if (deviceInfo.State == Module.DAL.Enum.StateEnum.Online)
                 {
                     deviceInfo = await DeviceMqttDataFactory.ReadAllFixedData(deviceInfo);
+                    // The configuration pages read the meter only for a config without a BaudRate, and
+                    // the new config a device starts with has one.
+                    deviceInfo.DeviceConfig = await DeviceMqttDataFactory.ReadConfig(deviceInfo);
                 }
             });
 

@@ -273,8 +273,7 @@ namespace GalriTra.Module.Base.ViewModel
                     CanExecuteCallback = (obj) => true,
                     ExecuteCallback = (obj) =>
                     {
-                        // Steps forward 3 items, capped at RecordCount. Reaching RecordCount ends
-                        // the playback loop.
+                        // Steps forward 3 items, capped at RecordCount, the last item played.
                         CurrentPlayIndex = CurrentPlayIndex + 3 > CurrentRecord.RecordCount ? CurrentRecord.RecordCount : CurrentPlayIndex + 3;
                         isCurrentPlayIndexReset = true;
                     }
@@ -388,7 +387,7 @@ namespace GalriTra.Module.Base.ViewModel
             Task.Factory.StartNew(async () =>
             {
                 Queue<RecordDataItem> RecordDatas = new Queue<RecordDataItem>();
-                while (CurrentPlayIndex < CurrentRecord.RecordCount)
+                while (CurrentPlayIndex <= CurrentRecord.RecordCount)
                 {
                     if (CurrentPlayIndex == 0)
                     {

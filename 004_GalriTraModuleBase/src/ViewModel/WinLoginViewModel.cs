@@ -99,6 +99,7 @@ namespace GalriTra.Module.Base.ViewModel
         public async Task Login(string password)
         {
             IsLoading = true;
+            TakeListed();
             DeviceInfo.User = User;
             DeviceInfo.PassWord = password;
             DeviceInfo.LoginWay = StateEnum.Online;
@@ -141,10 +142,28 @@ namespace GalriTra.Module.Base.ViewModel
         /// </summary>
         public void OpenOffline()
         {
+            TakeListed();
             DeviceInfo.LoginWay = StateEnum.Offline;
             DeviceInfo.State = StateEnum.Offline;
             DeviceInfo.Identification = Identification;
             Open();
+        }
+
+        /// <summary>
+        /// A listed meter from the scan is opened as the tree's instance, which keeps its stored name
+        /// and cloud settings and orders the recently opened group, with the address and Random the
+        /// scan found. The field is set, not DeviceInfo, which would reset the user typed in.
+        /// </summary>
+        private void TakeListed()
+        {
+            var listed = NodeFactory.Root.Groups[0].Nodes.Cast<DeviceViewModel>().FirstOrDefault(device => device.SN == DeviceInfo.SN)?.DeviceInfo;
+            if (!listed.IsNull() && listed != DeviceInfo)
+            {
+                listed.IP = DeviceInfo.IP;
+                listed.Port = DeviceInfo.Port;
+                listed.Random = DeviceInfo.Random;
+                deviceInfo = listed;
+            }
         }
 
         private void Open()
@@ -152,12 +171,6 @@ namespace GalriTra.Module.Base.ViewModel
             if (DataFactory.GetDeviceItem(DeviceInfo.SN).IsNull())
             {
                 NodeFactory.AddDevice(DeviceInfo);
-            }
-            else
-            {
-                // A meter from the scan is another instance than the tree's, whose OpenTime orders
-                // the recently opened group.
-                NodeFactory.Root.Groups[0].Nodes.Cast<DeviceViewModel>().First(device => device.SN == DeviceInfo.SN).DeviceInfo.OpenTime = DateTime.Now;
             }
             // The dialog closes before the meter is handed on, so a scan dialog that closes on
             // the same event is no longer covered by it.
