@@ -161,6 +161,7 @@ namespace GalriTra.Tests
             setting.LiveDataRefreshInterval = 5;
             setting.PressureUnit = PressureUnitEnum.bar;
             setting.TemperatureUnit = TemperatureUnitEnum.K;
+            setting.EnergyUnit = EnergyUnitEnum.kWh;
             Assert.True(DataFactory.SaveSystemSetting(setting));
 
             var read = DataFactory.GetSystemSetting();
@@ -170,6 +171,7 @@ namespace GalriTra.Tests
             Assert.Equal(5, read.LiveDataRefreshInterval);
             Assert.Equal(PressureUnitEnum.bar, read.PressureUnit);
             Assert.Equal(TemperatureUnitEnum.K, read.TemperatureUnit);
+            Assert.Equal(EnergyUnitEnum.kWh, read.EnergyUnit);
         }
 
         [Fact]

@@ -72,6 +72,17 @@ namespace GalriTra.Tests
         }
 
         /// <summary>
+        /// SetCongigValue (and Undo, Restore) copies the config through JSON: a base temperature
+        /// with a fraction comes through whole, not cut by BaseTempertureSource sharing its storage.
+        /// </summary>
+        [Fact]
+        public void ConfigCopyKeepsTheBaseTemperature()
+        {
+            var deviceConfig = new DeviceConfigModel { BaseTemperture = 15.5f };
+            Assert.Equal(15.5f, JObject.FromObject(deviceConfig).ToObject<DeviceConfigModel>().BaseTemperture);
+        }
+
+        /// <summary>
         /// UserManagementViewModel: AddUserCommand sends the user the add dialog returns, and
         /// ClearMultipleCommand deletes every checked row in one request.
         /// </summary>

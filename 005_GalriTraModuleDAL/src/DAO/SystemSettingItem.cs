@@ -73,5 +73,20 @@ namespace GalriTra.Module.DAL.DAO
         /// </summary>
         [Column("pressure_unit")]
         public PressureUnitEnum PressureUnit { get; set; }
+        /// <summary>
+        /// 能量单位
+        /// </summary>
+        [Column("energy_unit")]
+        public EnergyUnitEnum EnergyUnit { get; set; }
+        /// <summary>
+        /// 质量单位
+        /// </summary>
+        [Column("mass_unit")]
+        public MassUnitEnum MassUnit { get; set; }
+        /// <summary>
+        /// 热值单位
+        /// </summary>
+        [Column("calorific_values_unit")]
+        public CalorificValuesUnitEnum CalorificValuesUnit { get; set; }
     }
 }

@@ -13,7 +13,10 @@ CREATE TABLE IF NOT EXISTS tb_system_settings (
     temperature_unit INT NOT NULL DEFAULT 0,
     flow_unit INT NOT NULL DEFAULT 0,
     velosity_unit INT NOT NULL DEFAULT 0,
-    pressure_unit INT NOT NULL DEFAULT 0
+    pressure_unit INT NOT NULL DEFAULT 0,
+    energy_unit INT NOT NULL DEFAULT 0,
+    mass_unit INT NOT NULL DEFAULT 0,
+    calorific_values_unit INT NOT NULL DEFAULT 0
 );
 
 CREATE TABLE IF NOT EXISTS tb_generic_settings (

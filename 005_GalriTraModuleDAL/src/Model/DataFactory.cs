@@ -372,6 +372,9 @@ namespace GalriTra.Module.DAL.Model
                     systemSettingItemOld.PressureUnit = systemSettingItemNew.PressureUnit;
                     systemSettingItemOld.VelosityUnit = systemSettingItemNew.VelosityUnit;
                     systemSettingItemOld.TemperatureUnit = systemSettingItemNew.TemperatureUnit;
+                    systemSettingItemOld.EnergyUnit = systemSettingItemNew.EnergyUnit;
+                    systemSettingItemOld.MassUnit = systemSettingItemNew.MassUnit;
+                    systemSettingItemOld.CalorificValuesUnit = systemSettingItemNew.CalorificValuesUnit;
                     systemSettingItemOld.IsTest=systemSettingItemNew.IsTest;
                 }
                 else

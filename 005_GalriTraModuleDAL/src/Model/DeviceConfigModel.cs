@@ -1059,6 +1059,7 @@ namespace GalriTra.Module.DAL.Model
         /// <summary>
         /// 气体密度测量温度来源
         /// </summary>
+        [JsonIgnore]
         public BaseTempertureEnum BaseTempertureSource
         {
             // BaseTempertureSource shares storage with BaseTemperture. Reading truncates the

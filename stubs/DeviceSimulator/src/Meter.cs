@@ -80,7 +80,7 @@ namespace DeviceSimulator
                 ["Company"] = "",
                 ["TimeZone"] = 480,
                 ["NumberPaths"] = 4,
-                ["Diam"] = 0.2,
+                ["Diam"] = 0.095,
                 ["Thresh1"] = new JArray(0.3, 0.3, 0.3, 0.3, 0.3, 0.3, 0.3, 0.3),
             };
             pendingConfig = (JObject)config.DeepClone();

@@ -92,6 +92,8 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                 "IP", "NetMask", "DefaultGateway", "DNSServer1", "DNSServer2", "ModbusAddress", "BaudRate", "ParityandStopbits", "FrequencyMode","DigitalOutMode",
                 "InputCalibrationLow","InputCalibrationMid","InputCalibrationHigh","OutputCalibrationLow","OutputCalibrationHigh","InputScalingEULow","InputScalingmALow","InputScalingEUHigh","InputScalingmAHigh","OutputScalingEULow","OutputScalingmALow","OutputScalingEUHigh","OutputScalingmAHigh","FlowScale","TimeScale"
             };
+            // A new DeviceConfigNew (undo, restore, save, cloud) also refreshes the values read from it.
+            PropertyChanged += (s, e) => { if (e.PropertyName == nameof(DeviceConfigNew)) OnPropertyChanged("ModbusAddress1", "ModbusAddress2", "ModbusAddress3", "IsStaticIP", "Flow2Units"); };
         }
 
         #endregion
