@@ -95,28 +95,28 @@ namespace GalriTra.Tests
         }
 
         [Fact]
-        public async Task ConfigurationHistoryIsReadByTimeRange()
+        public async Task EveryConfigurationOfASpanIsRead()
         {
             var device = LoggedInDevice();
 
-            var result = await CloudGetConfigurationLastest(device, DateTime.Now.AddHours(-49), DateTime.Now.AddHours(-2));
+            var result = await CloudGetData<DeviceConfigModelAddTs>(device, HTTPDataType.Configuration, DateTime.Now.AddHours(-49), DateTime.Now);
 
-            var configuration = (DeviceConfigModel)result.ResultObject;
-            Assert.Equal("Station A", configuration.DeviceName);
-            Assert.InRange(configuration.ts, DateTimeOffset.Now.AddHours(-49).ToUnixTimeMilliseconds(), DateTimeOffset.Now.AddHours(-47).ToUnixTimeMilliseconds());
+            var names = ((List<DeviceConfigModelAddTs>)result.ResultObject).Select(item => (string)item.value["Configuration"]["DeviceName"]);
+            Assert.Equal(new[] { "Station A", "Station A (inlet)" }, names);
         }
 
         [Fact]
-        public async Task HourlyRecordsAreReadByTimeRange()
+        public async Task MinuteRecordsOfASpanOverAHundredStepsAllComeBack()
         {
             var device = LoggedInDevice();
+            DateTime end = DateTime.Now, start = end.AddHours(-3);
 
-            var result = await CloudGetData<LiveDataModel>(device, HTTPDataType.Record_Hour, DateTime.Now.AddHours(-10), DateTime.Now);
+            var result = await CloudGetData<LiveDataModel>(device, HTTPDataType.Record_Minute, start, end, 3 * 60 + 1);
 
             Assert.True(result.ResultBool, result.Error);
             var records = (List<LiveDataModel>)result.ResultObject;
-            Assert.Equal(10, records.Count);
-            Assert.Equal(TimeSpan.FromHours(1), records[1].Time - records[0].Time);
+            Assert.Equal(180, records.Count);
+            Assert.Equal(TimeSpan.FromMinutes(1), records[1].Time - records[0].Time);
         }
 
         [Fact]

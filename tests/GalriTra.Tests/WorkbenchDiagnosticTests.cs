@@ -128,15 +128,16 @@ namespace GalriTra.Tests
         }
 
         [Fact]
-        public void TheConfigurationListDropsEntriesWithoutAConfigurationAndKeepsItsRowsOnAnEmptyAnswer()
+        public void TheConfigurationListDropsEntriesWithoutAConfigurationAndEmptiesOnAnEmptyAnswer()
         {
             var chart = new HistoryConfigParameterListViewModel();
             var config = new DeviceConfigModel() { DeviceName = "Station A" };
 
             chart.UpdateHistoryConfigParameterListData(new List<ConfigParaListModel>() { new ConfigParaListModel() { DeviceConfig = config }, new ConfigParaListModel() });
-            chart.UpdateHistoryConfigParameterListData(new List<ConfigParaListModel>());
 
             Assert.Same(config, Assert.Single(chart.HistoryConfigParameterItems).DeviceConfig);
+            chart.UpdateHistoryConfigParameterListData(new List<ConfigParaListModel>());
+            Assert.Empty(chart.HistoryConfigParameterItems);
         }
     }
 

@@ -567,7 +567,7 @@ namespace GalriTra.Module.DAL.Factory
             return resultParameter;
         }
 
-        public static async Task<ResultParameter> CloudGetData<T>(DeviceInfoModel deviceInfo, HTTPDataType dataType, DateTime startTime, DateTime endTime)
+        public static async Task<ResultParameter> CloudGetData<T>(DeviceInfoModel deviceInfo, HTTPDataType dataType, DateTime startTime, DateTime endTime, int limit = 100)
         {
             ResultParameter resultParameter = new ResultParameter();
             try
@@ -578,6 +578,7 @@ namespace GalriTra.Module.DAL.Factory
                 requestGet.AddParameter("keys", dataType.ToString());
                 requestGet.AddParameter("startTs", GetTime(startTime));
                 requestGet.AddParameter("endTs", GetTime(endTime));
+                requestGet.AddParameter("limit", limit);
                 await Task.Run(async () =>
                 {
                     var response = restClient.Execute(requestGet);
@@ -601,6 +602,7 @@ namespace GalriTra.Module.DAL.Factory
                                 break;
 
                             case HTTPDataType.DATA:
+                            case HTTPDataType.Configuration:
                                 List<T> deviceConfigs = ((JObject)JsonT)[dataType.ToString()].ToObject<List<T>>();
                                 resultParameter.ResultBool = true;
                                 resultParameter.ResultObject = deviceConfigs;
@@ -626,7 +628,7 @@ namespace GalriTra.Module.DAL.Factory
 
                         if (resultParameter.Error.Contains("Connection reset by peer"))
                         {
-                            resultParameter = await CloudGetData<T>(deviceInfo, dataType, startTime, endTime);
+                            resultParameter = await CloudGetData<T>(deviceInfo, dataType, startTime, endTime, limit);
                         }
                     }
                 });

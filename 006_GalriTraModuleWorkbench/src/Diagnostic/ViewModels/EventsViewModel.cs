@@ -17,9 +17,9 @@ using System.Windows.Input;
 namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
 {
     /// <summary>
-    /// The event-log page: the meter's event log, read when the page opens or on refresh; events
-    /// are cleared on the meter one at a time or all together. For a device whose data come from
-    /// the cloud, the cloud's events within a time span.
+    /// The event-log page: the meter's events within a time span, read when the page opens or on
+    /// refresh; events are cleared on the meter one at a time or all together. For a device whose
+    /// data come from the cloud, the cloud's events within the span.
     /// </summary>
     [Export]
     [PartCreationPolicy(CreationPolicy.NonShared)]
@@ -34,12 +34,12 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
         public ObservableCollection<EventModel> EventItems { get; } = new ObservableCollection<EventModel>();
 
         /// <summary>
-        /// Start of the span read from the cloud.
+        /// Start of the span read.
         /// </summary>
         public DateTime StartTime { get => startTime; set => SetProperty(ref startTime, value); }
 
         /// <summary>
-        /// End of the span read from the cloud.
+        /// End of the span read.
         /// </summary>
         public DateTime EndTime { get => endTime; set => SetProperty(ref endTime, value); }
 
@@ -103,7 +103,7 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
         private async void ReadEvents()
         {
             IsLoading = true;
-            var events = DeviceInfo.DataFromCloud ? await ReadCloudEvents() : await DeviceMqttDataFactory.ReadEvents(DeviceInfo);
+            var events = DeviceInfo.DataFromCloud ? await ReadCloudEvents() : (await DeviceMqttDataFactory.ReadEventsByTime(DeviceInfo, StartTime, EndTime)).EventInfo;
             EventItems.Clear();
             foreach (var item in events)
             {

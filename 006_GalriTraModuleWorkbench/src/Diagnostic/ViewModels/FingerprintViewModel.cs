@@ -147,6 +147,10 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
                 if (obj is FingerprintModel fingerprint && WinMessageBox.Warnning(Strings.Txt_Function_Diagnostic_Fingerprint_Delete_warnning) == true)
                 {
                     DataFactory.DeleteFingerprint(new[] { fingerprint });
+                    if (fingerprint.IsApply)
+                    {
+                        DeviceInfo.Fingerprint = null;
+                    }
                     GetFingerprints();
                 }
             }

@@ -101,16 +101,26 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
                 if (DeviceInfo.DataFromCloud)
                 {
                     var recordType = QueryType == HistoricalQueryTypeEnum.Day ? HTTPDataType.Record_Day : QueryType == HistoricalQueryTypeEnum.Hour ? HTTPDataType.Record_Hour : HTTPDataType.Record_Minute;
-                    var result = await DeviceHttpDataFactory.CloudGetData<LiveDataModel>(DeviceInfo, recordType, StartTime, EndTime);
+                    // The cloud answers at most limit records (100 unless told): one per step of the span.
+                    var stepMinutes = QueryType == HistoricalQueryTypeEnum.Day ? 1440 : QueryType == HistoricalQueryTypeEnum.Hour ? 60 : 1;
+                    var result = await DeviceHttpDataFactory.CloudGetData<LiveDataModel>(DeviceInfo, recordType, StartTime, EndTime, (int)((EndTime - StartTime).TotalMinutes / stepMinutes) + 1);
                     if (result.ResultBool)
                     {
                         historicalDatas = (List<LiveDataModel>)result.ResultObject;
+                        // The cloud's times are UTC: shifted by the device's time zone (minutes)
+                        // as the cloud show window does.
+                        historicalDatas.ForEach(item => item.Time = item.Time.AddMinutes(DeviceInfo.CloudDeviceConfig.TimeZone));
                     }
                     // The cloud also keeps the configurations the device had over the span.
-                    var configResult = await DeviceHttpDataFactory.CloudGetConfigurationLastest(DeviceInfo, StartTime, EndTime);
+                    var configResult = await DeviceHttpDataFactory.CloudGetData<DeviceConfigModelAddTs>(DeviceInfo, HTTPDataType.Configuration, StartTime, EndTime);
                     if (configResult.ResultBool)
                     {
-                        configs.Add(new ConfigParaListModel() { DeviceConfig = (DeviceConfigModel)configResult.ResultObject });
+                        foreach (var item in (List<DeviceConfigModelAddTs>)configResult.ResultObject)
+                        {
+                            var config = item.value["Configuration"].ToObject<DeviceConfigModel>();
+                            config.ts = item.Ts;
+                            configs.Add(new ConfigParaListModel() { DeviceConfig = config });
+                        }
                     }
                 }
                 else if (DeviceInfo.IsCanExecute)
@@ -121,7 +131,7 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
                 else
                 {
                     historicalDatas = (DataFactory.GetHistoricalitems(SN, StartTime, EndTime) ?? new List<HistoricalItem>())
-                        .OrderBy(item => item.CreateTime).Select(item => JsonConvert.DeserializeObject<LiveDataModel>(item.Data)).ToList();
+                        .Where(item => item.Index % 10 == (int)QueryType).OrderBy(item => item.CreateTime).Select(item => JsonConvert.DeserializeObject<LiveDataModel>(item.Data)).ToList();
                 }
             }
             catch (Exception ex)
@@ -146,13 +156,14 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
         }
 
         /// <summary>
-        /// Keeps the samples the meter returned, one row each keyed by its time (Unix ms); samples
-        /// already kept are not written again.
+        /// Keeps the samples the meter returned, one row each keyed by its time (Unix ms) times 10
+        /// plus the record type, so minute, hour and day records of one time are kept apart;
+        /// samples already kept are not written again.
         /// </summary>
         private void SaveHistoricalItems(List<LiveDataModel> historicalDatas)
         {
             var kept = (DataFactory.GetHistoricalitems(SN, StartTime.AddSeconds(-1), EndTime.AddSeconds(1)) ?? new List<HistoricalItem>()).Select(item => item.Index).ToList();
-            var items = historicalDatas.GroupBy(item => new DateTimeOffset(item.Time).ToUnixTimeMilliseconds())
+            var items = historicalDatas.GroupBy(item => new DateTimeOffset(item.Time).ToUnixTimeMilliseconds() * 10 + (int)QueryType)
                 .Where(group => !kept.Contains(group.Key))
                 .Select(group => new HistoricalItem() { SN = SN, Index = group.Key, Data = JsonConvert.SerializeObject(group.First()), CreateTime = group.First().Time })
                 .ToList();

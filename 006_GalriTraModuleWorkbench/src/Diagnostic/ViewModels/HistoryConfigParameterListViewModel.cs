@@ -117,14 +117,14 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
         }
         public override void UpdateHistoryConfigParameterListData(List<ConfigParaListModel> list)
         {
-            // An empty or null update leaves the current list as it is rather than clearing it.
+            // An empty or null update leaves the list empty.
+            HistoryConfigParameterItems.Clear();
             if (list == null || list.Count == 0)
             {
                 return;
             }
             else
             {
-                HistoryConfigParameterItems.Clear();
                 foreach (var item in list)
                 {
                     // Entries without a DeviceConfig are dropped so that Export never receives a
