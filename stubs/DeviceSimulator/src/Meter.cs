@@ -126,6 +126,7 @@ namespace DeviceSimulator
             {
                 var body = logIn.Body;
                 var user = users.FirstOrDefault(u => u.Name == body.User);
+                string password = userPasswords.TryGetValue(body.User ?? "", out var own) ? own : this.password;
                 string result = "OK";
                 if (body.SN != sn)
                     result = "SNError";
@@ -262,7 +263,7 @@ namespace DeviceSimulator
                 case ConfigChangeRequest change:
                     if (change.Request.Data == null)
                         return Error("ConfigChange", id, "DataError");
-                    pendingConfig.Merge(change.Request.Data);
+                    pendingConfig.Merge(change.Request.Data, new JsonMergeSettings { MergeArrayHandling = MergeArrayHandling.Replace });
                     return Reply<ConfigChangeResponse, ConfigChangeResponse.Body>(id, null);
                 case ConfigLoadRequest load:
                     if (load.Request.Data?.Action != "Load")
