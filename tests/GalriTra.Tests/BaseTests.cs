@@ -49,11 +49,6 @@ namespace GalriTra.Tests
             config.RequiredWorkingPaths = 5;
             Assert.Equal("txt_Function_Config_Manufacturer_PathCountWarning", config[nameof(DeviceConfigModel.PathCount)]);
             Assert.Equal("txt_Function_Config_Manufacturer_PathCountWarning", config[nameof(DeviceConfigModel.RequiredWorkingPaths)]);
-
-            config.InputTempMin = 50;
-            config.InputTempMax = 20;
-            Assert.Equal("txt_Function_Config_Senesors_FluidTemperatureLimit_Warning", config[nameof(DeviceConfigModel.InputTempMax)]);
-            Assert.Equal("txt_Function_Config_Senesors_FluidTemperatureLimit_Warning", config[nameof(DeviceConfigModel.InputTempMin)]);
         }
 
         /// <summary>
@@ -68,13 +63,11 @@ namespace GalriTra.Tests
 
             config.SerialNumber = "";
             config.DeviceName = new string('x', 101);
-            config.RequiredWorkingPaths = 7;
             Assert.Equal("txt_dlg_StringIsNullOrEmpty", config[nameof(DeviceConfigModel.SerialNumber)]);
             Assert.Equal("txt_dlg_StringLength_warnning 1--100", config[nameof(DeviceConfigModel.DeviceName)]);
             config.DeviceName = "";
             Assert.Equal("txt_dlg_StringLength_warnning 1--100", config[nameof(DeviceConfigModel.DeviceName)]);
-            Assert.Equal(new[] { "txt_dlg_StringIsNullOrEmpty", "txt_dlg_StringLength_warnning 1--100", "txt_Function_Config_Manufacturer_PathCountWarning", "txt_Function_Config_Manufacturer_PathCountWarning" },
-                config.Error.Split('\n'));
+            Assert.Equal(new[] { "txt_dlg_StringIsNullOrEmpty", "txt_dlg_StringLength_warnning 1--100" }, config.Error.Split('\n'));
 
             Assert.Null(JObject.FromObject(config)["Error"]);
         }

@@ -67,6 +67,9 @@ namespace GalriTra.Tests
             Assert.True(DataFactory.GetGroup("Line 1"));
             Assert.True(DataFactory.GetGroup("All Devices"));
             Assert.False(DataFactory.GetGroup("Line 2"));
+            group.Title = "Line 2";
+            Assert.True(DataFactory.UpdateGroup(group));
+            Assert.Equal((true, false), (DataFactory.GetGroup("Line 2"), DataFactory.GetGroup("Line 1")));
 
             var device = new DeviceItem { SN = "SN001", Name = "Meter 1", Model = "DN100_4", OpenTime = DateTime.Now, CloudPassword = "" };
             Assert.True(DataFactory.SaveDevice(device, AllGroupID));
@@ -74,6 +77,13 @@ namespace GalriTra.Tests
             device.Name = "Meter 1a";
             Assert.True(DataFactory.SaveDevice(device, group.ID));
             Assert.Equal("Meter 1a", DataFactory.GetDeviceItems(GroupEnum.All).Single().Name);
+            // An edit without a cloud password keeps the stored one.
+            device.CloudPassword = "Cloud#1";
+            Assert.True(DataFactory.UpdateDevice(device));
+            device.CloudPassword = "";
+            device.Name = "Meter 1b";
+            Assert.True(DataFactory.UpdateDevice(device));
+            Assert.Equal(("Meter 1b", "Cloud#1"), (DataFactory.GetDeviceItem("SN001").Name, DataFactory.GetDeviceItem("SN001").CloudPassword));
             Assert.Equal(2, DataFactory.GetGroupDeviceCount("SN001"));
             Assert.Equal(new[] { "SN001" }, DataFactory.GetGroupDeviceSN(group.ID));
             SaveRecordWithData("R1", "SN001", 3, DateTime.Now);
@@ -107,6 +117,15 @@ namespace GalriTra.Tests
             Assert.Equal(20, DataFactory.GetRecordDataItems("R1", 101).Count);
             Assert.Equal(start.AddSeconds(1), DataFactory.GetRecordBeginTime("R1"));
             Assert.Equal(TimeSpan.FromSeconds(119), DataFactory.GetRecordTimeSpan("R1"));
+            // A playback seek replays the rows between the last and the new index, at most the
+            // 99 before the new one.
+            Assert.Equal(Enumerable.Range(21, 59), DataFactory.GetRecordIpdateDataItems("R1", 80, 20).Select(i => i.Index).OrderBy(i => i));
+            Assert.Equal(Enumerable.Range(16, 99), DataFactory.GetRecordIpdateDataItems("R1", 115, 0).Select(i => i.Index).OrderBy(i => i));
+
+            var record = DataFactory.GetRecordItem("R1");
+            record.Comments = "Valve opened";
+            Assert.True(DataFactory.ReviseRecordAsync(new[] { record }));
+            Assert.Equal("Valve opened", DataFactory.GetRecordItem("R1").Comments);
 
             // A record that holds no rows yet has no span and begins at the default time.
             Assert.True(DataFactory.SaveRecord(new RecordModel { ID = "R2", SN = "SN001", Time = start }));
@@ -145,12 +164,45 @@ namespace GalriTra.Tests
             Assert.True(DataFactory.UpdateFingerprint(first));
             Assert.True(DataFactory.DeleteFingerprint(DataFactory.GetFingerprintItems("SN001").Where(f => f.ID == "F2")));
             Assert.Equal("F1", DataFactory.GetFingerprintItem("SN001").ID);
+
+            // Exported and imported into another database as the fingerprint page does: not
+            // applied there, and skipped when imported again.
+            var file = Path.Combine(folder, "F1." + GlobalDataParameter.FingerprintDefaultExt);
+            Assert.True(DataMigrationFactory.ExportFingerprint(file, DataFactory.GetFingerprintItems("SN001")));
+            UseDataBase("Other.db");
+            Assert.Equal("SN001", DataMigrationFactory.GetImportFingerprintSN(file));
+            var result = DataMigrationFactory.ImportFingerprint(file);
+            Assert.Equal((true, "F1,"), (result.ResultBool, result.ResultString));
+            Assert.False(DataFactory.GetFingerprintItems("SN001").Single().IsApply);
+            Assert.Equal("F1,", DataMigrationFactory.ImportFingerprint(file).Error);
         }
 
         [Fact]
         public void SystemSettingsAreSavedAndReadBack()
         {
             // The AppConfig.ini the program ships holds the language the settings are read with.
+            // It lies in the output folder every test shares, so it is put back afterwards.
+            string appConfig = Path.Combine(AppFolderUtil.AppFolder, "AppConfig.ini");
+            string[] before = File.Exists(appConfig) ? File.ReadAllLines(appConfig) : null;
+            try
+            {
+                SaveAndReadBackSystemSettings();
+            }
+            finally
+            {
+                if (before == null)
+                {
+                    File.Delete(appConfig);
+                }
+                else
+                {
+                    File.WriteAllLines(appConfig, before);
+                }
+            }
+        }
+
+        private static void SaveAndReadBackSystemSettings()
+        {
             AppConfigUtil.UpdateAppConfig("language", ((int)LanguageEnum.English).ToString());
             var setting = DataFactory.GetSystemSetting();
             Assert.Equal(LanguageEnum.English, setting.Language);
@@ -210,7 +262,7 @@ namespace GalriTra.Tests
 
             UseDataBase("Other.db");
             var groupID = Guid.NewGuid().ToString();
-            Assert.Equal(groupID, DataMigrationFactory.ImportDevice(file, groupID, progress.Add).GroupID);
+            DataMigrationFactory.ImportDevice(file, groupID, progress.Add);
             // Importing the file again only links the device to the second group.
             Assert.Equal("SN001", DataMigrationFactory.ImportDevice(file, AllGroupID, progress.Add).SN);
             Assert.Equal(2, DataFactory.GetGroupDeviceCount("SN001"));

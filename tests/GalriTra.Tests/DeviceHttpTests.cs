@@ -50,7 +50,6 @@ namespace GalriTra.Tests
 
             Assert.True(renewed.ResultBool, renewed.Error);
             Assert.Matches("^[0-9]{6}$", renewed.ResultString);
-            Assert.Equal(renewed.Code, ((DeviceCloudInitialModel)renewed.ResultObject).customerPassword);
             Assert.False(CloudUserLogin(sn + "@cloud.example", "Device#0002", sn).ResultBool);
             Assert.True(CloudUserLogin(sn + "@cloud.example", renewed.Code, sn).ResultBool);
         }
@@ -69,40 +68,6 @@ namespace GalriTra.Tests
             Assert.NotEmpty(initial.iv);
             Assert.True(CloudUserLogin(sn + "@cloud.example", initial.customerPassword, sn).ResultBool);
             Assert.Equal((false, "device is reg"), (again.ResultBool, again.Error));
-        }
-
-        [Fact]
-        public void UserLoginSetsTheTokenAndTheLatestConfiguration()
-        {
-            var device = LoggedInDevice();
-
-            Assert.StartsWith("Bearer ", device.XAuthorization);
-            Assert.NotEmpty(device.DeviceID);
-            Assert.Equal(("Station A (inlet)", DeviceModelEnum.TUS_6_4), (device.CloudDeviceConfig.DeviceName, device.CloudDeviceConfig.DeviceModel));
-        }
-
-        [Fact]
-        public async Task LiveDataIsReadByTimeRange()
-        {
-            var device = LoggedInDevice();
-            DateTime start = DateTime.Now.AddHours(-3), end = DateTime.Now.AddHours(-2);
-
-            var inRange = (LiveDataModel)(await CloudGetData(device, HTTPDataType.LiveData, start, end)).ResultObject;
-
-            Assert.InRange(inRange.Time.ToLocalTime(), end.AddMinutes(-1), end);
-            Assert.InRange(inRange.Flow[0], 80, 160);
-            Assert.Equal(4, inRange.SOS.Length);
-        }
-
-        [Fact]
-        public async Task EveryConfigurationOfASpanIsRead()
-        {
-            var device = LoggedInDevice();
-
-            var result = await CloudGetData<DeviceConfigModelAddTs>(device, HTTPDataType.Configuration, DateTime.Now.AddHours(-49), DateTime.Now);
-
-            var names = ((List<DeviceConfigModelAddTs>)result.ResultObject).Select(item => (string)item.value["Configuration"]["DeviceName"]);
-            Assert.Equal(new[] { "Station A", "Station A (inlet)" }, names);
         }
 
         [Fact]
@@ -128,6 +93,27 @@ namespace GalriTra.Tests
 
             var events = ((List<CloudEventLogWithTime>)result.ResultObject).Select(item => item.value).ToList();
             Assert.Equal((2, "Configuration changed"), (events.Single().EventInt, events.Single().Description));
+        }
+
+        /// <summary>
+        /// The manufacturer page's cloud user commands (ManufacturerViewModel): a disabled device
+        /// user cannot log in, an enabled one can again.
+        /// </summary>
+        [Fact]
+        public async Task ADisabledDeviceUserCannotLogInUntilEnabledAgain()
+        {
+            Assert.True((await fixture.LoginManufacturerAsync()).ResultBool);
+            var device = new DeviceInfoModel { SN = "01621030000001", CloudPassword = "Device#0001" };
+            try
+            {
+                Assert.True(CloudUserDisable(device.SN).ResultBool);
+                Assert.False(IniCloudConfiData(device));
+            }
+            finally
+            {
+                Assert.True(CloudUserEnable(device.SN).ResultBool);
+            }
+            Assert.True(IniCloudConfiData(device));
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using GalriTra.Module.DAL.Enum;
+using GalriTra.Module.DAL.Factory;
 using GalriTra.Module.DAL.Model;
 using GalriTra.Module.DAL.Protocol;
 using GC.DolphinProtocol.Application;
@@ -14,8 +15,11 @@ namespace GalriTra.Tests
 {
     /// <summary>
     /// Talking to a meter (the DeviceSimulator stand-in) as the program does: UDP discovery, then
-    /// the commands of DeviceMqttDataFactory over the program's own broker, all on loopback.
+    /// the commands of DeviceMqttDataFactory over the program's own broker, all on loopback. The
+    /// broker and client are process-wide and other classes restart them, so it runs in the
+    /// collection of DataFactoryTests.
     /// </summary>
+    [Collection(nameof(DataFactoryTests))]
     public class DeviceMqttTests : IClassFixture<MeterFixture>
     {
         private readonly MeterFixture fixture;
@@ -32,6 +36,93 @@ namespace GalriTra.Tests
         {
             Assert.True(await HeartBeat(Device.SN));
             Assert.False(await HeartBeat("SIM9999"));
+        }
+
+        /// <summary>
+        /// The liveness loop DeviceMqttDataFactory.Start runs: a tracked meter that answers its
+        /// heartbeats stays, one that stays silent past ReceivDataOuttimeSeconds is dropped. The
+        /// loop never ends, so it gets short times for this test only.
+        /// </summary>
+        [Fact]
+        public async Task ASilentMeterIsDroppedWhileAnAnsweringOneStays()
+        {
+            var saved = (GlobalDataParameter.ReceivDataOuttimeSeconds, GlobalDataParameter.PollingDataOuttimeSeconds, GlobalDataParameter.AppConfig.HeartInterval);
+            (GlobalDataParameter.ReceivDataOuttimeSeconds, GlobalDataParameter.PollingDataOuttimeSeconds, GlobalDataParameter.AppConfig.HeartInterval) = (4, 1, 1);
+            try
+            {
+                RemoveAliveDevice(Device.SN);
+                AddAliveDevice(Device.SN);
+                AddAliveDevice("SIM9998");
+                // Start runs the loop only on a client that is not connected.
+                await DeviceMqttDataFactory.Stop();
+                await DeviceMqttDataFactory.Start();
+
+                for (int i = 0; i < 150 && LastReceiveTimeList.ContainsKey("SIM9998"); i++) await Task.Delay(100);
+                Assert.False(LastReceiveTimeList.ContainsKey("SIM9998"));
+                Assert.True(LastReceiveTimeList.ContainsKey(Device.SN));
+            }
+            finally
+            {
+                (GlobalDataParameter.ReceivDataOuttimeSeconds, GlobalDataParameter.PollingDataOuttimeSeconds, GlobalDataParameter.AppConfig.HeartInterval) = saved;
+            }
+        }
+
+        /// <summary>
+        /// Closing a meter's tab (DeviceTabViewModel) takes it off the tracked list and logs it
+        /// out; a meter of its own, so the others stay logged in.
+        /// </summary>
+        [Fact]
+        public async Task AClosedMeterIsLoggedOut()
+        {
+            var (_, device) = await fixture.StartMeterAsync("SIM0003", false);
+
+            Assert.True(RemoveAliveDevice(device.SN));
+            Assert.True(await Logout(device));
+        }
+
+        /// <summary>
+        /// Opening a meter's tab (DeviceTabViewModel) reads its fixed data: versions dot-joined,
+        /// the COM software version padded to 3, 3 and 2 digits.
+        /// </summary>
+        [Fact]
+        public async Task FixedDataGivesTheVersionNumbers()
+        {
+            var device = await ReadAllFixedData(Device);
+
+            Assert.Equal(("1.2.3", "00100203", "1.65"), (device.MCUSoftNum, device.COMSoftNum, device.APUHardNum));
+        }
+
+        [Fact]
+        public async Task TheMeterIsZeroed()
+        {
+            Assert.True(await ZeroMeter(Device));
+        }
+
+        /// <summary>
+        /// The test output page (TestOutputViewModel) forces a current and a frequency and puts the
+        /// communication board into its RF test mode.
+        /// </summary>
+        [Fact]
+        public async Task TestOutputsAreForced()
+        {
+            Assert.True((await ForceCurrent(Device, 0, 12)).ResultBool);
+            Assert.True((await ForceFrequency(Device, 1000)).ResultBool);
+            Assert.True(await COMBoardIntoTestMode(Device, "On"));
+        }
+
+        /// <summary>
+        /// The initialization page (InitializationViewModel) resets only the totalizers of the
+        /// types it asks for.
+        /// </summary>
+        [Fact]
+        public async Task OnlyTheTotalizersAskedForAreReset()
+        {
+            var before = await ReadAllLiveData(Device);
+            Assert.True(await ResetTotalizers(Device, new List<double> { 0, 0, 0, 0, 0, 0, 0, 0 }, new List<string> { "ResetTotalizers" }));
+            var after = await ReadAllLiveData(Device);
+
+            Assert.InRange(after.Totalizers[0], 0, 1);
+            Assert.True(after.BaseTotalizers[0] > before.BaseTotalizers[0]);
         }
 
         [Fact]

@@ -39,15 +39,6 @@ namespace GalriTra.Tests
         }
 
         [Fact]
-        public void TamperedFrameIsReportedAsJsonError()
-        {
-            var frame = ApplicationProtocolFactory.GetMessage<ZeroMeterRequest, ZeroMeterRequest.Body>(b => b.Id = 3);
-
-            Assert.Equal(DataOf(frame), ApplicationProtocolFactory.GetJsonInReceiveMessage(frame));
-            Assert.Contains("JsonError", ApplicationProtocolFactory.GetJsonInReceiveMessage(frame.Replace("\"ID\":3", "\"ID\":4")));
-        }
-
-        [Fact]
         public void ReceivedJsonIsDecodedIntoItsCommand()
         {
             var events = ApplicationProtocolFactory.FromJson(

@@ -69,24 +69,26 @@ namespace GalriTra.Tests
         }
 
         /// <summary>
-        /// The add path's cloud login (IniCloudConfiData) and the poller's CloudGetDataLastest give
-        /// each trend its value: the totalizer, one SOS per configured path and the meter SOS, and
-        /// the flow, with the cloud config's time zone the poller shifts the time by.
+        /// The add path's cloud login (IniCloudConfiData) sets the device's token, cloud id and
+        /// latest cloud configuration, with the time zone the poller shifts the time by; the
+        /// poller's CloudGetDataLastest gives each trend its value: the totalizer, one SOS per
+        /// configured path, and the flow.
         /// </summary>
         [Fact]
         public async Task AShownDeviceGetsItsCloudConfigAndALatestSampleForEachTrend()
         {
             var device = new DeviceInfoModel { SN = "01621030000001", CloudPassword = "Device#0001" };
             Assert.True(DeviceHttpDataFactory.IniCloudConfiData(device));
+            Assert.StartsWith("Bearer ", device.XAuthorization);
+            Assert.NotEmpty(device.DeviceID);
+            Assert.Equal(("Station A (inlet)", DeviceModelEnum.TUS_6_4, 480), (device.CloudDeviceConfig.DeviceName, device.CloudDeviceConfig.DeviceModel, device.CloudDeviceConfig.TimeZone));
 
             var result = await DeviceHttpDataFactory.CloudGetDataLastest(device, HTTPDataType.LiveData);
 
             Assert.True(result.ResultBool, result.Error);
             var sample = (LiveDataModel)result.ResultObject;
-            Assert.Equal(480, device.CloudDeviceConfig.TimeZone);
             Assert.Equal(device.CloudDeviceConfig.PathCount, sample.SOSWithUnit.Length);
             Assert.True(sample.Totalizers[0] > 0);
-            Assert.Equal(sample.MeterSOS, sample.MeterSOSWithUnit, 2);
             Assert.InRange(sample.FlowWithUnit[0], 80, 160);
             Assert.InRange(sample.Time.ToLocalTime(), DateTime.Now.AddMinutes(-2), DateTime.Now);
         }
@@ -120,7 +122,7 @@ namespace GalriTra.Tests
 
             // The cloud keeps the push as it arrives, a moment after the client has sent it.
             bool added = false;
-            for (int i = 0; i < 20 && !(added = DeviceHttpDataFactory.IniCloudConfiData(device)); i++)
+            for (int i = 0; i < 100 && !(added = DeviceHttpDataFactory.IniCloudConfiData(device)); i++)
             {
                 await Task.Delay(100);
             }

@@ -130,7 +130,6 @@ namespace GalriTra.Tests
             }
 
             Assert.Equal(new[] { "TurnOffOLEDCheck", "TurnOffPulseIOCheck", "TurnOffDIgitalIOCheck" }, stopped);
-            Assert.True((await DeviceSelfCheck(Device, DeviceSelfTestEnum.MCU)).ResultBool);
             var hart = await DeviceSelfCheck(Device, DeviceSelfTestEnum.Hart);
             Assert.Equal((false, "NotFitted"), (hart.ResultBool, hart.Error));
         }

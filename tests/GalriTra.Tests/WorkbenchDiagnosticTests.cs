@@ -189,9 +189,10 @@ namespace GalriTra.Tests
 
             var saved = Assert.Single(DataFactory.GetFingerprintItems(fixture.Device.SN));
             var merged = JsonConvert.DeserializeObject<LiveDataModel>(saved.LiveData);
-            Assert.Equal(2, saved.DataPoints);
-            Assert.Equal(4, merged.StdDevPercent.Length);
-            Assert.InRange(merged.Flow[0], saved.FlowMin, saved.FlowMax);
+            // The velocity is weighted by each sample's flow, the flow itself averaged.
+            var (a, b) = (liveDatas[0], liveDatas[1]);
+            Assert.Equal((a.Velocity[0] * a.Flow[0] + b.Velocity[0] * b.Flow[0]) / (a.Flow[0] + b.Flow[0]), merged.Velocity[0], 0.001);
+            Assert.Equal((a.Flow[0] + b.Flow[0]) / 2, merged.Flow[0], 0.001);
         }
     }
 }
