@@ -146,6 +146,8 @@ namespace GalriTra.Tests
             var waveform = (ReadWaveformResponse)ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(frame));
             Assert.Equal((2, 10), (waveform.Response.Waveform.Data.WaveformAChannel, waveform.Response.Waveform.Data.WaveformBChannel));
             Assert.Equal((200, 200), (waveform.UpList.Count, waveform.DownList.Count));
+            // The empty list that ends a recording or closes the page clears the selection.
+            Assert.True(await SelectWaveform(Device, new List<int>()));
         }
 
         [Fact]

@@ -462,13 +462,14 @@ namespace GalriTra.Module.Base.ViewModel
         }
 
         /// <summary>
-        /// Builds one playback message from a stored item. Any part missing from the item stays an
-        /// empty default, and a parse failure in any part returns null for the whole item.
+        /// Builds one playback message from a stored item. Missing live data stays null (its
+        /// subscribers skip it), another missing part an empty default, and a parse failure in any
+        /// part returns null for the whole item.
         /// </summary>
         private PlayDataParameter GetPlayData(RecordDataItem recordDataItem)
         {
             PlayDataParameter playDataParameter = new PlayDataParameter() ;
-            LiveDataModel liveDataModelInfom = new LiveDataModel();
+            LiveDataModel liveDataModelInfom = null;
             List<AlarmModel> alarms = new List<AlarmModel>();
             WaveFormModel waveFormModel = new WaveFormModel();
             try

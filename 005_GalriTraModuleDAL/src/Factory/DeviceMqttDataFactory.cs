@@ -613,8 +613,9 @@ namespace GalriTra.Module.DAL.Factory
             return result;
         }
         /// <summary>
-        /// paths must hold at least two entries: index 0 selects the A waveform path and index 1
-        /// the B path. A shorter list throws inside the task. Entries past the second are ignored.
+        /// Index 0 selects the A waveform path and index 1 the B path; a missing entry sends 0, so
+        /// the empty list that ends a recording or closes the waveform page clears the selection.
+        /// Entries past the second are ignored.
         /// </summary>
         public static async Task<bool> SelectWaveform(DeviceInfoModel deviceInfoModel, List<int> paths)
         {
@@ -627,8 +628,8 @@ namespace GalriTra.Module.DAL.Factory
                                          (SelectWaveformPathRequest.Body body) =>
                                          {
                                              body.Id = id;
-                                             body.ARecordWaveformPath = paths[0];
-                                             body.BRecordWaveformPath = paths[1];
+                                             body.ARecordWaveformPath = paths.ElementAtOrDefault(0);
+                                             body.BRecordWaveformPath = paths.ElementAtOrDefault(1);
                                          }));
                 var response = await new DeviceMqttDataFactory().PollingResult(id, sn, GlobalDataParameter.PollingDataOuttimeSeconds);
                 if (!response.ResultBool)

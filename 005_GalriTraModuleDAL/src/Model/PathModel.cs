@@ -255,13 +255,13 @@ namespace GalriTra.Module.DAL.Model
         /// </summary>
         public float CalibrationLff { get => calibrationLff; set => SetProperty(ref calibrationLff, value); }
 
-        private bool isChangeZero;
+        private bool isChangeZero = true;
         /// <summary>
         /// Whether zero-meter calibration changes this path.
         /// </summary>
         public bool IsChangeZero { get => isChangeZero; set => SetProperty(ref isChangeZero, value); }
 
-        private bool isChangePathLength;
+        private bool isChangePathLength = true;
         /// <summary>
         /// Whether path length calibration changes this path.
         /// </summary>

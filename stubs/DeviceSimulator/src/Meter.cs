@@ -38,7 +38,7 @@ namespace DeviceSimulator
         };
 
         private readonly object sync = new object();
-        private readonly string sn;
+        private string sn;
         private readonly string password;
         private readonly bool corruptCheck;
         private readonly DateTime started = DateTime.Now;
@@ -81,6 +81,8 @@ namespace DeviceSimulator
                 ["TimeZone"] = 480,
                 ["NumberPaths"] = 4,
                 ["Diam"] = 0.095,
+                ["Y"] = new JArray(0.0384, 0.0147, -0.0147, -0.0384, 0, 0, 0, 0),
+                ["Lff"] = new JArray(0.07, 0.11, 0.11, 0.07, 1, 1, 1, 1),
                 ["Thresh1"] = new JArray(0.3, 0.3, 0.3, 0.3, 0.3, 0.3, 0.3, 0.3),
             };
             pendingConfig = (JObject)config.DeepClone();
@@ -99,11 +101,13 @@ namespace DeviceSimulator
 
         /// <summary>
         /// Answers a Discover with this meter's SN and its Random, and a LogIn whose SN and
-        /// encrypted password match; after a good login it connects to the named broker. Frames
-        /// that fail their check are dropped.
+        /// encrypted password match; a good login connects to the named broker before it is
+        /// answered. Frames that fail their check are dropped.
         /// </summary>
         public string Discovery(string frame)
         {
+            // A serial number changed by ConfigLoad is the meter's own from its next discovery on.
+            sn = (string)config["SerialNumber"];
             string json = DiscoveryProtocolFactory.GetJsonInReceiveMessage(frame);
             if (json.Contains("Error"))
             {
@@ -138,7 +142,8 @@ namespace DeviceSimulator
                 {
                     macKey = Security.Md5Encrypt(password + random);
                     string mqttPassword = Decrypt(body.EncryptedMQTTPassword, Security.Md5Encrypt(password + body.RandomKey));
-                    _ = ConnectAsync(body.MQTT_IP, body.MQTT_PORT, mqttPassword);
+                    // On the broker before the ack: the program's first command follows the ack.
+                    ConnectAsync(body.MQTT_IP, body.MQTT_PORT, mqttPassword).Wait();
                 }
                 return DiscoveryProtocolFactory.GetMessage<LogInAck, LogInAck.LoginAckInfo>(ack =>
                 {
@@ -572,7 +577,7 @@ namespace DeviceSimulator
         private ReadWaveformResponse.Body.WaveformInfo Waveform()
         {
             Func<double, int[]> burst = shift => Enumerable.Range(0, 200)
-                .Select(i => (int)Math.Round(8000 * Math.Exp(-Math.Pow((i - 100 - shift) / 30.0, 2)) * Math.Sin(2 * Math.PI * i / 10.0)))
+                .Select(i => (int)Math.Round(8000 * Math.Exp(-Math.Pow((i - 100 - shift) / 60.0, 2)) * Math.Sin(2 * Math.PI * i / 10.0)))
                 .ToArray();
             return new ReadWaveformResponse.Body.WaveformInfo
             {

@@ -63,7 +63,6 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
         {
             base.OnLoad();
             Subscribe<LiveDataParameter>(UpdateLiveData, ThreadOption.UIThread);
-            Subscribe<PlayDataParameter>(UpdatePlaydata, ThreadOption.UIThread);
             // The fingerprint applied to this device (read when its tab opened, or applied since)
             // is drawn from the start.
             if (!DeviceInfo.Fingerprint.IsNull())
@@ -79,7 +78,6 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
         {
             base.Unload();
             Unsubscribe<LiveDataParameter>(UpdateLiveData);
-            Unsubscribe<PlayDataParameter>(UpdatePlaydata);
         }
 
         private void UpdateLiveData(LiveDataParameter liveDataParameter)
@@ -87,18 +85,6 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
             if (SN == liveDataParameter.SN)
             {
                 UpdateCharts(liveDataParameter.LiveData);
-            }
-        }
-
-        /// <summary>
-        /// During playback the recording's samples take the place of the live ones; the closing
-        /// message of a playback carries no sample.
-        /// </summary>
-        private void UpdatePlaydata(PlayDataParameter playDataParameter)
-        {
-            if (SN == playDataParameter.SN && !playDataParameter.IsEnd && !playDataParameter.LiveData.IsNull())
-            {
-                UpdateCharts(playDataParameter.LiveData);
             }
         }
 
