@@ -54,6 +54,11 @@ namespace GalriTra.Module.Base.ViewModel
             // resource dictionary must be swapped.
             OldLanguageEnum = SystemSettingModel.Language;
             GetDocPath();
+            // The view model is shared by every opening: an earlier test result or warning is not
+            // this one's.
+            ConnectionResult = true;
+            IsWarning = false;
+            Warning = "";
         }
 
         /// <summary>
@@ -646,8 +651,11 @@ namespace GalriTra.Module.Base.ViewModel
                 // every successful save.
                 GetDocPath();
                 // The HTTP client is rebuilt with the saved cloud address and port, so later
-                // requests use them.
-                DeviceHttpDataFactory.UpdateRestClient(SystemSettingModel.CloudIP, SystemSettingModel.CloudPort);
+                // requests use them; with no address it keeps the one it has, as at start.
+                if (!SystemSettingModel.CloudIP.IsNullOrEmpty())
+                {
+                    DeviceHttpDataFactory.UpdateRestClient(SystemSettingModel.CloudIP, SystemSettingModel.CloudPort);
+                }
             }
             else
             {

@@ -66,7 +66,7 @@ namespace IWshRuntimeLibrary
             int end = start;
             while (end < data.Length && data[end] != 0) end++;
             // The ANSI strings are in the code page of the machine that wrote the link.
-            var encoding = CodePagesEncodingProvider.Instance.GetEncoding(CultureInfo.CurrentCulture.TextInfo.ANSICodePage) ?? Encoding.Latin1;
+            var encoding = CodePagesEncodingProvider.Instance.GetEncoding(CultureInfo.InstalledUICulture.TextInfo.ANSICodePage) ?? Encoding.Latin1;
             return encoding.GetString(data, start, end - start);
         }
 
