@@ -173,8 +173,18 @@ namespace GalriTra.Shell
             deviceTabViewModel.Publish(new ManualRefreshParameter());
         }
 
+        /// <summary>
+        /// One cloud show window: an open one is brought to the front, since every window takes
+        /// the shown devices that any of them publishes.
+        /// </summary>
         private void CloudShow_Click(object sender, RoutedEventArgs e)
         {
+            var open = Application.Current.Windows.OfType<WindowDevicesShow>().FirstOrDefault();
+            if (open != null)
+            {
+                open.Activate();
+                return;
+            }
             ServiceLocator.Current.GetInstance<WindowDevicesShow>().Show();
         }
 

@@ -7,6 +7,7 @@ using GalriTra.Module.DAL.PublicParameter;
 using GalriTra.Resource;
 using GalriTra.Util;
 using GalriTra.Util.Common;
+using GalriTra.Util.Extension;
 using CommonServiceLocator;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -44,7 +45,7 @@ namespace GalriTra.Module.Workbench.CloudShow.ViewModels
                 {
                     if (DeviceHttpDataFactory.IniCloudConfiData(device))
                     {
-                        RunOnUIThread(() => Publish(new AddDeviceShowParameter { SN = device.SN, DeviceInfo = device }));
+                        RunOnUIThread(() => Publish(new AddDeviceShowParameter { SN = device.SN, DeviceInfo = device.MapTo<DeviceInfoModel, DeviceInfoModel>() }));
                     }
                     else
                     {
@@ -113,7 +114,9 @@ namespace GalriTra.Module.Workbench.CloudShow.ViewModels
             }
             device.IsCloudShow = true;
             NodeFactory.UpdateDevice(device);
-            Publish(new AddDeviceShowParameter { SN = device.SN, DeviceInfo = device });
+            // The show polls its own copy: a tab of the same device clears the cloud data of the
+            // tree's instance when it closes.
+            Publish(new AddDeviceShowParameter { SN = device.SN, DeviceInfo = device.MapTo<DeviceInfoModel, DeviceInfoModel>() });
         }
     }
 }
