@@ -27,6 +27,7 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
     {
         private DateTime startTime = DateTime.Now.AddDays(-1);
         private DateTime endTime = DateTime.Now;
+        private bool loaded;
 
         /// <summary>
         /// 事件日志
@@ -46,7 +47,20 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
         public override void OnLoad()
         {
             base.OnLoad();
+            loaded = true;
             if (DeviceInfo.IsCanExecute || DeviceInfo.DataFromCloud)
+            {
+                ReadEvents();
+            }
+        }
+
+        /// <summary>
+        /// Ticking or unticking cloud data reads the events again from the new source; the call
+        /// from the base constructor is left to OnLoad.
+        /// </summary>
+        public override void AfterGetConfigData()
+        {
+            if (loaded && (DeviceInfo.IsCanExecute || DeviceInfo.DataFromCloud))
             {
                 ReadEvents();
             }

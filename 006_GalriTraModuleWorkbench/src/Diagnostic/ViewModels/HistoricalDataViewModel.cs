@@ -156,6 +156,22 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
         }
 
         /// <summary>
+        /// Ticking or unticking cloud data brings the other source's configuration: each chart takes
+        /// it as when it was added, and a trend sets its type again to rebuild its per-path series.
+        /// </summary>
+        public override void AfterGetConfigData()
+        {
+            foreach (var item in ChartItems.Where(item => !item.ChartViewModel.IsNull()))
+            {
+                item.ChartViewModel.DeviceConfig = DeviceConfig;
+                if (item.ChartViewModel is TrendChartViewModel trendChart)
+                {
+                    trendChart.TrendType = trendChart.TrendType;
+                }
+            }
+        }
+
+        /// <summary>
         /// Keeps the samples the meter returned, one row each keyed by its time (Unix ms) times 10
         /// plus the record type, so minute, hour and day records of one time are kept apart;
         /// samples already kept are not written again.

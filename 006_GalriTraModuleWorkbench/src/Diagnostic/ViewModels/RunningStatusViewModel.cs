@@ -25,6 +25,7 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
     {
         private DateTime startTime = DateTime.Now.AddDays(-1);
         private DateTime endTime = DateTime.Now;
+        private bool loaded;
 
         /// <summary>
         /// 报警日志
@@ -44,6 +45,7 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
         public override void OnLoad()
         {
             base.OnLoad();
+            loaded = true;
             if (DeviceInfo.IsCanExecute)
             {
                 Load(() => DeviceMqttDataFactory.ReadAlarmLogs(DeviceInfo));
@@ -72,6 +74,18 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
                 }
             }
         };
+
+        /// <summary>
+        /// Ticking or unticking cloud data queries the span again from the new source; the call
+        /// from the base constructor is left to OnLoad.
+        /// </summary>
+        public override void AfterGetConfigData()
+        {
+            if (loaded && (DeviceInfo.IsCanExecute || DeviceInfo.DataFromCloud))
+            {
+                QueryCommand.Execute(null);
+            }
+        }
 
         private async void Load(Func<Task<List<AlarmModel>>> read)
         {
