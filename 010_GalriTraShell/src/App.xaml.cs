@@ -17,6 +17,8 @@ namespace GalriTra.Shell
         {
             // The meter's and the model tables' numbers are invariant text ("0.007088218"), parsed by the current culture.
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+            // A box bound to a number as it is typed keeps what is typed ("15.") instead of the number read back.
+            FrameworkCompatibilityPreferences.KeepTextBoxDisplaySynchronizedWithTextProperty = false;
             base.OnStartup(e);
             // The settings window swaps this dictionary by its Source, the language's description.
             var language = GlobalDataParameter.SystemSetting.Language;
