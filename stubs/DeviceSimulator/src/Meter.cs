@@ -576,20 +576,22 @@ namespace DeviceSimulator
         /// </summary>
         private ReadWaveformResponse.Body.WaveformInfo Waveform()
         {
+            // A 200 kHz burst sampled every microsecond, centred on the transit times that live data
+            // gives path 1 (TUP 592 µs, TDOWN 590 µs).
             Func<double, int[]> burst = shift => Enumerable.Range(0, 200)
-                .Select(i => (int)Math.Round(8000 * Math.Exp(-Math.Pow((i - 100 - shift) / 60.0, 2)) * Math.Sin(2 * Math.PI * i / 10.0)))
+                .Select(i => (int)Math.Round(8000 * Math.Exp(-Math.Pow((i - 100 - shift) / 60.0, 2)) * Math.Sin(2 * Math.PI * i / 5.0)))
                 .ToArray();
             return new ReadWaveformResponse.Body.WaveformInfo
             {
                 Data = new ReadWaveformResponse.Body.DataInfo
                 {
-                    WaveformATimeStart = 0.00005,
-                    WaveformATimeStep = 0.0000001,
+                    WaveformATimeStart = 0.000492,
+                    WaveformATimeStep = 0.000001,
                     WaveformAData = burst(0),
                     WaveformAChannel = waveformA,
-                    WaveformBTimeStart = 0.00005,
-                    WaveformBTimeStep = 0.0000001,
-                    WaveformBData = burst(2),
+                    WaveformBTimeStart = 0.000492,
+                    WaveformBTimeStep = 0.000001,
+                    WaveformBData = burst(-2),
                     WaveformBChannel = waveformB,
                 },
             };
