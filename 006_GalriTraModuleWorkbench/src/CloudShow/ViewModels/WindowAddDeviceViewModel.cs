@@ -30,6 +30,7 @@ namespace GalriTra.Module.Workbench.CloudShow.ViewModels
     {
         private List<DeviceInfoModel> devices = new List<DeviceInfoModel>();
         private DeviceInfoModel selectedDevice;
+        private readonly HashSet<string> shown = new HashSet<string>();
 
         /// <summary>
         /// Takes the devices of the device tree and brings back those already marked for the show,
@@ -45,7 +46,11 @@ namespace GalriTra.Module.Workbench.CloudShow.ViewModels
                 {
                     if (DeviceHttpDataFactory.IniCloudConfiData(device))
                     {
-                        RunOnUIThread(() => Publish(new AddDeviceShowParameter { SN = device.SN, DeviceInfo = device.MapTo<DeviceInfoModel, DeviceInfoModel>() }));
+                        RunOnUIThread(() =>
+                        {
+                            shown.Add(device.SN);
+                            Publish(new AddDeviceShowParameter { SN = device.SN, DeviceInfo = device.MapTo<DeviceInfoModel, DeviceInfoModel>() });
+                        });
                     }
                     else
                     {
@@ -97,11 +102,12 @@ namespace GalriTra.Module.Workbench.CloudShow.ViewModels
         }
 
         /// <summary>
-        /// Marks the selected device for the show; a device already shown cannot be added again.
+        /// Marks the selected device for the show; a device already shown cannot be added again,
+        /// while a marked one that could not be brought back when the window opened can.
         /// </summary>
         public ICommand AddDeviceCommand => new GenericCommand
         {
-            CanExecuteCallback = obj => SelectedDevice != null && !SelectedDevice.IsCloudShow,
+            CanExecuteCallback = obj => SelectedDevice != null && !(SelectedDevice.IsCloudShow && shown.Contains(SelectedDevice.SN)),
             ExecuteCallback = obj => AddDevice(SelectedDevice)
         };
 
@@ -114,6 +120,7 @@ namespace GalriTra.Module.Workbench.CloudShow.ViewModels
             }
             device.IsCloudShow = true;
             NodeFactory.UpdateDevice(device);
+            shown.Add(device.SN);
             // The show polls its own copy: a tab of the same device clears the cloud data of the
             // tree's instance when it closes.
             Publish(new AddDeviceShowParameter { SN = device.SN, DeviceInfo = device.MapTo<DeviceInfoModel, DeviceInfoModel>() });
