@@ -146,7 +146,7 @@ namespace GalriTra.Tests
             var waveform = (ReadWaveformResponse)ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(frame));
             Assert.Equal((2, 10), (waveform.Response.Waveform.Data.WaveformAChannel, waveform.Response.Waveform.Data.WaveformBChannel));
             Assert.Equal((200, 200), (waveform.UpList.Count, waveform.DownList.Count));
-            // The empty list that ends a recording or closes the page clears the selection.
+            // The empty list that ends a recording or closes the page is sent too.
             Assert.True(await SelectWaveform(Device, new List<int>()));
         }
 

@@ -145,7 +145,7 @@ namespace GalriTra.Tests
     /// The fingerprint page (FingerprintViewModel) against the meter stand-in, on a temporary
     /// program database, taking its steps: the live samples the device tab publishes
     /// (ReadAllLiveData), then CreateCommand merging them (LiveDataModel.GetLivedata) into a
-    /// fingerprint that DataFactory saves, and ApplyCommand reading it back. The broker and the
+    /// fingerprint that DataFactory saves and lists for the device. The broker and the
     /// program database are process-wide, so it runs in the collection of DataFactoryTests.
     /// </summary>
     [Collection(nameof(DataFactoryTests))]

@@ -156,7 +156,7 @@ namespace GalriTra.Module.Base.ViewModel
         /// </summary>
         private void TakeListed()
         {
-            var listed = NodeFactory.Root.Groups[0].Nodes.Cast<DeviceViewModel>().FirstOrDefault(device => device.SN == DeviceInfo.SN)?.DeviceInfo;
+            var listed = NodeFactory.Root.Groups[0].Nodes.OfType<DeviceViewModel>().FirstOrDefault(device => device.SN == DeviceInfo.SN)?.DeviceInfo;
             if (!listed.IsNull() && listed != DeviceInfo)
             {
                 listed.IP = DeviceInfo.IP;

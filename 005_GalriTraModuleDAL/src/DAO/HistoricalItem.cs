@@ -17,7 +17,8 @@ namespace GalriTra.Module.DAL.DAO
         [Column("sn", Order = 0)]
         public string SN { get; set; }
         /// <summary>
-        /// 起始时间戳
+        /// 起始时间戳: the sample's Unix time (ms) times 10 plus its record type
+        /// (HistoricalQueryTypeEnum), so records of each type are kept apart.
         /// </summary>
         [Key]
         [Column("index", Order = 1)]

@@ -594,8 +594,8 @@ namespace GalriTra.Module.DAL.Factory
                             case HTTPDataType.Record_Hour:
                             case HTTPDataType.Record_Day:
                                 // T must be able to bind from the object returned for the
-                                // requested key. All four cases perform the same conversion and
-                                // differ only in the label.
+                                // requested key. This case and the ones below perform the same
+                                // conversion and differ only in the label.
                                 List<T> liveDatas = ((JObject)JsonT)[dataType.ToString()].ToObject<List<T>>();
                                 resultParameter.ResultBool = true;
                                 resultParameter.ResultObject = liveDatas;

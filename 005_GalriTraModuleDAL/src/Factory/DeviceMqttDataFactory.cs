@@ -179,8 +179,9 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--UserList>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
                 }
-                // The "as" cast gives null if the parsed message is of another type, and the loop
-                // below would then throw inside the task. That exception resurfaces at the await.
+                // The "as" cast gives null if the parsed message is of another type, and the Result
+                // check below would then throw inside the task. That exception resurfaces at the
+                // await.
                 var userListResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as UserListResponse;
                 if (userListResponse.Response.Result != "OK")
                 {
@@ -613,9 +614,9 @@ namespace GalriTra.Module.DAL.Factory
             return result;
         }
         /// <summary>
-        /// Index 0 selects the A waveform path and index 1 the B path; a missing entry sends 0, so
-        /// the empty list that ends a recording or closes the waveform page clears the selection.
-        /// Entries past the second are ignored.
+        /// Index 0 selects the A waveform path and index 1 the B path; a missing entry sends 0
+        /// (path 1), so the empty list that ends a recording or closes the waveform page is sent
+        /// instead of throwing. Entries past the second are ignored.
         /// </summary>
         public static async Task<bool> SelectWaveform(DeviceInfoModel deviceInfoModel, List<int> paths)
         {

@@ -15,6 +15,7 @@ using System.ComponentModel.Composition;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using Prism.Events;
 
 namespace GalriTra.Module.Workbench.CloudShow.ViewModels
 {
@@ -39,6 +40,7 @@ namespace GalriTra.Module.Workbench.CloudShow.ViewModels
         public override void OnLoad()
         {
             base.OnLoad();
+            Subscribe<RemoveDeviceShowParameter>(RemoveDeviceShow, ThreadOption.UIThread);
             Devices = NodeFactory.Root.Groups[0].Nodes.OfType<DeviceViewModel>().Select(node => node.DeviceInfo).ToList();
             foreach (DeviceInfoModel device in Devices.Where(item => item.IsCloudShow))
             {
@@ -63,6 +65,16 @@ namespace GalriTra.Module.Workbench.CloudShow.ViewModels
         public override void Unload()
         {
             base.Unload();
+            Unsubscribe<RemoveDeviceShowParameter>(RemoveDeviceShow);
+        }
+
+        /// <summary>
+        /// The window removes its copy of the device; the tree's instance is unmarked too.
+        /// </summary>
+        private void RemoveDeviceShow(RemoveDeviceShowParameter removeDeviceShowParameter)
+        {
+            shown.Remove(removeDeviceShowParameter.SN);
+            Devices.Where(device => device.SN == removeDeviceShowParameter.SN).ToList().ForEach(device => device.IsCloudShow = false);
         }
 
         public override void OnClose()

@@ -104,7 +104,8 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
                 if (WinMessageBox.Warnning(Strings.Txt_Function_Diagnostic_Alarms_Warning_ClearEvent) == true)
                 {
                     IsLoading = true;
-                    foreach (var eventModel in EventItems.ToList())
+                    // The whole log, not only the span shown.
+                    foreach (var eventModel in await DeviceMqttDataFactory.ReadEvents(DeviceInfo))
                     {
                         await DeviceMqttDataFactory.DelectEvent(DeviceInfo, eventModel);
                     }
