@@ -253,6 +253,9 @@ namespace GalriTra.Tests
             var selfCheck = await DeviceSelfCheck(device, DeviceSelfTestEnum.MCU);
             Assert.False(selfCheck.ResultBool);
             Assert.Contains("CheckValue JsonError", selfCheck.Error);
+            var force = await ForceCurrent(device, 1, 12);
+            Assert.False(force.ResultBool);
+            Assert.Contains("CheckValue JsonError", force.Error);
         }
     }
 

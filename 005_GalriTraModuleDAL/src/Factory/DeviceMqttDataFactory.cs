@@ -329,9 +329,8 @@ namespace GalriTra.Module.DAL.Factory
         }
         /// <summary>
         /// Returns the raw ResultParameter instead of a bool, with a fixed 10-second window. A
-        /// reply whose body has "JsonError" is only logged and still comes back with ResultBool
-        /// true. Callers must inspect ResultString for that case. A Result other than "OK" comes
-        /// back with ResultBool false and the Result as Error.
+        /// reply whose body has "JsonError" comes back with ResultBool false and that body as
+        /// Error; a Result other than "OK" comes back with ResultBool false and the Result as Error.
         /// </summary>
         public static async Task<ResultParameter> ForceCurrent(DeviceInfoModel deviceInfoModel, int channel, int current, int stop = 0)
         {
@@ -360,6 +359,8 @@ namespace GalriTra.Module.DAL.Factory
                 if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--ForceCurrent>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
+                    response.ResultBool = false;
+                    response.Error = ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString);
                     return;
                 }
                 var forceCurrentResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as ForceCurrentResponse;
@@ -400,6 +401,8 @@ namespace GalriTra.Module.DAL.Factory
                 if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--ForceFrequency>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
+                    response.ResultBool = false;
+                    response.Error = ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString);
                     return;
                 }
                 var forceFrecencyResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as ForceFrecencyResponse;
