@@ -163,7 +163,7 @@ namespace GC.DolphinProtocol.Application
                 var data = lines.Last();
 
                 var ret =new StringBuilder();
-                lines.ToList().ForEach(line => {
+                lines.Take(lines.Length - 1).ToList().ForEach(line => {
                     if (line.Contains("Length"))
                     {
                         if (Encoding.UTF8.GetByteCount(data).ToString() == line.Split(':').Last())
