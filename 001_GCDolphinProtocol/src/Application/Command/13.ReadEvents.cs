@@ -90,9 +90,11 @@ namespace GC.DolphinProtocol.Application.Command
         {
             // The base unpack runs first so that Response is filled before it is read.
             base.UnPack();
-            // An empty Events array, or a first row whose first cell is the text "Null", means the
-            // device has no events. Both cases give an empty list, never null.
-            if (this.Response.Events.Count == 0 ||
+            // A missing Events or EventFields key, an empty Events array, or a first row whose
+            // first cell is the text "Null", means the device has no events. These cases give an
+            // empty list, never null.
+            if (this.Response.Events == null || this.Response.EventFields == null ||
+                this.Response.Events.Count == 0 ||
                 this.Response.Events[0][0].ToString() == "Null")
             {
                 this.EventList = new List<Body.EventInfo>();
@@ -163,8 +165,8 @@ namespace GC.DolphinProtocol.Application.Command
             {
                 get
                 {
-                    // Returns null when the key is absent; UnPack reads Count from it without
-                    // checking, so a reply with Events but no EventFields fails there.
+                    // Returns null when the key is absent; UnPack then treats the reply as having
+                    // no events.
                     if (this.ContainsKey(nameof(this.EventFields)))
                     {
                         return (this[nameof(this.EventFields)] as JArray)?.ToObject<List<string>>();
