@@ -65,7 +65,7 @@ namespace GC.DolphinProtocol.Discovery
                 }
                 catch (Exception)
                 {
-                    return null;
+                    continue;
                 }
             }
             return null;
