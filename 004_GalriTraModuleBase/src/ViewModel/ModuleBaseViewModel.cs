@@ -155,12 +155,14 @@ namespace GalriTra.Module.Base.ViewModel
         {
             // The constructor blocks here: task.Result waits until one of the three branches below
             // sets the result, so DeviceConfig is filled before AfterGetConfigData runs. If any
-            // step inside the Task.Run throws, the result is never set and task.Result waits
-            // forever.
+            // step inside the Task.Run throws, the exception is passed to the completion source
+            // and task.Result rethrows it.
             TaskCompletionSource<DeviceConfigModel> taskCompletionSource = new TaskCompletionSource<DeviceConfigModel>();
             Task<DeviceConfigModel> task = taskCompletionSource.Task;
             Task.Run(async () =>
             {
+              try
+              {
                 // A stale config is refreshed from the live device only when it is online and not
                 // in playback. The refreshed value is written back onto DeviceInfo so the
                 // monitoring branch below picks it up.
@@ -175,7 +177,7 @@ namespace GalriTra.Module.Base.ViewModel
                     //查询播放
                     RecordModel recordItemModel = DataFactory.GetRecordItem(DeviceInfo.PlayRecordID);
                     // The record keeps the configuration as a JSON string. A null or malformed
-                    // string throws here, which leaves the constructor waiting.
+                    // string throws here, and the exception reaches the constructor.
                     DeviceConfigModel DeviceConfig = JObject.Parse(recordItemModel.DeviceConfig).ToObject<DeviceConfigModel>();
                     taskCompletionSource.SetResult(DeviceConfig);
                 }
@@ -198,6 +200,11 @@ namespace GalriTra.Module.Base.ViewModel
                     }
                     taskCompletionSource.SetResult(DeviceConfig);
                 }
+              }
+              catch (Exception ex)
+              {
+                  taskCompletionSource.TrySetException(ex);
+              }
             });
             DeviceConfig = task.Result;
             AfterGetConfigData();
