@@ -188,9 +188,20 @@ namespace GalriTra.Module.Base.ViewModel
         /// <summary>
         /// 保存配置
         /// </summary>
-        protected virtual void Save()
+        protected virtual async void Save()
         {
-            SaveConfig();      
+            try
+            {
+                await SaveConfig();
+            }
+            catch (Exception)
+            {
+                IsLoading = false;
+                RunOnUIThread(() =>
+                {
+                    WinMessageBox.Warnning(Strings.Txt_Dlg_SaveFailed);
+                });
+            }
         }
         protected List<string> props = new List<string>();
         /// <summary>
