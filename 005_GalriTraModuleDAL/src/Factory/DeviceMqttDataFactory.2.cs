@@ -76,6 +76,10 @@ namespace GalriTra.Module.DAL.Factory
                         Common.Logger.Instance.Error("KeepAlive--HeartBeat>>Error", item);
                     }
                 }
+                catch (Exception ex)
+                {
+                    Common.Logger.Instance.Error("KeepAlive--HeartBeat>>Error", ex);
+                }
             }
         }
     }
