@@ -15,6 +15,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Net.NetworkInformation;
 using System.Linq;
+using System.Globalization;
 using System.Windows;
 
 namespace GalriTra.Module.DAL.Factory
@@ -472,9 +473,9 @@ namespace GalriTra.Module.DAL.Factory
                 body.Id = id;
                 // The local event time is shifted back by the device's TimeZone minutes before it
                 // is sent. For example, 10:00 with TimeZone 480 is sent as 02:00. It is then
-                // formatted with the current culture's default DateTime format, not a fixed
-                // pattern.
-                body.Time = model.Time.AddMinutes(-(deviceInfoModel.DeviceConfig.TimeZone)).ToString();
+                // formatted with the fixed "yyyy-MM-dd HH:mm:ss" pattern, independent of the
+                // current culture.
+                body.Time = model.Time.AddMinutes(-(deviceInfoModel.DeviceConfig.TimeZone)).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
                 body.Index = model.Index;
                 body.Event = model.EventInt;
            });
