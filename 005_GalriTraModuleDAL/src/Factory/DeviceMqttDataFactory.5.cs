@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Threading.Tasks;
 using GC.DolphinProtocol.Application.Command;
 using GalriTra.Module.DAL.Model;
@@ -158,8 +159,8 @@ namespace GalriTra.Module.DAL.Factory
                 // Times are formatted with a fixed pattern that has a 24-hour hour field.
                 // DateTime.Kind is ignored, so the meter receives whatever local or UTC value the
                 // caller passed.
-                body.StartTime = startTime.ToString("yyyy/MM/dd HH:mm:ss");
-                body.EndTime = endTime.ToString("yyyy/MM/dd HH:mm:ss");
+                body.StartTime = startTime.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture);
+                body.EndTime = endTime.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture);
                 body.Type = Type;
             });
 
@@ -205,8 +206,8 @@ namespace GalriTra.Module.DAL.Factory
             string jsonData = GC.DolphinProtocol.Application.ApplicationProtocolFactory.GetMessageWithMac<ReadAlarmLogsByTimeRequest, ReadAlarmLogsByTimeRequest.Body>(mac, (body) =>
             {
                 body.Id = id;
-                body.StartTime = startTime.ToString("yyyy/MM/dd HH:mm:ss");
-                body.EndTime = endTime.ToString("yyyy/MM/dd HH:mm:ss");
+                body.StartTime = startTime.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture);
+                body.EndTime = endTime.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture);
             });
 
             mqttSLClient.Publish($"ToUFM/{sn}", jsonData);
@@ -247,8 +248,8 @@ namespace GalriTra.Module.DAL.Factory
             string jsonData = GC.DolphinProtocol.Application.ApplicationProtocolFactory.GetMessageWithMac<ReadEventsByTimeRequest, ReadEventsByTimeRequest.Body>(mac, (body) =>
             {
                 body.Id = id;
-                body.StartTime = startTime.ToString("yyyy/MM/dd HH:mm:ss");
-                body.EndTime = endTime.ToString("yyyy/MM/dd HH:mm:ss");
+                body.StartTime = startTime.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture);
+                body.EndTime = endTime.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture);
             });
 
             mqttSLClient.Publish($"ToUFM/{sn}", jsonData);
