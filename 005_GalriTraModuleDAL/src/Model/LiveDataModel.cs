@@ -286,8 +286,8 @@ namespace GalriTra.Module.DAL.Model {
         [JsonProperty(PropertyName = "SWCksum")]
         public uint[] SWCksum { 
             get => sWCksum;
-            // The change notification is raised under the lowercase name, not the property name.
-            set => this.SetProperty(ref this.sWCksum, value, "sWCksum"); 
+            // The change notification is raised under the property name SWCksum.
+            set => this.SetProperty(ref this.sWCksum, value, "SWCksum"); 
         }
         /// <summary>
         /// get or set the inputState
@@ -297,8 +297,8 @@ namespace GalriTra.Module.DAL.Model {
         [JsonProperty(PropertyName = "InputStates")]
         public Input1MaskEnum[] InputStates { 
             get => inputStates;
-            // The change notification is raised under InputState, not InputStates.
-            set => this.SetProperty(ref this.inputStates, value, "InputState"); 
+            // The change notification is raised under the property name InputStates.
+            set => this.SetProperty(ref this.inputStates, value, "InputStates"); 
         }
 
         /// <summary>
@@ -522,9 +522,9 @@ namespace GalriTra.Module.DAL.Model {
         [JsonProperty(PropertyName = "SOS")]
         public float[] SOS { 
             get => sos;
-            // Also notifies SOSWithUnit, because that value derives from this one. The lowercase
-            // name notified first does not match the property name.
-            set => this.SetProperty(ref this.sos, value, new string[] { "sos", "SOSWithUnit" }); 
+            // Also notifies SOSWithUnit, because that value derives from this one. The name
+            // notified first matches the property name.
+            set => this.SetProperty(ref this.sos, value, new string[] { "SOS", "SOSWithUnit" }); 
         }
         /// <summary>
         /// Gets or sets the Vnorm0
@@ -1510,13 +1510,12 @@ namespace GalriTra.Module.DAL.Model {
             result.Cksum = historicalDatas.Last().Cksum;
             result.SWCksum = historicalDatas.Last().SWCksum;
             result.VOG = realFlow == 0 ? historicalDatas.Average(item => item.VOG) : historicalDatas.Sum(item => item.VOG * item.Flow[0]) / realFlow;
-            // These lines assign through the getters, so the values already divided by the last
-            // slot are stored. Reading them back from the result divides again whenever the stored
-            // array still has 8 or more entries.
-            result.Totalizers = historicalDatas.Last().Totalizers;
-            result.BaseTotalizers = historicalDatas.Last().BaseTotalizers;
-            result.Energys = historicalDatas.Last().Energys;
-            result.Mass = historicalDatas.Last().Mass;
+            // These lines copy the raw stored arrays, so reading them back from the result
+            // divides by the last slot once, as for the source snapshot.
+            result.Totalizers = historicalDatas.Last().totalizers;
+            result.BaseTotalizers = historicalDatas.Last().baseTotalizers;
+            result.Energys = historicalDatas.Last().energys;
+            result.Mass = historicalDatas.Last().mass;
             result.NumSamp = historicalDatas.Last().NumSamp;
             result.TempMB = realFlow == 0 ? historicalDatas.Average(item => item.TempMB) : historicalDatas.Sum(item => item.TempMB * item.Flow[0]) / realFlow;
             result.Temperature = realFlow == 0 ? historicalDatas.Average(item => item.Temperature) : historicalDatas.Sum(item => item.Temperature * item.Flow[0]) / realFlow;
