@@ -69,7 +69,7 @@ namespace GalriTra.Module.Workbench.Chart.Models
 
         /// <summary>
         /// Live updates keep MaxItems and MinItems as a running envelope over every sample since
-        /// they were last emptied, which happens only in UpdateHistoricalData.
+        /// they were last emptied, which happens in UpdateHistoricalData or when the slot count changes.
         /// </summary>
         public override void UpdateLiveData(LiveDataModel liveDataModel)
         {
@@ -211,14 +211,15 @@ namespace GalriTra.Module.Workbench.Chart.Models
             }
         }
         /// <summary>
-        /// The first call seeds both envelopes with the current values; later calls widen them
-        /// element by element. This relies on NormalItems keeping the same length as MaxItems and
-        /// MinItems.
+        /// The first call, or any call after the slot count changes, seeds both envelopes with the
+        /// current values; later calls widen them element by element.
         /// </summary>
         private void GetMinMax()
         {
-            if (MaxItems.Count == 0)
+            if (MaxItems.Count != NormalItems.Count || MinItems.Count != NormalItems.Count)
             {
+                MaxItems.Clear();
+                MinItems.Clear();
                 // AddRange comes from the GalriTra.Util.Extension namespace in use here, not from
                 // ObservableCollection itself.
                 MaxItems.AddRange(NormalItems);
@@ -226,8 +227,7 @@ namespace GalriTra.Module.Workbench.Chart.Models
             }
             else
             {
-                // When the layout gets longer, MaxItems[i] throws past the old length, because the
-                // envelopes are sized only on the first call.
+                // The envelopes have the same length as NormalItems here.
                 for (int i = 0; i < NormalItems.Count; i++)
                 {
                     if (MaxItems[i] < NormalItems[i])
