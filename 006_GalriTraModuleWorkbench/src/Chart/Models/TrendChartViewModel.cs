@@ -26,6 +26,7 @@ namespace GalriTra.Module.Workbench.Chart.Models
             get => dataItems;
             set => SetProperty(ref dataItems, value);
         }
+        private readonly object dataLock = new object();
         private TrendTypeEnum trendType;
         public TrendTypeEnum TrendType { get => trendType; set
             {
@@ -311,7 +312,7 @@ namespace GalriTra.Module.Workbench.Chart.Models
         /// </summary>
         private void UpdateData(LiveDataModel liveDataModel, bool isHistorical = false)
         {
-            lock (new object())
+            lock (dataLock)
             {
                 if (!isHistorical)
                 {
