@@ -33,6 +33,10 @@ namespace GalriTra.Module.Workbench.Chart.Views
             // loop.
             var newValue = (IEnumerable<Series>)e.NewValue;
             flexChart.Series.Clear();
+            if (newValue == null)
+            {
+                return;
+            }
             foreach (Series series in newValue)
             {
                 flexChart.Series.Add(series);
