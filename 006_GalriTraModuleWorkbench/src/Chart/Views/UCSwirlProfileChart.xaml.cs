@@ -34,7 +34,7 @@ namespace GalriTra.Module.Workbench.Chart.Views
                 PlotElement element = this._dict[key];
                 Rect lodRt = element.RenderedGeometry.Bounds;
                 Rect curRt = pe.RenderedGeometry.Bounds;
-                if (lodRt != curRt)
+                if (lodRt != curRt && curRt.Width > 0 && curRt.Height > 0)
                 {
                     // Scale is old size divided by new size. For example, old width 10 and new
                     // width 40 give ScaleX 0.25, which then animates to 1.
