@@ -378,9 +378,8 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
 
                             if (props.Contains("PosMF") || props.Contains("NegMF"))
                             {
-                                // Factors here may fall outside (0, 100] in up to 10 of the 15
-                                // slots before saving is refused.
-                                if (factors.Take(15).Where(i => i < 0.0000001 || i > 100).Count() > 10)
+                                // Factors here must all lie in (0, 100] before saving is allowed.
+                                if (factors.Take(15).Where(i => i < 0.0000001 || i > 100).Count() > 0)
                                 {
                                     GalriTra.Base.Windows.WinMessageBox.Warnning(Resource.Strings.Txt_Function_Config_Calibration_FactorWarning,
                                         GalriTra.Base.Windows.WinMessageBoxButtons.OK);
@@ -389,7 +388,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                             }
                             if (props.Contains("PosFtyMF") || props.Contains("NegFtyMF"))
                             {
-                                if (factors.Take(15).Where(i => i < 0.0000001 || i > 100).Count() > 10)
+                                if (factors.Take(15).Where(i => i < 0.0000001 || i > 100).Count() > 0)
                                 {
                                     GalriTra.Base.Windows.WinMessageBox.Warnning(Resource.Strings.Txt_Function_Config_Calibration_FactorWarning,
                                         GalriTra.Base.Windows.WinMessageBoxButtons.OK);
