@@ -195,8 +195,8 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
             {   if (cancellationToken.IsCancellationRequested)
                 {
                    
-                    // Cancellation is only seen between items, so an item that is already running
-                    // finishes first.
+                    // Cancellation is seen here and in the live-data waits, so a device check that is
+                    // already running finishes first.
                     IsTesting = false;
                     break;
                 }
@@ -237,9 +237,9 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                         TestTransducer = true;
                         Subscribe<LiveDataParameter>(UpdateLiveDataTestTransducer);
                         // This polls every 100 ms until a matching live-data frame clears
-                        // TestTransducer. The loop does not watch the cancellation token and has
-                        // no timeout, so it waits as long as no frame for this SN arrives.
-                        while (TestTransducer)
+                        // TestTransducer or the run is cancelled. The loop has no timeout, so it
+                        // waits as long as no frame for this SN arrives and no stop is requested.
+                        while (TestTransducer && !cancellationToken.IsCancellationRequested)
                         {
                             await Task.Delay(TimeSpan.FromMilliseconds(100));
                         }
@@ -248,10 +248,10 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                     {
                         TestHart = true;
                         Subscribe<LiveDataParameter>(UpdateLiveDataTestHart);//接收数据函数
-                        // This waits the same way for UpdateLiveDataTestHart to clear TestHart. If
-                        // the sources are not both analog, the handler stays subscribed but still
-                        // clears the flag, so the loop ends on the first frame for this SN.
-                        while (TestHart)
+                        // This waits the same way for UpdateLiveDataTestHart to clear TestHart. The
+                        // handler unsubscribes and clears the flag on the first frame for this SN,
+                        // whatever the sources are.
+                        while (TestHart && !cancellationToken.IsCancellationRequested)
                         {
                             await Task.Delay(TimeSpan.FromMilliseconds(100));
                         }
@@ -332,6 +332,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
             // Test.
             if (liveDataParameter.SN == SN)
             {
+                Unsubscribe<LiveDataParameter>(UpdateLiveDataTestHart);
                 bool result = true;
                 string error = "";
                 //判断是否是模拟源
@@ -344,9 +345,8 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                 }
                 else
                 {
-                    // This unsubscribes only on the analog-source path. The non-analog path fails
-                    // without reading the values.
-                    Unsubscribe<LiveDataParameter>(UpdateLiveDataTestHart);
+                    // Only the analog-source path reads the values. The non-analog path fails
+                    // without reading them.
                     LiveDataModel liveData = liveDataParameter.LiveData;//Hart 数据
                     //判断是否等于默认值
                     if (liveData.Temperature == DeviceConfig.FluidDefTemperature || liveData.Pressure == DeviceConfig.PressureDefault)
