@@ -199,7 +199,7 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
                     },
                     ExecuteCallback = (obj) =>
                     {
-                        if (!obj.IsNull())
+                        if (!obj.IsNull() && !CurrentDockControlItemModel.IsNull())
                         {
                             var c1DockControl = obj as C1DockControl;
                             var itemModel = CurrentDockControlItemModel;
