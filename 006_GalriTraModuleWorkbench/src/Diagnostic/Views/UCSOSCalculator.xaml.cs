@@ -68,11 +68,12 @@ namespace GalriTra.Module.Workbench.Diagnostic.Views
             this.GridContent.Children.Add(rectangle);
 
             var bitmapDrawing = this.ToRenderTargetBitmap();
+            this.GridContent.Children.Remove(rectangle);
 
             PngBitmapEncoder pngBitmapEncoder = new PngBitmapEncoder();
             pngBitmapEncoder.Frames.Add(BitmapFrame.Create(bitmapDrawing));
-            // Output path is fixed and File.Create overwrites an existing file.
-            string path = @"C:\Users\user01\Desktop\test.png";
+            // Output path is test.png on the current user's desktop and File.Create overwrites an existing file.
+            string path = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.DesktopDirectory), "test.png");
             using (Stream stream = File.Create(path))
             {
                 pngBitmapEncoder.Save(stream);
