@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
+using System.Windows.Input;
 using GalriTra.Resource;
 
 namespace GalriTra.Shell.Views
@@ -32,6 +33,11 @@ namespace GalriTra.Shell.Views
                 return result;
             }
 
+            // An entry with neither a modifier nor a key is unassigned and conflicts with none.
+            if (item.CtrlKeys == ModifierKeys.None && item.Key == System.Windows.Forms.Keys.None)
+            {
+                return result;
+            }
             // Both CtrlKeys and Key must match. Reference inequality skips the entry itself, and
             // the message names only the first conflicting entry.
             var duplicateItem = item.ParentList.FirstOrDefault(itm => itm != item && itm.CtrlKeys == item.CtrlKeys && itm.Key == item.Key);
