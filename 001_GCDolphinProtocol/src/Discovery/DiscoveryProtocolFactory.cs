@@ -85,7 +85,7 @@ namespace GC.DolphinProtocol.Discovery
                 var data = lines.Last();
 
                 var ret = new StringBuilder();
-                lines.ToList().ForEach(line =>
+                lines.Take(lines.Length - 1).ToList().ForEach(line =>
                 {
                     if (line.Contains("Length"))
                     {
