@@ -514,7 +514,7 @@ namespace GalriTra.Module.DAL.Factory
                 // The time uses a fixed 24-hour "yyyy-MM-dd HH:mm:ss" pattern with no offset, so
                 // the meter receives the caller's clock value exactly as it is, with no time-zone
                 // adjustment.
-                body.Time = dateTime.ToString("yyyy-MM-dd HH:mm:ss");
+                body.Time = dateTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
             });
             DeviceMqttDataFactory.mqttSLClient.Publish("ToUFM/" + sn, jsonData);
             var response = await new DeviceMqttDataFactory().GetResponse(id, sn, "SetTime", -1);
