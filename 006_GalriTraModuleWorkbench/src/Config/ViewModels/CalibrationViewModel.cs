@@ -781,7 +781,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                 }
             }
 
-            SaveConfig();//保存所有配置数据
+            base.Save();//保存所有配置数据
         }
 
         private void SetCurrentFactor()

@@ -447,7 +447,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
         protected override void Save()
         {
             // Saving is left to the base class.
-            this.SaveConfig();
+            base.Save();
         }
 
 

@@ -225,7 +225,16 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                     IsLoading = false;
                     return;
                 }
-                await SaveConfig();
+                try
+                {
+                    await SaveConfig();
+                }
+                catch (Exception)
+                {
+                    IsLoading = false;
+                    RunOnUIThread(() => WinMessageBox.Warnning(Strings.Txt_Dlg_SaveFailed));
+                    return;
+                }
 
                 // The device list copies the site fields from DeviceConfig, which was just re-read
                 // in SaveConfig.

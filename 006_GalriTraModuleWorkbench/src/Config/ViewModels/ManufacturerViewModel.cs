@@ -455,11 +455,12 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
             return result;
         }
         /// <summary>
-        /// Starts SaveConfig without awaiting it, so callers return before the device has answered.
+        /// Starts SaveConfig through the base Save, which reports a failed save, so callers return
+        /// before the device has answered.
         /// </summary>
         protected override void Save()
         {
-            this.SaveConfig();
+            base.Save();
         }
 
         /// <summary>
