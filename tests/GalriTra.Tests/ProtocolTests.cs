@@ -36,6 +36,10 @@ namespace GalriTra.Tests
             var expected = new HMACSHA256(Encoding.UTF8.GetBytes("KEY")).ComputeHash(Encoding.UTF8.GetBytes(json));
             Assert.Equal(System.Convert.ToHexString(expected), mac);
             Assert.Equal(json, ApplicationProtocolFactory.GetJsonInReceiveMessage(frame));
+
+            // A data line that names Length or CheckValue is data, not a header.
+            var reply = "{\"Response\":{\"cmd\":\"ReadEvents\",\"Events\":[[\"Path Length, CheckValue\"]]}}";
+            Assert.Equal(reply, ApplicationProtocolFactory.GetJsonInReceiveMessage($"Length:{Encoding.UTF8.GetByteCount(reply)}\r\nCheckValue:{CheckAlgorithm.GetCheckValue(reply)}\r\nData:\r\n{reply}"));
         }
 
         [Fact]
@@ -68,6 +72,7 @@ namespace GalriTra.Tests
             var discover = Assert.IsType<Discover>(DiscoveryProtocolFactory.Match(json));
             Assert.Equal("SmartLink", discover.Body.User);
             Assert.Contains("Error", DiscoveryProtocolFactory.GetJsonInReceiveMessage(frame.Replace("SmartLink", "SmartLinx")));
+            Assert.DoesNotContain("Error", DiscoveryProtocolFactory.GetJsonInReceiveMessage(DiscoveryProtocolFactory.GetMessage<Discover, Discover.DiscoverInfo>(b => b.User = "Length")));
         }
     }
 }

@@ -73,6 +73,11 @@ namespace GalriTra.Tests
             Assert.Equal(new double[] { 7, 3, 0, 6, 2, 0, 5, 1, 0, 4, 0 }, chart.NormalItems);
             Assert.Equal(new double[] { 10, 6, 0, 9, 5, 0, 8, 4, 0, 7, 3 }, chart.MaxItems);
             Assert.Equal(new double[] { 7, 3, 0, 6, 2, 0, 5, 1, 0, 4, 0 }, chart.MinItems);
+
+            // A configuration with another path count starts the envelope afresh.
+            chart.DeviceConfig = new DeviceConfigModel() { PathCount = 4 };
+            chart.UpdateLiveData(Sample(4, 0));
+            Assert.Equal(chart.NormalItems, chart.MaxItems);
         }
 
         [Fact]
@@ -193,6 +198,9 @@ namespace GalriTra.Tests
             var (a, b) = (liveDatas[0], liveDatas[1]);
             Assert.Equal((a.Velocity[0] * a.Flow[0] + b.Velocity[0] * b.Flow[0]) / (a.Flow[0] + b.Flow[0]), merged.Velocity[0], 0.001);
             Assert.Equal((a.Flow[0] + b.Flow[0]) / 2, merged.Flow[0], 0.001);
+            // The totals are the last sample's, each value divided once by the last slot + 1.
+            b.Totalizers = new double[] { 100, 0, 100, 0, 0, 0, 0, 50, 9 };
+            Assert.Equal(new double[] { 10, 0, 10, 0, 0, 0, 0, 5 }, LiveDataModel.GetLivedata(liveDatas).Totalizers);
         }
     }
 }
