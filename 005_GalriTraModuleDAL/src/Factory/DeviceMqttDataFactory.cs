@@ -1033,8 +1033,8 @@ namespace GalriTra.Module.DAL.Factory
                               {
                                   body.Id = id;
                                   // The local event time is shifted back by the device's TimeZone
-                                  // minutes and formatted in the current culture.
-                                  body.Time = model.Time.AddMinutes(-(deviceInfoModel.DeviceConfig.TimeZone)).ToString();
+                                  // minutes and formatted as "yyyy-MM-dd HH:mm:ss" in any culture.
+                                  body.Time = model.Time.AddMinutes(-(deviceInfoModel.DeviceConfig.TimeZone)).ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
                                   body.Index = model.Index;
                                   body.Event = model.EventInt;
                               }));
