@@ -1634,7 +1634,16 @@ namespace GalriTra.Module.DAL.Factory
                             // Heartbeats go out one device at a time. A round with 3 silent
                             // devices can take 3 times PollingDataOuttimeSeconds, and the expiry
                             // check waits until the round ends.
-                            bool result = await HeartBeat(item);
+                            // A failed publish is logged and counts as no reply, so the loop goes on.
+                            bool result = false;
+                            try
+                            {
+                                result = await HeartBeat(item);
+                            }
+                            catch (Exception ex)
+                            {
+                                Logger.Instance.Error("KeepAlive--HeartBeat>>Error", ex);
+                            }
                             if (!result)
                             {
                                 continue;
