@@ -37,8 +37,7 @@ namespace GC.DolphinProtocol.Application
         /// Same value as CheckValue, kept as a method.
         /// </summary>
         public string CalcCrc() {
-            var jason=ToJson();
-            return jason.ToCrc16AsString();
+            return ToJson().ToCrc16AsString();
         }
 
         public virtual string GetResult()

@@ -22,15 +22,15 @@ namespace GC.DolphinProtocol.Application
             var application = new T();
             if (application is IRequest)
             {
-                var IApplication = application as ApplicationRequest<TBody>;
-                IApplication.Request = new TBody();
-                body(IApplication.Request);
+                var request = application as ApplicationRequest<TBody>;
+                request.Request = new TBody();
+                body(request.Request);
             }
             else if (application is IResponse)
             {
-                var IApplication = application as ApplicationResponse<TBody>;
-                IApplication.Response = new TBody();
-                body(IApplication.Response);
+                var response = application as ApplicationResponse<TBody>;
+                response.Response = new TBody();
+                body(response.Response);
             }
             else
             {
@@ -55,15 +55,15 @@ namespace GC.DolphinProtocol.Application
             var application = new T();
             if (application is IRequest)
             {
-                var IApplication = application as ApplicationRequest<TBody>;
-                IApplication.Request = new TBody();
-                body(IApplication.Request);
+                var request = application as ApplicationRequest<TBody>;
+                request.Request = new TBody();
+                body(request.Request);
             }
             else if (application is IResponse)
             {
-                var IApplication = application as ApplicationResponse<TBody>;
-                IApplication.Response = new TBody();
-                body(IApplication.Response);
+                var response = application as ApplicationResponse<TBody>;
+                response.Response = new TBody();
+                body(response.Response);
             }
             else
             {
@@ -84,17 +84,17 @@ namespace GC.DolphinProtocol.Application
             var application = new T();
             if (application is IRequest)
             {
-                var IApplication = application as ApplicationRequest<TBody>;
-                IApplication.MACKey = Mackey;
-                IApplication.Request = new TBody();
-                body(IApplication.Request);
+                var request = application as ApplicationRequest<TBody>;
+                request.MACKey = Mackey;
+                request.Request = new TBody();
+                body(request.Request);
             }
             else if (application is IResponse)
             {
-                var IApplication = application as ApplicationResponse<TBody>;
-                IApplication.MACKey = Mackey;
-                IApplication.Response = new TBody();
-                body(IApplication.Response);
+                var response = application as ApplicationResponse<TBody>;
+                response.MACKey = Mackey;
+                response.Response = new TBody();
+                body(response.Response);
             }
             else
             {
@@ -112,16 +112,16 @@ namespace GC.DolphinProtocol.Application
         private static IApplication Match(string json)
         {
             var applicationList = Assembly.GetExecutingAssembly().GetTypes()
-                              .Where(q => q.Namespace == $"{"GC.DolphinProtocol.Application"}.{"Command"}" && typeof(IApplication).IsAssignableFrom(q) && !q.IsAbstract)
+                              .Where(q => q.Namespace == "GC.DolphinProtocol.Application.Command" && typeof(IApplication).IsAssignableFrom(q) && !q.IsAbstract)
                               .ToList();
-            foreach (var ty in applicationList.ToList())
+            foreach (var type in applicationList)
             {
                 // A type with an unrelated shape still deserialises here. It is rejected only by
                 // IsMatch comparing cmd with Name.
-                var task = (IApplication)JsonConvert.DeserializeObject(json, ty);
-                if (task.IsMatch())
+                var application = (IApplication)JsonConvert.DeserializeObject(json, type);
+                if (application.IsMatch())
                 {
-                    return task;
+                    return application;
                 }
             }
             return null;
@@ -133,21 +133,21 @@ namespace GC.DolphinProtocol.Application
         /// </summary>
         public static IApplication FromJson(string json)
         {
-            var tt = Match(json);
+            var application = Match(json);
 
-            if (tt == null)
+            if (application == null)
             {
-                return tt;
+                return application;
             }
             try
             {
-                tt = tt.UnPack();
+                application = application.UnPack();
             }
             catch (Exception e)
             {
                 Logger.Instance.Error($"Received--UnPack Failed {json}", e);
             }
-            return tt;
+            return application;
         }
 
         /// <summary>

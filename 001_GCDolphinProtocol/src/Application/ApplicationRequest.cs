@@ -35,7 +35,7 @@ namespace GC.DolphinProtocol.Application
         public override string GetCmd()
         {
             // Null when Request is null. An absent cmd key gives "".
-            return (Request as ApplicationDictionary)?.Cmd;
+            return Request?.Cmd;
         }
 
         /// <summary>
@@ -58,7 +58,7 @@ namespace GC.DolphinProtocol.Application
         /// </summary>
         public override IApplication UnPack()
         {
-            return (IApplication)this;
+            return this;
         }
     }
 }

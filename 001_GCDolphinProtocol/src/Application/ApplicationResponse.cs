@@ -62,7 +62,7 @@ namespace GC.DolphinProtocol.Application
 
         public override IApplication UnPack()
         {
-            return (IApplication)this;
+            return this;
         }
     }
 }

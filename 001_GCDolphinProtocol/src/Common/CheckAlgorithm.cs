@@ -62,9 +62,7 @@ namespace GC.DolphinProtocol.Common
             // 生成校验值
             var dataBytes = Encoding.UTF8.GetBytes(dataString);
             var check = Crc16(dataBytes);
-            var checkValue = BitConverter.ToString(BitConverter.GetBytes(check).Reverse().ToArray()).Replace("-", "");
-
-            return checkValue;
+            return BitConverter.ToString(BitConverter.GetBytes(check).Reverse().ToArray()).Replace("-", "");
         }
     }
 }

@@ -21,9 +21,9 @@ namespace GC.DolphinProtocol.Discovery
 
             // T must derive from DiscoveryBase<TBody>. Otherwise the cast gives null and the next
             // line throws.
-            var IDiscovery =discovery as DiscoveryBase<TBody>;
-            IDiscovery.Body = new TBody();
-            body(IDiscovery.Body);
+            var discoveryBase = discovery as DiscoveryBase<TBody>;
+            discoveryBase.Body = new TBody();
+            body(discoveryBase.Body);
             return discovery.ToJson();
            
         }
@@ -37,9 +37,9 @@ namespace GC.DolphinProtocol.Discovery
         {
             var discovery = new T();
 
-            var IDiscovery = discovery as DiscoveryBase<TBody>;
-            IDiscovery.Body = new TBody();
-            body(IDiscovery.Body);
+            var discoveryBase = discovery as DiscoveryBase<TBody>;
+            discoveryBase.Body = new TBody();
+            body(discoveryBase.Body);
             return discovery.BuildWithCheck();
 
         }
@@ -51,16 +51,16 @@ namespace GC.DolphinProtocol.Discovery
         public static IDiscovery Match(string json)
         {
             var discoveryList = Assembly.GetExecutingAssembly().GetTypes()
-                              .Where(q => q.Namespace == $"{"GC.DolphinProtocol.Discovery"}.{"Command"}")
+                              .Where(q => q.Namespace == "GC.DolphinProtocol.Discovery.Command")
                               .ToList();
-            foreach (var ty in discoveryList.ToList())
+            foreach (var type in discoveryList)
             {
                 try
                 {
-                    var task = (IDiscovery)JsonConvert.DeserializeObject(json, ty);
-                    if (task.IsMatch())
+                    var discovery = (IDiscovery)JsonConvert.DeserializeObject(json, type);
+                    if (discovery.IsMatch())
                     {
-                        return task;
+                        return discovery;
                     }
                 }
                 catch (Exception)

@@ -131,8 +131,6 @@ namespace GC.DolphinProtocol.Application.Command
             var profiles = historicalData.Profile;
             var records = historicalData.Records;
             var list = new List<string>();
-            // This creates an attribute object and discards it; it has no effect on the output.
-            new JsonArrayAttribute();
             records?.ForEach((r) =>
             {
                 var jobject = new JObject();
