@@ -110,22 +110,22 @@ namespace GalriTra.Shell.Views {
 
             // Flags print in ascending order, e.g. Control|Shift is "Control, Shift", which
             // becomes "Ctrl+ Shift".
-            string right = CtrlKeys == ModifierKeys.None ? string.Empty :
+            string modifiers = CtrlKeys == ModifierKeys.None ? string.Empty :
                                      CtrlKeys.ToString()
                                              .Replace(",", "+")
                                              .Replace("Control", "Ctrl")
                                              .Replace("Windows", "Win");
-            string left = Key.ToString();
+            string keyName = Key.ToString();
             // Top-row digits are D0–D9 and keypad digits are NumPad0–NumPad9; both show as the
             // bare digit, e.g. D5 gives "5".
-            if (Regex.IsMatch(left, @"D\d+")) {
-                left = left.Replace("D", "");
-            } else if (Regex.IsMatch(left, @"NumPad\d+")) {
-                left = left.Replace("NumPad", "");
+            if (Regex.IsMatch(keyName, @"D\d+")) {
+                keyName = keyName.Replace("D", "");
+            } else if (Regex.IsMatch(keyName, @"NumPad\d+")) {
+                keyName = keyName.Replace("NumPad", "");
             }
             // Without modifiers only the key shows; otherwise the result is e.g. "Ctrl + 5".
-            if (string.IsNullOrEmpty(right)) { return left; }
-            return string.Format("{0} + {1}", right, left);
+            if (string.IsNullOrEmpty(modifiers)) { return keyName; }
+            return string.Format("{0} + {1}", modifiers, keyName);
         }
 
         public void Save() {

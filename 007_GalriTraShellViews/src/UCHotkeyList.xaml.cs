@@ -59,8 +59,7 @@ namespace GalriTra.Shell.Views
             }
             // ContainerFromItem gives null for an item with no generated container, so the next
             // switch has no editor to stop.
-            var curListItem = lvKeys.ItemContainerGenerator.ContainerFromItem(curItem) as ListBoxItem;
-            lastListItem = curListItem;
+            lastListItem = lvKeys.ItemContainerGenerator.ContainerFromItem(curItem) as ListBoxItem;
         }
 
         private void lvKeys_PreviewKeyDown(object sender, KeyEventArgs e)

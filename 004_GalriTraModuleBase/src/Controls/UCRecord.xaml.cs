@@ -57,11 +57,11 @@ namespace GalriTra.Module.Base.Controls
 
         private void CheckBox_Click(object sender, RoutedEventArgs e)
         {
-            CheckBox what = sender as CheckBox;
+            CheckBox checkBox = sender as CheckBox;
             System.Windows.Media.Animation.DoubleAnimation myDoubleAnimation = new System.Windows.Media.Animation.DoubleAnimation();
             // Example: when the box becomes checked, MaxWidth goes from 277 to 0 over one second.
-            myDoubleAnimation.From = what.IsChecked == true ? 277 : 0;
-            myDoubleAnimation.To = what.IsChecked == true ? 0 : 277;
+            myDoubleAnimation.From = checkBox.IsChecked == true ? 277 : 0;
+            myDoubleAnimation.To = checkBox.IsChecked == true ? 0 : 277;
 
             myDoubleAnimation.Duration = new Duration(TimeSpan.FromSeconds(1));
 

@@ -129,8 +129,7 @@ namespace GalriTra.Module.Base.ViewModel
                 // capped at 130. For example, on a 1920-pixel screen (1920-208-104-150)/8 = 182,
                 // which gives 130.
                 var buttonLength = (screenWith - iniWindthWith - 104 - 150) / 8;
-                var result = buttonLength > 130 ? 130 : buttonLength;
-                return result;
+                return buttonLength > 130 ? 130 : buttonLength;
             }
         }
 
@@ -240,7 +239,7 @@ namespace GalriTra.Module.Base.ViewModel
                     ExecuteCallback = obj => {
                         ModuleName = Strings.Txt_Modules_Title_Diagnostic_DataRecorder;
                         IsModuleVisibility = true;
-                        RequestNavigate(DeviceInfo.SN, "workbench_datarecorder_contract");
+                        RequestNavigate(DeviceInfo.SN, ViewContracts.WORKBENCH_DATARECORDER_CONTRACTS);
                     }
                 };
             }
@@ -264,7 +263,7 @@ namespace GalriTra.Module.Base.ViewModel
                         CurrentRecordViewModel.BeginPlay((RecordModel)obj);
                         ModuleName = Strings.Txt_Modules_Title_Diagnostic_LiveData;
                         IsModuleVisibility = true;
-                        RequestNavigate(DeviceInfo.SN, "workbench_livedata_contract");
+                        RequestNavigate(DeviceInfo.SN, ViewContracts.WORKBENCH_LIVEDATA_CONTRACTS);
                     }
                 };
             }
@@ -293,7 +292,7 @@ namespace GalriTra.Module.Base.ViewModel
             {
                 regionManager.Regions.Remove(deviceInfo.SN);
             }
-            Prism.Regions.RegionManager.SetRegionName(content, (string)deviceInfo.SN);
+            Prism.Regions.RegionManager.SetRegionName(content, deviceInfo.SN);
             Prism.Regions.RegionManager.SetRegionManager(content, regionManager);
 
             PrismControl = content;
@@ -317,7 +316,7 @@ namespace GalriTra.Module.Base.ViewModel
                         // 10,000,000 ticks make one second. An interval of 3 gives a 3-second
                         // wait. Cancelling during the wait throws TaskCanceledException, which the
                         // catch below logs before the loop condition ends the loop.
-                        await Task.Delay(new TimeSpan(10000000L * GlobalDataParameter.LiveDataInterval), cancellationTokenSource.Token);
+                        await Task.Delay(new TimeSpan(TimeSpan.TicksPerSecond * GlobalDataParameter.LiveDataInterval), cancellationTokenSource.Token);
                         // Polling is skipped while a recording is playing back or while manual
                         // refresh mode is on. In those cases readings arrive through
                         // UpdatePlaydata or ManualRefresh instead.
@@ -479,14 +478,14 @@ namespace GalriTra.Module.Base.ViewModel
 
         private bool GetCloudData()
         {
-            var flage = true;
-            var r = DeviceHttpDataFactory.CloudUserLogin(DeviceInfo.CloudUser, DeviceInfo.CloudPassword, DeviceInfo.SN);
+            var success = true;
+            var loginResult = DeviceHttpDataFactory.CloudUserLogin(DeviceInfo.CloudUser, DeviceInfo.CloudPassword, DeviceInfo.SN);
 
-            if (r.ResultBool)
+            if (loginResult.ResultBool)
             {
-                var d = (LoginRespond)r.ResultObject;
-                DeviceInfo.XAuthorization = d.XAuthorization;
-                DeviceInfo.DeviceID = d.deviceId;
+                var loginRespond = (LoginRespond)loginResult.ResultObject;
+                DeviceInfo.XAuthorization = loginRespond.XAuthorization;
+                DeviceInfo.DeviceID = loginRespond.deviceId;
                 // The async cloud call runs on a pool thread and this method blocks on its result.
                 // This way the UI thread's context is not captured by the await.
                 var tcs = new TaskCompletionSource<ResultParameter>();
@@ -506,19 +505,19 @@ namespace GalriTra.Module.Base.ViewModel
                     }
                     else
                     {
-                        flage = false;
+                        success = false;
                     }
                 }
                 else
                 {
-                    flage = false;
+                    success = false;
                 }
             }
             else
             {
-                flage = false;
+                success = false;
             }
-            return flage;
+            return success;
         }
 
 

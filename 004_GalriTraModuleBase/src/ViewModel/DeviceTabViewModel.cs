@@ -157,9 +157,8 @@ namespace GalriTra.Module.Base.ViewModel
             CloseTabItem(Items.Where(i => i.DeviceInfo.SN == changeSNParameter.OldSN).FirstOrDefault());
         }
 
-        private void CloseTabItem(DeviceTabItemViewModel deviceTabItem)
+        private void CloseTabItem(DeviceTabItemViewModel deviceTabItemViewModel)
         {
-            DeviceTabItemViewModel deviceTabItemViewModel = deviceTabItem;
             // The Offline state and timestamp are saved before the recent group is refreshed, so
             // the list shows the device as logged out.
             deviceTabItemViewModel.DeviceInfo.OpenTime = DateTime.Now;

@@ -178,8 +178,7 @@ namespace GalriTra.Module.Base.ViewModel
                     RecordModel recordItemModel = DataFactory.GetRecordItem(DeviceInfo.PlayRecordID);
                     // The record keeps the configuration as a JSON string. A null or malformed
                     // string throws here, and the exception reaches the constructor.
-                    DeviceConfigModel DeviceConfig = JObject.Parse(recordItemModel.DeviceConfig).ToObject<DeviceConfigModel>();
-                    taskCompletionSource.SetResult(DeviceConfig);
+                    taskCompletionSource.SetResult(JObject.Parse(recordItemModel.DeviceConfig).ToObject<DeviceConfigModel>());
                 }
                 else if (DeviceInfo.DataFromCloud)
                 {

@@ -121,18 +121,17 @@ namespace GalriTra.Module.Base.ViewModel
 
             foreach (var item in this.ParamList)
             {
-                PropertyInfo propNew = this.DeviceConfig.GetType().GetProperty(item);
+                PropertyInfo property = this.DeviceConfig.GetType().GetProperty(item);
                 // A name in ParamList that has no matching property stops the check and returns
                 // whatever was found up to that point.
-                if (propNew.IsNull()) return result;
-                object newValue = propNew.GetValue(this.DeviceConfig, null);
-                object oldValue = propNew.GetValue(this.DeviceConfigNew, null);
+                if (property.IsNull()) return result;
+                object oldValue = property.GetValue(this.DeviceConfig, null);
+                object newValue = property.GetValue(this.DeviceConfigNew, null);
                 // Values are compared as JSON text, so lists and nested objects count as equal
                 // when their contents match, even if they are different instances.
-                if (JsonConvert.SerializeObject(newValue) != JsonConvert.SerializeObject(oldValue))
+                if (JsonConvert.SerializeObject(oldValue) != JsonConvert.SerializeObject(newValue))
                 {
-                    string Description = DeviceConfig.GetJsonDescription(item);
-                    props.Add(Description);
+                    props.Add(DeviceConfig.GetJsonDescription(item));
                     result = true;
                 }
             }

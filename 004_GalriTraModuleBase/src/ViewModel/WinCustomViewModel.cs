@@ -148,8 +148,7 @@ namespace GalriTra.Module.Base.ViewModel
             {
                 // Only IPv4 addresses of this machine are listed. They are resolved again on every
                 // read.
-                var ipAdersses = Dns.GetHostAddresses(Dns.GetHostName()).Where(ip => ip.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork).ToList();
-                return ipAdersses;
+                return Dns.GetHostAddresses(Dns.GetHostName()).Where(ip => ip.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork).ToList();
             }
         }
 
@@ -346,9 +345,8 @@ namespace GalriTra.Module.Base.ViewModel
                         if (this.CurrentDependencyObject is FrameworkElement)
                         {
                             FrameworkElement frameworkElement = (this.CurrentDependencyObject as FrameworkElement);
-                            DependencyObject dg = frameworkElement.FindName("GridCloud") as DependencyObject;
-                            var result = !dg.GetChildIsError(this.ControlType);
-                            return result;
+                            DependencyObject gridCloud = frameworkElement.FindName("GridCloud") as DependencyObject;
+                            return !gridCloud.GetChildIsError(this.ControlType);
                         }
                         return true;
                     },
@@ -360,8 +358,7 @@ namespace GalriTra.Module.Base.ViewModel
                             // Runs on a worker thread so the connection probe does not block the
                             // UI. IsLoading marks the busy state for its duration.
                             IsLoading = true;
-                            var isCanConnect = DeviceHttpDataFactory.IsCanConnect(SystemSettingModel.CloudIP, SystemSettingModel.CloudPort);
-                            ConnectionResult = isCanConnect;
+                            ConnectionResult = DeviceHttpDataFactory.IsCanConnect(SystemSettingModel.CloudIP, SystemSettingModel.CloudPort);
                             // Raises change notifications for SystemSettingModel and Warning so
                             // bindings refresh after the probe.
                             this.OnPropertyChanged(new string[] { "SystemSettingModel", "Warning" });

@@ -85,7 +85,6 @@ namespace GalriTra.Module.Base.Windows
 
         private void hyperLink_Click(object sender, RoutedEventArgs e)
         {
-            Hyperlink link = sender as Hyperlink;
             Process.Start(new ProcessStartInfo(Strings.Txt_Setting_About_Website_Valtatia) { UseShellExecute = true });
         }
 
