@@ -31,9 +31,8 @@ namespace GalriTra.Module.DAL.Factory
         /// <returns></returns>
         public async Task ReadBaseInfo(DeviceInfoModel deviceInfoModel, string sn, string id = "0")
         {
-            string key = Mackey;
             // The request is signed with Mackey before it is sent to the device's own topic.
-            string jsonData = ApplicationProtocolFactory.GetMessageWithMac<ReadAllFixedDataRequest, ReadAllFixedDataRequest.Body>(key, body =>
+            string jsonData = ApplicationProtocolFactory.GetMessageWithMac<ReadAllFixedDataRequest, ReadAllFixedDataRequest.Body>(Mackey, body =>
              {
                  body.Id = id;
              });
@@ -45,37 +44,37 @@ namespace GalriTra.Module.DAL.Factory
             // unchanged.
             if (result.ResultBool)
             {
-                var readAllLiveDataResponse = ApplicationProtocolFactory.FromJson(result.ResultString) as ReadAllFixedDataResponse;
+                var readAllFixedDataResponse = ApplicationProtocolFactory.FromJson(result.ResultString) as ReadAllFixedDataResponse;
                 // Any result other than "OK" is logged with the serial number, and the device
                 // record is left unchanged.
-                if (readAllLiveDataResponse.Response.Result != "OK")
+                if (readAllFixedDataResponse.Response.Result != "OK")
                 {
-                    GalriTra.Util.Common.Logger.Instance.Error("Received--ReadFixedData>>Result:" + sn + " " + readAllLiveDataResponse.Response.Result);
+                    GalriTra.Util.Common.Logger.Instance.Error("Received--ReadFixedData>>Result:" + sn + " " + readAllFixedDataResponse.Response.Result);
                     return;
                 }
                 // Other versions are dot-joined, so [1, 2, 3] becomes "1.2.3"; an empty array
                 // gives "".
-                deviceInfoModel.MCUSoftNum = string.Join(".", readAllLiveDataResponse.Response.Data.MCU);
-                deviceInfoModel.APUSoftNum = string.Join(".", readAllLiveDataResponse.Response.Data.APU);
-                deviceInfoModel.FPGASoftNum = string.Join(".", readAllLiveDataResponse.Response.Data.FPGA);
+                deviceInfoModel.MCUSoftNum = string.Join(".", readAllFixedDataResponse.Response.Data.MCU);
+                deviceInfoModel.APUSoftNum = string.Join(".", readAllFixedDataResponse.Response.Data.APU);
+                deviceInfoModel.FPGASoftNum = string.Join(".", readAllFixedDataResponse.Response.Data.FPGA);
                 // COM version is built by zero-padding, not dot-joining: [1, 2, 3] becomes "001" +
                 // "002" + "03" = "00100203". Only the first three elements are read, and fewer
                 // than three throws.
-                deviceInfoModel.COMSoftNum = readAllLiveDataResponse.Response.Data.COM[0].ToString().PadLeft(3, '0') +
-                    readAllLiveDataResponse.Response.Data.COM[1].ToString().PadLeft(3, '0') +
-                    readAllLiveDataResponse.Response.Data.COM[2].ToString().PadLeft(2, '0');
-                deviceInfoModel.MCUHardNum = string.Join(".", readAllLiveDataResponse.Response.Data.MCUHw);
-                deviceInfoModel.APUHardNum = string.Join(".", readAllLiveDataResponse.Response.Data.APUHw);
-                deviceInfoModel.FPGAHardNum = string.Join(".", readAllLiveDataResponse.Response.Data.FPGAHw);
-                deviceInfoModel.COMHardNum = string.Join(".", readAllLiveDataResponse.Response.Data.COMHw);
-                deviceInfoModel.CSQNum = readAllLiveDataResponse.Response.Data.CSQ;
-                deviceInfoModel.ICCIDNum = readAllLiveDataResponse.Response.Data.ICCID;
-                deviceInfoModel.IMEINum = readAllLiveDataResponse.Response.Data.IMEI;
-                deviceInfoModel.IMSINum = readAllLiveDataResponse.Response.Data.IMSI;
-                deviceInfoModel.Latitude = readAllLiveDataResponse.Response.Data.Latitude;
-                deviceInfoModel.Longitude = readAllLiveDataResponse.Response.Data.Longitude;
-                deviceInfoModel.Company = readAllLiveDataResponse.Response.Data.Company;
-                deviceInfoModel.Address = readAllLiveDataResponse.Response.Data.Address;
+                deviceInfoModel.COMSoftNum = readAllFixedDataResponse.Response.Data.COM[0].ToString().PadLeft(3, '0') +
+                    readAllFixedDataResponse.Response.Data.COM[1].ToString().PadLeft(3, '0') +
+                    readAllFixedDataResponse.Response.Data.COM[2].ToString().PadLeft(2, '0');
+                deviceInfoModel.MCUHardNum = string.Join(".", readAllFixedDataResponse.Response.Data.MCUHw);
+                deviceInfoModel.APUHardNum = string.Join(".", readAllFixedDataResponse.Response.Data.APUHw);
+                deviceInfoModel.FPGAHardNum = string.Join(".", readAllFixedDataResponse.Response.Data.FPGAHw);
+                deviceInfoModel.COMHardNum = string.Join(".", readAllFixedDataResponse.Response.Data.COMHw);
+                deviceInfoModel.CSQNum = readAllFixedDataResponse.Response.Data.CSQ;
+                deviceInfoModel.ICCIDNum = readAllFixedDataResponse.Response.Data.ICCID;
+                deviceInfoModel.IMEINum = readAllFixedDataResponse.Response.Data.IMEI;
+                deviceInfoModel.IMSINum = readAllFixedDataResponse.Response.Data.IMSI;
+                deviceInfoModel.Latitude = readAllFixedDataResponse.Response.Data.Latitude;
+                deviceInfoModel.Longitude = readAllFixedDataResponse.Response.Data.Longitude;
+                deviceInfoModel.Company = readAllFixedDataResponse.Response.Data.Company;
+                deviceInfoModel.Address = readAllFixedDataResponse.Response.Data.Address;
             }
         }
     }

@@ -49,14 +49,14 @@ namespace GalriTra.Module.DAL.Factory
             // without logging anything here.
             if (response.ResultBool)
             {
-                var readConfigResponse = ApplicationProtocolFactory.FromJson(response.ResultString) as ConfigChangeResponse;
+                var configChangeResponse = ApplicationProtocolFactory.FromJson(response.ResultString) as ConfigChangeResponse;
                 // Success means the meter's Result is exactly "OK". The comparison is
                 // case-sensitive, so any other text, including a different casing, counts as a
                 // failure and is logged with the serial number.
-                var result = readConfigResponse.Response.Result == "OK";
+                var result = configChangeResponse.Response.Result == "OK";
                 if (!result)
                 {
-                    Logger.Instance.Error("Received--ConfigChange>>Result:" + sn +" "+ readConfigResponse.Response.Result);
+                    Logger.Instance.Error("Received--ConfigChange>>Result:" + sn +" "+ configChangeResponse.Response.Result);
 
                 }
                 return result;
@@ -103,11 +103,11 @@ namespace GalriTra.Module.DAL.Factory
             var response = await new DeviceMqttDataFactory().GetResponse(id, sn, "SelectWaveform", -1);
             if (response.ResultBool)
             {
-                var readConfigResponse = ApplicationProtocolFactory.FromJson(response.ResultString) as SelectWaveformResponse;
-                var result = readConfigResponse.Response.Result == "OK";
+                var selectWaveformResponse = ApplicationProtocolFactory.FromJson(response.ResultString) as SelectWaveformResponse;
+                var result = selectWaveformResponse.Response.Result == "OK";
                 if (!result)
                 {
-                    Logger.Instance.Error("Received--SelectWaveform>>Result:" + sn +" "+ readConfigResponse.Response.Result);
+                    Logger.Instance.Error("Received--SelectWaveform>>Result:" + sn +" "+ selectWaveformResponse.Response.Result);
                 }
                 return result;
 
@@ -253,10 +253,10 @@ namespace GalriTra.Module.DAL.Factory
             var response = await new DeviceMqttDataFactory().GetResponse(id, sn, "HistoricalData", -1);
             if (response.ResultBool)
             {
-                var userListResponse = ApplicationProtocolFactory.FromJson(response.ResultString) as HistoricalDataResponse;
-                if (userListResponse.Response.Result != "OK")
+                var historicalDataResponse = ApplicationProtocolFactory.FromJson(response.ResultString) as HistoricalDataResponse;
+                if (historicalDataResponse.Response.Result != "OK")
                 {
-                    Logger.Instance.Error("Received--HistoricalData>>Result:" + sn + " " + userListResponse.Response.Result);
+                    Logger.Instance.Error("Received--HistoricalData>>Result:" + sn + " " + historicalDataResponse.Response.Result);
                     return null;
                 }
                 try
@@ -264,7 +264,7 @@ namespace GalriTra.Module.DAL.Factory
                     // Each history entry is a JSON string that is parsed into a LiveDataModel. The
                     // ToList call forces the parsing inside this try block, so one malformed entry
                     // makes the whole call return null instead of a partial list.
-                    return userListResponse.HistoricalList.Select(item => JObject.Parse(item)?.ToObject<LiveDataModel>()).ToList();
+                    return historicalDataResponse.HistoricalList.Select(item => JObject.Parse(item)?.ToObject<LiveDataModel>()).ToList();
                 }
                 catch (Exception e)
                 {
@@ -299,18 +299,18 @@ namespace GalriTra.Module.DAL.Factory
             var response = await new DeviceMqttDataFactory().GetResponse(id, sn, "ReadAlarmLogs", -1);
             if (response.ResultBool)
             {
-                var userListResponse = ApplicationProtocolFactory.FromJson(response.ResultString) as ReadAlarmLogsResponse;
-                if (userListResponse.Response.Result != "OK")
+                var readAlarmLogsResponse = ApplicationProtocolFactory.FromJson(response.ResultString) as ReadAlarmLogsResponse;
+                if (readAlarmLogsResponse.Response.Result != "OK")
                 {
-                    Logger.Instance.Error("Received--ReadAlarmLogs>>Result:" + sn + " " + userListResponse.Response.Result);
+                    Logger.Instance.Error("Received--ReadAlarmLogs>>Result:" + sn + " " + readAlarmLogsResponse.Response.Result);
                     return null;
                 }
                 List<AlarmModel> result = new List<AlarmModel>();
-                foreach (var item in userListResponse.LogList)
+                foreach (var item in readAlarmLogsResponse.LogList)
                 {
                     // Log entries whose Ack is 2 are left out of the result. Every other Ack value
                     // is kept, and the value is copied into the model.
-                    if (item.Ack != 2)
+                    if (item.Ack != (int)Enum.EAlarmAck.ManualClear)
                     {
                         result.Add(new AlarmModel
                         {
@@ -350,14 +350,14 @@ namespace GalriTra.Module.DAL.Factory
             var response = await new DeviceMqttDataFactory().GetResponse(id, sn, "ReadEvents", -1);
             if (response.ResultBool)
             {
-                var userListResponse = ApplicationProtocolFactory.FromJson(response.ResultString) as ReadEventsResponse;
-                if (userListResponse.Response.Result != "OK")
+                var readEventsResponse = ApplicationProtocolFactory.FromJson(response.ResultString) as ReadEventsResponse;
+                if (readEventsResponse.Response.Result != "OK")
                 {
-                    Logger.Instance.Error("Received--ReadEvents>>Result:" + sn + " " + userListResponse.Response.Result);
+                    Logger.Instance.Error("Received--ReadEvents>>Result:" + sn + " " + readEventsResponse.Response.Result);
                     return null;
                 }
                 List<EventModel> result = new List<EventModel>();
-                foreach (var item in userListResponse.EventList)
+                foreach (var item in readEventsResponse.EventList)
                 {
                     result.Add(new EventModel
                     {

@@ -122,11 +122,11 @@ namespace GalriTra.Module.DAL.Factory
             // malformed reply throw to the caller.
             try
             {
-                var zeroMeterResponse = GC.DolphinProtocol.Application.ApplicationProtocolFactory.FromJson(response.ResultString) as ResetTotalizersResponse;
-                result = zeroMeterResponse.Response.Result == "OK";
+                var resetTotalizersResponse = GC.DolphinProtocol.Application.ApplicationProtocolFactory.FromJson(response.ResultString) as ResetTotalizersResponse;
+                result = resetTotalizersResponse.Response.Result == "OK";
                 if (result == false)
                 {
-                    Logger.Instance.Error("Received--ResetTotalizers>>Result:" + sn + " " + zeroMeterResponse.Response.Result);
+                    Logger.Instance.Error("Received--ResetTotalizers>>Result:" + sn + " " + resetTotalizersResponse.Response.Result);
                 }
             }
             catch (Exception)
@@ -293,7 +293,7 @@ namespace GalriTra.Module.DAL.Factory
 
             if (!response.ResultBool) return result;
 
-            var readAllLiveDataResponse = GC.DolphinProtocol.Application.ApplicationProtocolFactory.FromJson(response.ResultString) as ReadModbusMasterDeviceConfigListResponse;
+            var modbusListResponse = GC.DolphinProtocol.Application.ApplicationProtocolFactory.FromJson(response.ResultString) as ReadModbusMasterDeviceConfigListResponse;
             // Each entry's FunctionCode and DataType are cast to enums without a range check, so
             // an unknown number passes through as an unnamed enum value instead of failing here.
             try
@@ -301,7 +301,7 @@ namespace GalriTra.Module.DAL.Factory
                 // Any exception while mapping the list, including a null list or a reply that is
                 // not this response type, turns the whole result into null. Callers must tell null
                 // (bad reply) apart from an empty list (timeout or a meter with no entries).
-                foreach (var item in readAllLiveDataResponse.ModbusList)
+                foreach (var item in modbusListResponse.ModbusList)
                 {
                     var modbusAddressCom = new ModbusModel();
 
@@ -351,11 +351,11 @@ namespace GalriTra.Module.DAL.Factory
 
             if (!response.ResultBool) return result;
 
-            var readAllLiveDataResponse = GC.DolphinProtocol.Application.ApplicationProtocolFactory.FromJson(response.ResultString) as ReadAnalogInputResultScalingCalListResponse;
+            var scalingCalListResponse = GC.DolphinProtocol.Application.ApplicationProtocolFactory.FromJson(response.ResultString) as ReadAnalogInputResultScalingCalListResponse;
             try
             {
-                result.InputScalingCalMeas = readAllLiveDataResponse.AICal.InputScalingCalMeas;
-                result.InputScalingCalAccur = readAllLiveDataResponse.AICal.InputScalingCalAccur;
+                result.InputScalingCalMeas = scalingCalListResponse.AICal.InputScalingCalMeas;
+                result.InputScalingCalAccur = scalingCalListResponse.AICal.InputScalingCalAccur;
             }
             catch (Exception e)
             {

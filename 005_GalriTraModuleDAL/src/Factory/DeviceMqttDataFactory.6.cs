@@ -30,13 +30,13 @@ namespace GalriTra.Module.DAL.Factory
             {
                 // When ResultBool is false, no reply came back or it could not be used, and false
                 // is returned without a log entry here.
-                var readConfigResponse = ApplicationProtocolFactory.FromJson(response.ResultString) as HeartBeatResponse;
+                var heartBeatResponse = ApplicationProtocolFactory.FromJson(response.ResultString) as HeartBeatResponse;
                 // Only the exact string "OK" counts as success; any other result text is logged
                 // with the serial number.
-                if (readConfigResponse.Response.Result == "OK")
+                if (heartBeatResponse.Response.Result == "OK")
                     result = true;
                 else
-                    Logger.Instance.Error($"Received--HeartBeat>>Result:{sn} {readConfigResponse.Response.Result}");
+                    Logger.Instance.Error($"Received--HeartBeat>>Result:{sn} {heartBeatResponse.Response.Result}");
             }
             return result;
         }
@@ -57,11 +57,11 @@ namespace GalriTra.Module.DAL.Factory
             var response = await new DeviceMqttDataFactory().GetResponse(id, sn, "Logout");
             if (response.ResultBool)
             {
-                var readConfigResponse = ApplicationProtocolFactory.FromJson(response.ResultString) as LogoutResponse;
-                if (readConfigResponse.Response.Result == "OK")
+                var logoutResponse = ApplicationProtocolFactory.FromJson(response.ResultString) as LogoutResponse;
+                if (logoutResponse.Response.Result == "OK")
                     result = true;
                 else
-                    Logger.Instance.Error($"Received--Logout>>Result:{sn} {readConfigResponse.Response.Result}");
+                    Logger.Instance.Error($"Received--Logout>>Result:{sn} {logoutResponse.Response.Result}");
             }
 
             return result;
@@ -118,11 +118,11 @@ namespace GalriTra.Module.DAL.Factory
             var response = await new DeviceMqttDataFactory().GetResponse(id, sn, "DeleteUser");
             if (response.ResultBool)
             {
-                var readConfigResponse = ApplicationProtocolFactory.FromJson(response.ResultString) as DeleteUserResponse;
-                if (readConfigResponse.Response.Result == "OK")
+                var deleteUserResponse = ApplicationProtocolFactory.FromJson(response.ResultString) as DeleteUserResponse;
+                if (deleteUserResponse.Response.Result == "OK")
                     result = true;
                 else
-                    Logger.Instance.Error($"Received--ConfigChange>>Result:{sn} {readConfigResponse.Response.Result}");
+                    Logger.Instance.Error($"Received--ConfigChange>>Result:{sn} {deleteUserResponse.Response.Result}");
             }
             return result;
         }
