@@ -93,7 +93,7 @@ namespace GalriTra.Module.DAL.Factory
                                             // before its data rows go in through a separate
                                             // context, so the parent exists first. On later passes
                                             // nothing is pending and this save writes nothing.
-                                            var SaveVal = sqliteDBNew.SaveChanges();
+                                            sqliteDBNew.SaveChanges();
                                             var RecordDataItems = sqliteDBOldc.RecordDataItems.Where(i => i.Id == item.ID && i.Index > DataSize * j && i.Index <= DataSize * (j + 1));
                                             sqliteDBNewc.RecordDataItems.AddRange(RecordDataItems);
                                             sqliteDBNewc.SaveChanges();
@@ -102,8 +102,8 @@ namespace GalriTra.Module.DAL.Factory
                                             // The share of all data rows done so far, capped at 1
                                             // for display. For example, 3000 of 12000 gives 0.25,
                                             // shown as "25.0%" with the P1 format.
-                                            var _p = CompleteTask * Convert.ToDouble(1) / (Convert.ToDouble(TotalTask) * 1d);
-                                            p = string.Format("{0:P1}", _p > 1 ? 1 : _p);
+                                            var share = (double)CompleteTask / TotalTask;
+                                            p = string.Format("{0:P1}", share > 1 ? 1 : share);
                                             action.Invoke(p);
                                         }
                                         catch (Exception ex)
@@ -127,7 +127,7 @@ namespace GalriTra.Module.DAL.Factory
                             // Rows of a skipped record still count toward progress, so the
                             // percentage reaches the total.
                             CompleteTask += datacount;
-                            p = string.Format("{0:P1}", CompleteTask * Convert.ToDouble(1) / (Convert.ToDouble(TotalTask) * 1d));
+                            p = string.Format("{0:P1}", (double)CompleteTask / TotalTask);
                             // Error lists the IDs that already existed and were skipped, in the
                             // same comma-terminated form.
                             result0.Error += item.ID + ",";
@@ -158,7 +158,7 @@ namespace GalriTra.Module.DAL.Factory
             {
                 Logger.Instance.Info($"Copy TemplateDB Failed,{ex}", ex);
                 // Nothing has been written yet, so no file cleanup is needed here.
-                return result0 = false;
+                return false;
             }
 
             using (var sqliteDBNew = new SqliteDBContext())
@@ -197,14 +197,14 @@ namespace GalriTra.Module.DAL.Factory
                                     {
                                         // Saves the pending record row on the export file before
                                         // its data rows are inserted by the per-batch context.
-                                        var SaveVal = sqliteDBOld.SaveChanges();
+                                        sqliteDBOld.SaveChanges();
                                         var RecordDataItems = sqliteDBNewc.RecordDataItems.Where(i => i.Id == item.ID && i.Index > DataSize * j && i.Index <= DataSize * (j + 1));
                                         sqliteDBOldc.RecordDataItems.AddRange(RecordDataItems);
                                         sqliteDBOldc.SaveChanges();
                                         //批量插入通知外层
                                         CompleteTask += RecordDataItems.Count();
-                                        var _p = CompleteTask * Convert.ToDouble(1) / (Convert.ToDouble(TotalTask) * 1d);
-                                        p = string.Format("{0:P1}", _p > 1 ? 1 : _p);
+                                        var share = (double)CompleteTask / TotalTask;
+                                        p = string.Format("{0:P1}", share > 1 ? 1 : share);
                                         action.Invoke(p);
                                     }
                                     catch (Exception ex)
@@ -287,7 +287,7 @@ namespace GalriTra.Module.DAL.Factory
                     }
                     try
                     {
-                        var SaveVal = sqliteDBNew.SaveChanges();
+                        sqliteDBNew.SaveChanges();
                         result0.ResultBool = true;
                     }
                     catch (Exception ex)
@@ -316,7 +316,7 @@ namespace GalriTra.Module.DAL.Factory
             catch (Exception ex)
             {
                 Logger.Instance.Info($"Copy TemplateDB Failed,{ex}", ex);
-                return result0 = false;
+                return false;
             }
             using (var sqliteDBNew = new SqliteDBContext())
             {
@@ -336,7 +336,7 @@ namespace GalriTra.Module.DAL.Factory
                     try
                     {
                         // A single save writes every queued entry.
-                        var SaveVal = sqliteDBOld.SaveChanges();
+                        sqliteDBOld.SaveChanges();
                     }
                     catch (Exception ex)
                     {
@@ -443,7 +443,6 @@ namespace GalriTra.Module.DAL.Factory
                             continue;
                         }
                         sqliteDBNew.RecordItems.Add(item);
-                        var RecordDataItems = sqliteDBOld.RecordDataItems.AsParallel();
                         //DataSize批 分批插入         
                         for (int j = 0; j <= datacount / DataSize; j++)
                         {
@@ -460,14 +459,14 @@ namespace GalriTra.Module.DAL.Factory
                                         // link, device rows, fingerprints on the first pass, and
                                         // the current record row. This happens before that
                                         // record's data rows go in.
-                                        var SaveVal = sqliteDBNew.SaveChanges();
+                                        sqliteDBNew.SaveChanges();
                                         var DataItems = sqliteDBOldc.RecordDataItems.Where(i => i.Id == item.ID && i.Index > DataSize * j && i.Index <= DataSize * (j + 1));
                                         sqliteDBNewc.RecordDataItems.AddRange(DataItems);
                                         sqliteDBNewc.SaveChanges();
                                         //批量插入通知外层
                                         CompleteTask += DataItems.Count();
-                                        var _p = CompleteTask * Convert.ToDouble(1) / (Convert.ToDouble(TotalTask) * 1d);
-                                        p = string.Format("{0:P1}", _p > 1 ? 1 : _p);
+                                        var share = (double)CompleteTask / TotalTask;
+                                        p = string.Format("{0:P1}", share > 1 ? 1 : share);
                                         action.Invoke(p);
                                     }
                                     catch (Exception ex)
@@ -485,7 +484,7 @@ namespace GalriTra.Module.DAL.Factory
                     {
                         // A final save for anything still pending on the outer context. A failure
                         // here also makes the result null.
-                        var SaveVal = sqliteDBNew.SaveChanges();
+                        sqliteDBNew.SaveChanges();
                     }
                     catch (Exception ex)
                     {
@@ -513,7 +512,7 @@ namespace GalriTra.Module.DAL.Factory
             catch (Exception ex)
             {
                 Logger.Instance.Info($"Copy TemplateDB Failed,{ex}", ex);
-                return result0 = false;
+                return false;
             }
             using (var sqliteDBNew = new SqliteDBContext())
             {
@@ -554,14 +553,14 @@ namespace GalriTra.Module.DAL.Factory
                                     {
                                         // The first save of each record also writes the
                                         // fingerprint and device rows queued above.
-                                        var SaveVal = sqliteDBOld.SaveChanges();
+                                        sqliteDBOld.SaveChanges();
                                         var RecordDataItems = sqliteDBNewc.RecordDataItems.Where(i => i.Id == item.ID && i.Index > DataSize * j && i.Index <= DataSize * (j + 1));
                                         sqliteDBOldc.RecordDataItems.AddRange(RecordDataItems);
                                         sqliteDBOldc.SaveChanges();
                                         //批量插入通知外层
                                         CompleteTask += RecordDataItems.Count();
-                                        var _p = CompleteTask * Convert.ToDouble(1) / (Convert.ToDouble(TotalTask) * 1d);
-                                        p = string.Format("{0:P1}", _p > 1 ? 1 : _p);
+                                        var share = (double)CompleteTask / TotalTask;
+                                        p = string.Format("{0:P1}", share > 1 ? 1 : share);
                                         action.Invoke(p);
                                     }
                                     catch (Exception ex)
@@ -577,7 +576,7 @@ namespace GalriTra.Module.DAL.Factory
                     try
                     {
                         // Writes anything still queued on the export context after the last batch.
-                        var SaveVal = sqliteDBOld.SaveChanges();
+                        sqliteDBOld.SaveChanges();
                     }
                     catch (Exception ex)
                     {

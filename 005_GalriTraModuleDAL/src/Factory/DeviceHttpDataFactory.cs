@@ -95,8 +95,8 @@ namespace GalriTra.Module.DAL.Factory
                     paramter.ResultBool = true;
                     // The data payload must be a JSON object. If it is anything else, the "as"
                     // cast yields null and the call below throws, which is caught.
-                    VerificationCode device = (responses.data as JObject).ToObject<VerificationCode>();
-                    paramter.ResultObject = device;
+                    VerificationCode verificationCode = (responses.data as JObject).ToObject<VerificationCode>();
+                    paramter.ResultObject = verificationCode;
                 }
                 else
                 {

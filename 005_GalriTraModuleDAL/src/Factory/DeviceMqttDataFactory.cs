@@ -62,7 +62,7 @@ namespace GalriTra.Module.DAL.Factory
         /// </summary>
         public static void AddAliveDevice(string sn)
         {
-            bool isSuccess = LastReceiveTimeList.TryAdd(sn, DateTime.Now);
+            LastReceiveTimeList.TryAdd(sn, DateTime.Now);
         }
         /// <summary>
         /// Returns false when the serial was not tracked. Once removed, the device gets no more
@@ -99,7 +99,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--HeartbeatHeck>>Error:{sn} {response.Error}");
                     return;
                 }
-                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
+                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--HeartbeatHeck>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                 }
@@ -134,7 +134,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--Logout>>Error:{sn} {response.Error}");
                     return;
                 }
-                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
+                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--Logout>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
@@ -174,7 +174,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--UserList>>Error:{sn} {response.Error}");
                     return;
                 }
-                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
+                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--UserList>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
@@ -224,7 +224,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--DeleteUser>>Error:{sn} {response.Error}");
                     return;
                 }
-                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
+                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--DeleteUser>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
@@ -267,7 +267,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ChangeUserPassword>>Error:{sn} {response.Error}");
                     return;
                 }
-                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
+                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--ChangeUserPassword>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
@@ -311,7 +311,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--AddUser>>Error:{sn} {response.Error}");
                     return;
                 }
-                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
+                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--AddUser>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
@@ -356,7 +356,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ForceCurrent>>Error:{sn} {response.Error}");
                     return;
                 }
-                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
+                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--ForceCurrent>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     response.ResultBool = false;
@@ -398,7 +398,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ForceFrequency>>Error:{sn} {response.Error}");
                     return;
                 }
-                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
+                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--ForceFrequency>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     response.ResultBool = false;
@@ -438,7 +438,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ReadAllLiveData>>Error:{sn} {response.Error}");
                     return;
                 }
-                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
+                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--ReadAllLiveData>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
@@ -475,7 +475,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ReadConfig>>Error:{sn} {response.Error}");
                     return;
                 }
-                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
+                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--ReadConfig>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
@@ -514,22 +514,22 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ReadAllFxiedData>>Error:{sn} {response.Error}");
                     return;
                 }
-                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
+                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--ReadAllFxiedData>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
                 }
-                var readAllLiveDataResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as ReadAllFixedDataResponse;
+                var readAllFixedDataResponse = ApplicationProtocolFactory.FromJson(ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)) as ReadAllFixedDataResponse;
                 // Any result other than "OK" is logged with the serial number, and the device
                 // record is left unchanged.
-                if (readAllLiveDataResponse.Response.Result != "OK")
+                if (readAllFixedDataResponse.Response.Result != "OK")
                 {
-                    Logger.Instance.Error("Received--ReadFixedData>>Result:" + sn + " " + readAllLiveDataResponse.Response.Result);
+                    Logger.Instance.Error("Received--ReadFixedData>>Result:" + sn + " " + readAllFixedDataResponse.Response.Result);
                     return;
                 }
                 // UpDate mutates deviceInfoModel from inside the task. Other holders of the same
                 // instance see the new values.
-                deviceInfoModel.UpDate(readAllLiveDataResponse.Response);
+                deviceInfoModel.UpDate(readAllFixedDataResponse.Response);
             });
             await t;
             return deviceInfoModel;
@@ -562,7 +562,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ConfigChange>>Error:{sn} {response.Error}");
                     return;
                 }
-                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
+                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--ConfigChange>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
@@ -600,7 +600,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ConfigLoad>>Error:{sn} {response.Error}");
                     return;
                 }
-                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
+                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--ConfigLoad>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
@@ -641,7 +641,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--SelectWaveform>>Error:{sn} {response.Error}");
                     return;
                 }
-                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
+                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--SelectWaveform>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
@@ -678,7 +678,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ReadWaveform>>Error:{sn} {response.Error}");
                     return;
                 }
-                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
+                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--ReadWaveform>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
@@ -748,7 +748,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ReadWaveform>>Error:{sn} {response.Error}");
                     return;
                 }
-                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
+                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--ReadWaveform>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
@@ -786,7 +786,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ZeroMeter>>Error:{sn} {response.Error}");
                     return;
                 }
-                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
+                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--ZeroMeter>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
@@ -829,7 +829,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--HistoricalData>>Error:{sn} {response.Error}");
                     return;
                 }
-                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
+                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--HistoricalData>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
@@ -870,7 +870,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ReadAlarmLogs>>Error:{sn} {response.Error}");
                     return;
                 }
-                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
+                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--ReadAlarmLogs>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
@@ -914,7 +914,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ReadEvents>>Error:{sn} {response.Error}");
                     return;
                 }
-                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
+                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--ReadEvents>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
@@ -957,7 +957,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ReadAlarmLogsInfo>>Error:{sn} {response.Error}");
                     return;
                 }
-                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
+                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--ReadAlarmLogsInfo>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
@@ -1002,7 +1002,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--AckAlarms>>Error:{sn} {response.Error}");
                     return;
                 }
-                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
+                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--AckAlarms>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
@@ -1044,7 +1044,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ClearEventsRequest>>Error:{sn} {response.Error}");
                     return;
                 }
-                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
+                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--ClearEventsRequest>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
@@ -1085,7 +1085,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--SetTime>>Error:{sn} {response.Error}");
                     return;
                 }
-                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
+                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--SetTime>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
@@ -1125,7 +1125,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ResetTotalizers>>Error:{sn} {response.Error}");
                     return;
                 }
-                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
+                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--ResetTotalizers>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
@@ -1167,7 +1167,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--HistoricalDataByTime>>Error:{sn} {response.Error}");
                     return;
                 }
-                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
+                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--HistoricalDataByTime>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
@@ -1222,7 +1222,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ReadAlarmLogsByTime>>Error:{sn} {response.Error}");
                     return;
                 }
-                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
+                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--ReadAlarmLogsByTime>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
@@ -1276,7 +1276,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ReadEventsByTime>>Error:{sn} {response.Error}");
                     return;
                 }
-                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
+                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--ReadEventsByTime>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
@@ -1323,7 +1323,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ReadModbusMasterDeviceConfigList>>Error:{sn} {response.Error}");
                     return;
                 }
-                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
+                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--ReadModbusMasterDeviceConfigList>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
@@ -1376,7 +1376,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ReadAnalogInputResultScalingCalList>>Error:{sn} {response.Error}");
                     return;
                 }
-                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
+                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--ReadAnalogInputResultScalingCalList>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
@@ -1425,7 +1425,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ChangeModbusMasterDeviceConfigList>>Error:{sn} {response.Error}");
                     return;
                 }
-                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
+                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--ChangeModbusMasterDeviceConfigList>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
@@ -1465,7 +1465,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--ChangeAnalogInputResultScalingCalList>>Error:{sn} {response.Error}");
                     return;
                 }
-                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
+                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--ChangeAnalogInputResultScalingCalList>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
@@ -1503,7 +1503,7 @@ namespace GalriTra.Module.DAL.Factory
                     Logger.Instance.Error($"Received--COMBoardIntoTestMode>>Error:{sn} {response.Error}");
                     return;
                 }
-                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).ToString().Contains("JsonError"))
+                if (ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString).Contains("JsonError"))
                 {
                     Logger.Instance.Error($"Received--COMBoardIntoTestMode>>Error:{sn} {ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString)}");
                     return;
@@ -1561,7 +1561,7 @@ namespace GalriTra.Module.DAL.Factory
         {
             string sn = deviceInfoModel.SN;
             string Mackey = deviceInfoModel.MAC_Key;
-            var response = new ResultParameter(); int id = NextCommandId();
+            int id = NextCommandId();
             string jsonData = ApplicationProtocolFactory.GetMessageWithMac<DeviceSelfCheckRequest,
                   DeviceSelfCheckRequest.Body>(Mackey, body =>
                   {
@@ -1688,7 +1688,7 @@ namespace GalriTra.Module.DAL.Factory
         static ResultParameter GetJson(ResultParameter response)
         {
             var body = ApplicationProtocolFactory.GetJsonInReceiveMessage(response.ResultString);
-            if (body.ToString().Contains("JsonError"))
+            if (body.Contains("JsonError"))
             {
                 response.ResultBool = false;
                 response.Error = body;

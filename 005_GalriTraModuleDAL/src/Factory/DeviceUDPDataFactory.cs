@@ -85,7 +85,7 @@ namespace GalriTra.Module.DAL.Factory
                     string discoverAckJson = DiscoveryProtocolFactory.GetJsonInReceiveMessage(data);
                     // A decoded reply containing the text "Error" is treated as a failure and
                     // logged rather than parsed.
-                    if (discoverAckJson.ToString().Contains("Error"))
+                    if (discoverAckJson.Contains("Error"))
                     {
                         Logger.Instance.Error("Received DiscoverAck: {0}", discoverAckJson);
                         addDevice(null);
@@ -161,7 +161,7 @@ namespace GalriTra.Module.DAL.Factory
 
                 string discoverAckJson = DiscoveryProtocolFactory.GetJsonInReceiveMessage(data);
 
-                if (discoverAckJson.ToString().Contains("Error"))
+                if (discoverAckJson.Contains("Error"))
                 {
                     Logger.Instance.Error("Received DiscoverAck: {0}", discoverAckJson);
                     addDevice(null);
@@ -209,7 +209,7 @@ namespace GalriTra.Module.DAL.Factory
                         return;
                     }
                     string loginAckJson = DiscoveryProtocolFactory.GetJsonInReceiveMessage(data);
-                    if (loginAckJson.ToString().Contains("Error"))
+                    if (loginAckJson.Contains("Error"))
                     {
                         Logger.Instance.Error("LogInAck Ack: {0}", loginAckJson);
                         afterLogin(null);

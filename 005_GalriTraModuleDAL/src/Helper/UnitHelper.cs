@@ -70,7 +70,7 @@ namespace GalriTra.Module.DAL.Helper
             }
             else if (unitEnum == PressureUnitEnum.kPa)
             {
-                pressuretemp = (float)(pressure);
+                pressuretemp = pressure;
             }
             else if (unitEnum == PressureUnitEnum.Pa)
             {
@@ -105,7 +105,7 @@ namespace GalriTra.Module.DAL.Helper
             }
             else if (unitEnum == PressureUnitEnum.kPa)
             {
-                pressuretemp = (float)(pressure);
+                pressuretemp = pressure;
             }
             else if (unitEnum == PressureUnitEnum.Pa)
             {
@@ -135,7 +135,7 @@ namespace GalriTra.Module.DAL.Helper
             }
             else if (unitEnum == PressureUnitEnum.kPa)
             {
-                pressuretemp = (double)(pressure);
+                pressuretemp = pressure;
             }
             else if (unitEnum == PressureUnitEnum.Pa)
             {
@@ -154,7 +154,7 @@ namespace GalriTra.Module.DAL.Helper
             }
             else if (unitEnum == TemperatureUnitEnum.C)
             {
-                temperaturetemp = (float)(temperature);
+                temperaturetemp = temperature;
             }
             else if (unitEnum == TemperatureUnitEnum.K)
             {
@@ -174,7 +174,7 @@ namespace GalriTra.Module.DAL.Helper
             }
             else if (unitEnum == TemperatureUnitEnum.C)
             {
-                temperaturetemp = (float)(temperature);
+                temperaturetemp = temperature;
             }
             else if (unitEnum == TemperatureUnitEnum.K)
             {

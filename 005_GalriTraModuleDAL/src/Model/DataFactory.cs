@@ -243,8 +243,7 @@ namespace GalriTra.Module.DAL.Model
                 // this relies on IdentificationEnum being declared in rising order of rights. For
                 // example, an Administrator sees the Casual, Maintenance and Administrator modules
                 // of the kind, but not the Manufacturer ones.
-                var listModuleItemModels = AllModule.Where(item => item.ModuleKind == moduleKind && item.Identification <= identification).ToList();
-                return listModuleItemModels;
+                return AllModule.Where(item => item.ModuleKind == moduleKind && item.Identification <= identification).ToList();
             }
         }
         /// <summary>
@@ -259,8 +258,7 @@ namespace GalriTra.Module.DAL.Model
                 // Unlike GetModuleItem, this reads the ModuleItems table and has no role filter,
                 // so only rows in the database with CloudModule set are returned.
                 var moduleItems = dbContext.ModuleItems.Where(item => item.ModuleKind == moduleKind&&item.CloudModule==true);
-                var listModuleItemModels = moduleItems.MapToList<ModuleItem, ModuleItemModel>();
-                return listModuleItemModels;
+                return moduleItems.MapToList<ModuleItem, ModuleItemModel>();
             }
         }
         #endregion
@@ -385,7 +383,7 @@ namespace GalriTra.Module.DAL.Model
 
                 try
                 {
-                    var count = dbContext.SaveChanges();
+                    dbContext.SaveChanges();
                     AppConfigUtil.UpdateAppConfig("language", ((int)systemSettingItemNew.Language).ToString());
                     result = true;
                 }
@@ -414,7 +412,7 @@ namespace GalriTra.Module.DAL.Model
                 dbContext.RecordItems.Add(recordItem);
                 try
                 {
-                    var count = dbContext.SaveChanges();
+                    dbContext.SaveChanges();
                     result = true;
                 }
                 catch (Exception ex)
@@ -444,7 +442,7 @@ namespace GalriTra.Module.DAL.Model
                 dbContext.Entry(recordItem).State = EntityState.Modified;
                 try
                 {
-                    var count = dbContext.SaveChanges();
+                    dbContext.SaveChanges();
                     result = true;
                 }
                 catch (Exception ex)
@@ -471,7 +469,7 @@ namespace GalriTra.Module.DAL.Model
                 dbContext.RecordDataItems.Add(recordDataItem);
                 try
                 {
-                    var count = dbContext.SaveChanges();
+                    dbContext.SaveChanges();
                     result = true;
                 }
                 catch (Exception ex)
@@ -496,9 +494,7 @@ namespace GalriTra.Module.DAL.Model
             {
                 // A recording row is found by the record Id together with its Index; null is
                 // returned when the row does not exist.
-                var recordDataItem = dbContext.RecordDataItems.Where(item=>item.Id==id && item.Index== Index).FirstOrDefault();
-           
-                return recordDataItem;
+                return dbContext.RecordDataItems.Where(item=>item.Id==id && item.Index== Index).FirstOrDefault();
             }
         }
 
@@ -512,9 +508,7 @@ namespace GalriTra.Module.DAL.Model
             {
                 // Reads one page of 50 rows from startIndex onward. For example, startIndex 100
                 // returns Index 100 to 149.
-                var recordDataItems = dbContext.RecordDataItems.Where(item => item.Id == id && item.Index >= startIndex&& item.Index < startIndex+50).ToList();
-
-                return recordDataItems;
+                return dbContext.RecordDataItems.Where(item => item.Id == id && item.Index >= startIndex&& item.Index < startIndex+50).ToList();
             }
         }
         /// <summary>
@@ -529,8 +523,7 @@ namespace GalriTra.Module.DAL.Model
                 // exclusive. Example: startIndex 250 and currentIndex 0 give a gap of 250, which
                 // is over 100, so the range is Index 151 to 249. startIndex 80 and currentIndex 20
                 // give a gap of 60, so the range is Index 21 to 79.
-                var recordDataItems = dbContext.RecordDataItems.Where(item => item.Id == id && item.Index <startIndex && item.Index > ((startIndex - currentIndex) > 100 ? startIndex - 100 : currentIndex)).ToList();
-                return recordDataItems;
+                return dbContext.RecordDataItems.Where(item => item.Id == id && item.Index <startIndex && item.Index > ((startIndex - currentIndex) > 100 ? startIndex - 100 : currentIndex)).ToList();
             }
         }
         #endregion
@@ -600,7 +593,7 @@ namespace GalriTra.Module.DAL.Model
                         dbContext.RecordItems.Where(i => i.ID == item.ID).DeleteFromQuery();
                     }
 
-                    var count = dbContext.SaveChanges();
+                    dbContext.SaveChanges();
                     result = true;
                 }
                 catch (Exception ex)
@@ -633,7 +626,7 @@ namespace GalriTra.Module.DAL.Model
                     {
                         UpdateRecord(item);
                     }
-                    var count = dbContext.SaveChanges();
+                    dbContext.SaveChanges();
                     result = true;
                 }
                 catch (Exception ex)
@@ -666,7 +659,7 @@ namespace GalriTra.Module.DAL.Model
                        await dbContext.RecordItems.Where(i => i.ID == item.ID).DeleteFromQueryAsync();
                     }
 
-                    var count = dbContext.SaveChanges();
+                    dbContext.SaveChanges();
                     result = true;
                 }
                 catch (Exception ex)
@@ -732,8 +725,7 @@ namespace GalriTra.Module.DAL.Model
             using (SqliteDBContext dbContext = new SqliteDBContext())
             {
                 var dbFingerprint = dbContext.FingerprintItems.Where(item => item.SN == sn);
-                var fingerprintModel = dbFingerprint.MapToList<FingerprintItem, FingerprintModel>();
-                return fingerprintModel;
+                return dbFingerprint.MapToList<FingerprintItem, FingerprintModel>();
             }
         }
 
@@ -744,8 +736,7 @@ namespace GalriTra.Module.DAL.Model
                 // Returns only the fingerprint marked as applied for the device. If more than one
                 // is marked, the first one the provider returns is used.
                 var dbFingerprint = dbContext.FingerprintItems.Where(item => item.SN == sn && item.IsApply == true).FirstOrDefault();
-                var fingerprintModel = dbFingerprint.MapTo<FingerprintItem, FingerprintModel>();
-                return fingerprintModel;
+                return dbFingerprint.MapTo<FingerprintItem, FingerprintModel>();
             }
         }
 
@@ -765,7 +756,7 @@ namespace GalriTra.Module.DAL.Model
                 dbContext.Entry(fingerprintItem).State = EntityState.Modified;
                 try
                 {
-                    var count = dbContext.SaveChanges();
+                    dbContext.SaveChanges();
                     result = true;
                 }
                 catch (Exception ex)
@@ -791,7 +782,7 @@ namespace GalriTra.Module.DAL.Model
                 dbContext.FingerprintItems.Add(fingerprintItem);
                 try
                 {
-                    var count = dbContext.SaveChanges();
+                    dbContext.SaveChanges();
                     result = true;
                 }
                 catch (Exception ex)
@@ -822,7 +813,7 @@ namespace GalriTra.Module.DAL.Model
                 }
                 try
                 {
-                    var count = dbContext.SaveChanges();
+                    dbContext.SaveChanges();
                     result = true;
                 }
                 catch (Exception ex)
@@ -851,7 +842,7 @@ namespace GalriTra.Module.DAL.Model
                 dbContext.HistoricalItems.AddRange(historicalItems);
                 try
                 {
-                    var count = dbContext.SaveChanges();
+                    dbContext.SaveChanges();
                     result = true;
                 }
                 catch (Exception ex)
@@ -878,8 +869,7 @@ namespace GalriTra.Module.DAL.Model
                 {
                     // Both time bounds are exclusive. On a query failure the method returns null,
                     // not an empty list, so callers must check for null.
-                    var value = dbContext.HistoricalItems.Where(item => item.SN == sn && item.CreateTime > beginTime && item.CreateTime < endTime).ToList();
-                    return value;
+                    return dbContext.HistoricalItems.Where(item => item.SN == sn && item.CreateTime > beginTime && item.CreateTime < endTime).ToList();
 
                 }
                 catch (Exception ex)
@@ -901,8 +891,7 @@ namespace GalriTra.Module.DAL.Model
             using (SqliteDBContext dbContext = new SqliteDBContext())
             {
                 var dbGroupItems = dbContext.GroupItemItems;
-                var groupItems = dbGroupItems.MapToList<GroupItem, GroupItem>();
-                return groupItems;
+                return dbGroupItems.MapToList<GroupItem, GroupItem>();
             }
         }
         #endregion
@@ -923,7 +912,7 @@ namespace GalriTra.Module.DAL.Model
                 
                 try
                 {
-                    var count = dbContext.SaveChanges();
+                    dbContext.SaveChanges();
                     result = true;
                 }
                 catch (Exception ex)
@@ -958,7 +947,7 @@ namespace GalriTra.Module.DAL.Model
                 }
                 try
                 {
-                    var count = dbContext.SaveChanges();
+                    dbContext.SaveChanges();
                     result = true;
                 }
                 catch (Exception ex)
@@ -1016,7 +1005,7 @@ namespace GalriTra.Module.DAL.Model
                 dbContext.GroupItemItems.RemoveRange(dbContext.GroupItemItems.Where(i => i.ID == id));
                 try
                 {
-                    var count = dbContext.SaveChanges();
+                    dbContext.SaveChanges();
                     result = true;
                 }
                 catch (Exception ex)
@@ -1072,8 +1061,7 @@ namespace GalriTra.Module.DAL.Model
         {
             using (SqliteDBContext dbContext = new SqliteDBContext())
             {
-                var dbDevice = dbContext.DeviceItemItems.Where(item => item.SN == sn).FirstOrDefault();
-                return dbDevice;
+                return dbContext.DeviceItemItems.Where(item => item.SN == sn).FirstOrDefault();
             }
         }
         #endregion
@@ -1110,7 +1098,7 @@ namespace GalriTra.Module.DAL.Model
                 
                 try
                 {
-                    var count = dbContext.SaveChanges();
+                    dbContext.SaveChanges();
                     result = true;
                 }
                 catch (Exception ex)
@@ -1154,7 +1142,7 @@ namespace GalriTra.Module.DAL.Model
                 }
                 try
                 {
-                    var count = dbContext.SaveChanges();
+                    dbContext.SaveChanges();
                     result = true;
                 }
                 catch (Exception ex)
@@ -1191,7 +1179,7 @@ namespace GalriTra.Module.DAL.Model
                     dbContext.DeviceItemItems.RemoveRange(dbContext.DeviceItemItems.Where(i => i.SN == sn));
                     dbContext.FingerprintItems.RemoveRange(dbContext.FingerprintItems.Where(i => i.SN == sn));
 
-                    var count = dbContext.SaveChanges();
+                    dbContext.SaveChanges();
                     result = true;
                 }
                 catch (Exception ex)
@@ -1222,7 +1210,7 @@ namespace GalriTra.Module.DAL.Model
                         dbContext.Entry(new GroupDeviceItem() { Id = id, SN = sn }).State = EntityState.Deleted;
                     }
                     
-                    var count = dbContext.SaveChanges();
+                    dbContext.SaveChanges();
                     result = true;
                 }
                 catch (Exception ex)
@@ -1239,9 +1227,7 @@ namespace GalriTra.Module.DAL.Model
             {
                 try
                 {
-                    var count = dbContext.GroupDeviceItems.Where(i => i.SN == sn).Count();
-                    
-                    return count;
+                    return dbContext.GroupDeviceItems.Where(i => i.SN == sn).Count();
                 }
                 catch (Exception ex)
                 {
@@ -1283,7 +1269,7 @@ namespace GalriTra.Module.DAL.Model
 
                     dbContext.DeviceItemItems.RemoveRange(dbContext.DeviceItemItems.Where(i => i.SN == sn));
                     dbContext.FingerprintItems.RemoveRange(dbContext.FingerprintItems.Where(i => i.SN == sn));
-                    var count = dbContext.SaveChanges();
+                    dbContext.SaveChanges();
                     result = true;
                 }
                 catch (Exception ex)
@@ -1308,9 +1294,7 @@ namespace GalriTra.Module.DAL.Model
         {
             using (SqliteDBContext dbContext = new SqliteDBContext())
             {
-                IEnumerable<string> sNs = null;
-                sNs = dbContext.GroupDeviceItems.Where(item => item.Id == groupID).Select(i => i.SN);
-                return sNs.ToList();
+                return dbContext.GroupDeviceItems.Where(item => item.Id == groupID).Select(i => i.SN).ToList();
             }
         }
         #endregion
@@ -1325,8 +1309,7 @@ namespace GalriTra.Module.DAL.Model
             using (SqliteDBContext dbContext = new SqliteDBContext(dbConnection))
             {
                 var dbPaths = dbContext.DeviceConfigurationItems.Where(item=>item.DeviceModel==deviceModel);
-                var pathModels = dbPaths.MapToList<DeviceConfigurationItem, PathModel>();
-                return pathModels;
+                return dbPaths.MapToList<DeviceConfigurationItem, PathModel>();
             }
         }
         #endregion

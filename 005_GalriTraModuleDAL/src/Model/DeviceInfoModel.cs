@@ -345,7 +345,7 @@ namespace GalriTra.Module.DAL.Model
         /// 允许操作
         /// </summary>
         [JsonIgnore]
-        public bool IsCanExecute => State == default(StateEnum) && !Isplay && !DataFromCloud;
+        public bool IsCanExecute => State == StateEnum.Online && !Isplay && !DataFromCloud;
         /// <summary>
         /// 在线状态
         /// </summary>

@@ -1093,9 +1093,7 @@ namespace GalriTra.Module.DAL.Model {
                 // No conversion is done here, only 4-decimal formatting in whatever unit the meter
                 // stores.
                 var energysWithUnit = Energys?.Select(item => {
-                    var val = item;
-
-                    return string.Format("{0:F4}", val);
+                    return string.Format("{0:F4}", item);
                 }).ToArray();
                 return energysWithUnit;
             }
@@ -1107,9 +1105,7 @@ namespace GalriTra.Module.DAL.Model {
         public string[] MassWithUnit {
             get {
                 var massWithUnit = Mass?.Select(item => {
-                    var val = item;
-
-                    return string.Format("{0:F4}", val);
+                    return string.Format("{0:F4}", item);
                 }).ToArray();
                 return massWithUnit;
             }
