@@ -57,9 +57,7 @@ namespace GalriTra.Module.Workbench.Chart.Models
         {
             get
             {
-                string str = "";
-                str = "{seriesName}\r\n{y:f4}";
-                return str;
+                return "{seriesName}\r\n{y:f4}";
             }
         }
 
@@ -181,16 +179,16 @@ namespace GalriTra.Module.Workbench.Chart.Models
                 {
                     if (item != -1)
                     {
-                        float sum = 0;
+                        float average = 0;
                         if (sumFlow != 0)
                         {
-                            sum = HistoricalDatas.Count == 0 ? 0 : HistoricalDatas.Select(item2 => item2.Vnorm[item] * item2.FlowWithUnit[0]).Sum() / sumFlow;
+                            average = HistoricalDatas.Count == 0 ? 0 : HistoricalDatas.Select(item2 => item2.Vnorm[item] * item2.FlowWithUnit[0]).Sum() / sumFlow;
                         }
                         else
                         {
-                            sum = HistoricalDatas.Count == 0 ? 0 : HistoricalDatas.Select(item2 => item2.Vnorm[item]).Average();
+                            average = HistoricalDatas.Count == 0 ? 0 : HistoricalDatas.Select(item2 => item2.Vnorm[item]).Average();
                         }
-                        NormalItems.Add(sum);
+                        NormalItems.Add(average);
                         MaxItems.Add(HistoricalDatas.Count == 0 ? 0 : HistoricalDatas.Select(item2 => item2.Vnorm[item]).Max());
                         MinItems.Add(HistoricalDatas.Count == 0 ? 0 : HistoricalDatas.Select(item2 => item2.Vnorm[item]).Min());
                     }

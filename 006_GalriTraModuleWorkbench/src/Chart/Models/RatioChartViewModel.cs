@@ -10,7 +10,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Media;
-using ChartWrap = C1.WPF.C1Chart.C1Chart;
 
 namespace GalriTra.Module.Workbench.Chart.Models
 {

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
 using System.Windows.Media;
-using ChartWrap = C1.WPF.C1Chart.C1Chart;
 
 namespace GalriTra.Module.Workbench.Chart.Models
 {

@@ -8,7 +8,6 @@ using System.Collections.ObjectModel;
 using System.ComponentModel.Composition;
 using System.Linq;
 using System.Windows;
-using ChartWrap = C1.WPF.C1Chart.C1Chart;
 
 namespace GalriTra.Module.Workbench.Chart.Models
 {

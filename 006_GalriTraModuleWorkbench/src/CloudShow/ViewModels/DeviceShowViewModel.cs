@@ -182,7 +182,7 @@ namespace GalriTra.Module.Workbench.CloudShow.ViewModels
         {
             var tokenSource = cancellationTokenSource = new CancellationTokenSource();
 
-            var roodTask = Task.Factory.StartNew(async () =>
+            Task.Factory.StartNew(async () =>
             {
                 while (!tokenSource.IsCancellationRequested)
                 {

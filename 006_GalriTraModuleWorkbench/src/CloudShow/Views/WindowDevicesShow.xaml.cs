@@ -102,24 +102,24 @@ namespace GalriTra.Module.Workbench.CloudShow.Views
         private void AddDeviceShow(AddDeviceShowParameter addDeviceShowParameter)
         {
 
-            var deviceInfo = ServiceLocator.Current.GetInstance<DeviceShowViewModel>();
-            deviceInfo.SN = addDeviceShowParameter.SN;
-            deviceInfo.DeviceInfo = addDeviceShowParameter.DeviceInfo;
+            var deviceShowViewModel = ServiceLocator.Current.GetInstance<DeviceShowViewModel>();
+            deviceShowViewModel.SN = addDeviceShowParameter.SN;
+            deviceShowViewModel.DeviceInfo = addDeviceShowParameter.DeviceInfo;
 
-            deviceInfo.SoSTrendChart = new Chart.Models.TrendChartViewModel
+            deviceShowViewModel.SoSTrendChart = new Chart.Models.TrendChartViewModel
             {
                 DeviceConfig = addDeviceShowParameter.DeviceInfo.CloudDeviceConfig,
                 TrendType = Chart.Models.TrendTypeEnum.SOS,
                 ChartType = Chart.Models.ChartsEnum.Trend
             };
-            deviceInfo.TotalTrendChart = new Chart.Models.TrendChartViewModel
+            deviceShowViewModel.TotalTrendChart = new Chart.Models.TrendChartViewModel
             {
                 DeviceConfig = addDeviceShowParameter.DeviceInfo.CloudDeviceConfig,
                 TrendType = Chart.Models.TrendTypeEnum.Total,
                 ChartType = Chart.Models.ChartsEnum.Trend
             };
 
-            deviceInfo.FlowTrendChart = new Chart.Models.TrendChartViewModel
+            deviceShowViewModel.FlowTrendChart = new Chart.Models.TrendChartViewModel
             {
                 DeviceConfig = addDeviceShowParameter.DeviceInfo.CloudDeviceConfig,
                 TrendType = Chart.Models.TrendTypeEnum.Qm,
@@ -127,7 +127,7 @@ namespace GalriTra.Module.Workbench.CloudShow.Views
             };
 
             UCDeviceShow ucDeviceShow = new UCDeviceShow();
-            ucDeviceShow.ViewModel = deviceInfo;
+            ucDeviceShow.ViewModel = deviceShowViewModel;
 
             this.UCDeviceShows.Add(ucDeviceShow);
 

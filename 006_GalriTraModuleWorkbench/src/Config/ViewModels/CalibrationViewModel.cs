@@ -536,18 +536,18 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
             if (Factors.Where(i => i != 1).Count() > 0)
             {
                 //去重复
-                var k = Factors.Length;
+                var pointCount = Factors.Length;
                 for (int i = Factors.Length - 1; i > 0; i--)
                 {
                     // The +10 case also collapses the restored default table, where 30→40, 40→50
                     // and so on differ by 10 with equal factors.
                     if (Factors[i] == Factors[i - 1] && (Velocitys[i] - 1 == Math.Floor(Velocitys[i - 1]) || Velocitys[i] - 10 == Math.Floor(Velocitys[i - 1])))
                     {
-                        k--;
+                        pointCount--;
                     }
                 }
 
-                for (int i = 0; i < k; i++)
+                for (int i = 0; i < pointCount; i++)
                 {
                     var correctionParm = new CorrectionParmModel();
                     correctionParm.Index = i;
@@ -874,20 +874,20 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
             // is empty, which CalculateCommand prevents.
             var first = items.FirstOrDefault();
 
-            var src = ConstantItems.Max(i => i.ErrorValueWithoutPercent);
+            var max = ConstantItems.Max(i => i.ErrorValueWithoutPercent);
             var min = ConstantItems.Min(i => i.ErrorValueWithoutPercent);
 
             // The offset only moves when the spread of errors reaches 0.020, i.e. 2 % as a
             // fraction.
-            var biasSRC = Math.Abs(src - min);
+            var errorSpread = Math.Abs(max - min);
 
             // If the lowest-flow point has the highest error, the offset pulls it halfway toward
             // the lowest error. For example, Q = 10 with errors of 0.03 and 0 gives 10 × (0 −
             // 0.03) / 2 = −0.15. If it has the lowest error, the offset moves the other way.
-            if (biasSRC >= 0.020 && first.ErrorValueWithoutPercent.Equals(src))
+            if (errorSpread >= 0.020 && first.ErrorValueWithoutPercent.Equals(max))
                 qOffset = first.Q * (min - first.ErrorValueWithoutPercent) / 2;
-            else if (biasSRC >= 0.020 && first.ErrorValueWithoutPercent.Equals(min))
-                qOffset = first.Q * (src - first.ErrorValueWithoutPercent) / 2;
+            else if (errorSpread >= 0.020 && first.ErrorValueWithoutPercent.Equals(min))
+                qOffset = first.Q * (max - first.ErrorValueWithoutPercent) / 2;
             else
                 qOffset = 0;
 
@@ -940,19 +940,19 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
             // the +1 padding step is treated as filler here.
             if (Factors.Where(i => i != 1).Count() > 0)
             {
-                var GZCounte = Factors.Length;
+                var pointCount = Factors.Length;
                 for (int i = Factors.Length - 1; i > 0; i--)
                 {
                     if (Factors[i] == Factors[i - 1] && Velocitys[i] - 1 == Math.Floor(Velocitys[i - 1]))
                     {
-                        GZCounte--;
+                        pointCount--;
                     }
                 }
 
-                // GZCounte is at least 1 whenever this branch runs, so the technician is always
+                // pointCount is at least 1 whenever this branch runs, so the technician is always
                 // asked before an existing table is overwritten. Cancel leaves Velocitys and
                 // Factors as reloaded.
-                if (GZCounte > 0)
+                if (pointCount > 0)
                 {
                     var result = GalriTra.Base.Windows.WinMessageBox.Warnning(Resource.Strings.Txt_Function_Config_Calibration_HadCaliWarring,
                                    GalriTra.Base.Windows.WinMessageBoxButtons.OKCancel);
@@ -962,7 +962,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                 }
 
                 //旧的
-                for (var i = 0; i < GZCounte; i++)
+                for (var i = 0; i < pointCount; i++)
                 {
                     // With IsCover set, the old curve is replaced by the default table with every
                     // factor at 1. The new factors then come straight from the measured errors
@@ -1028,35 +1028,35 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                 localCorrectionParms.Add(model);
             }
 
-            var lists1 = new List<float>();
-            var lists2 = new List<float>();
+            var velocityList = new List<float>();
+            var factorList = new List<float>();
 
 
-            lists1 = localCorrectionParms.OrderBy(i => i.Q).Select(i => i.Velocity).ToList();
-            lists2 = localCorrectionParms.OrderBy(i => i.Q).Select(i => i.Factor).ToList();
+            velocityList = localCorrectionParms.OrderBy(i => i.Q).Select(i => i.Velocity).ToList();
+            factorList = localCorrectionParms.OrderBy(i => i.Q).Select(i => i.Factor).ToList();
 
             // Pad to exactly 15 entries by repeating the last factor with velocities one apart.
             // The first pad rounds down after adding 1, so 12.4 becomes 13, then 14, 15, and so
             // on. This is the pattern the de-duplication loops look for. An empty PieceWiseItems
             // never gets here because CalculateCommand requires at least one item, and more than
             // 15 is blocked by AddCommand but not by import.
-            var count = 15 - lists1.Count;
+            var count = 15 - velocityList.Count;
             for (var i = 0; i < count; i++)
             {
                 if (i == 0)
                 {
-                    lists1.Add((float)Math.Floor(lists1.Last() + 1));
-                    lists2.Add(lists2.Last());
+                    velocityList.Add((float)Math.Floor(velocityList.Last() + 1));
+                    factorList.Add(factorList.Last());
                 }
                 else
                 {
-                    lists1.Add(lists1.Last() + 1);
-                    lists2.Add(lists2.Last());
+                    velocityList.Add(velocityList.Last() + 1);
+                    factorList.Add(factorList.Last());
                 }
             }
 
-            Velocitys = lists1.ToArray();
-            Factors = lists2.ToArray();
+            Velocitys = velocityList.ToArray();
+            Factors = factorList.ToArray();
         }
 
         private List<float> GetOldFactors(List<float> velocityCalculates)
@@ -1199,14 +1199,14 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                     var sheet = workbook.Sheets[1];
 
                     var lineIndex = 26;
-                    var totalQvi = 0f;
+                    var q = 0f;
                     var correctionParms = new List<CorrectionParmModel>();
 
                     while (true)
                     {
-                        totalQvi = float.Parse(sheet[lineIndex, 3].Value.ToString());
+                        q = float.Parse(sheet[lineIndex, 3].Value.ToString());
                         var correctionParm = new CorrectionParmModel();
-                        correctionParm.Q = totalQvi;
+                        correctionParm.Q = q;
                         correctionParm.ErrorValueWithoutPercent = float.Parse(sheet[lineIndex, 4].Value.ToString());//误差值
                         correctionParms.Add(correctionParm);
 

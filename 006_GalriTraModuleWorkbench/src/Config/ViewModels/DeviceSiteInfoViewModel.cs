@@ -97,7 +97,6 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                     // For example, UTC+08:00 is stored as 480 and UTC-05:00 as -300.
                     DeviceConfigNew.TimeZone = (int)selectedTimeZoneInfo.BaseUtcOffset.TotalMinutes;
                     DeviceConfigNew.TimeZoneName = selectedTimeZoneInfo.Id;
-                    string xml = selectedTimeZoneInfo.ToSerializedString();
                 }
             }
         }
@@ -114,14 +113,14 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
         {
             get
             {
-                var item = new Dictionary<TimeFormatEnum, string>();
+                var items = new Dictionary<TimeFormatEnum, string>();
                 Array arr = Enum.GetValues(typeof(TimeFormatEnum));//获取一个枚举类型数组，然后遍历它
-                foreach (TimeFormatEnum min in arr)
+                foreach (TimeFormatEnum timeFormat in arr)
                 {
-                    item.Add(min, min.GetEnumDescription());
+                    items.Add(timeFormat, timeFormat.GetEnumDescription());
                 }
 
-                return item;
+                return items;
             }
         }
 
@@ -309,9 +308,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
 
         private async Task<bool> SetTime(DateTime dateTime)
         {
-            bool result = true;
-            result = await DeviceMqttDataFactory.SetTime(DeviceInfo, dateTime);
-            return result;
+            return await DeviceMqttDataFactory.SetTime(DeviceInfo, dateTime);
         }
 
         private bool JudegeOver2Days()

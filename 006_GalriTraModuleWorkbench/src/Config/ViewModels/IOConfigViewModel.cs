@@ -409,10 +409,8 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                 IsLoading = true;
                 Task.Run(async () =>
                 {
-                    var temp_list = await DeviceMqttDataFactory.ReadModbusMasterDeviceConfigList(DeviceInfo);
-                    var list = temp_list;
-                    var ai_cal_info = await DeviceMqttDataFactory.ReadAnalogInputResultScalingCalList(DeviceInfo);
-                    var AICalInfoGet = ai_cal_info;//整个校准对象
+                    var list = await DeviceMqttDataFactory.ReadModbusMasterDeviceConfigList(DeviceInfo);
+                    var AICalInfoGet = await DeviceMqttDataFactory.ReadAnalogInputResultScalingCalList(DeviceInfo);//整个校准对象
                     // Collections bound to the view are changed only on the UI thread.
                     RunOnUIThread(() =>
                     {
@@ -502,7 +500,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
             var factor = (1.0f / total);
             // The factor is cut to three decimals, e.g. total 0.95 gives 1.0526 and then 1.052;
             // the remainder from this cut is added to the baseline row afterwards.
-            factor = (UInt16)(factor * (int)1000) / 1000.0f;
+            factor = (UInt16)(factor * 1000) / 1000.0f;
             for (i = gas_baseline_index; i < gas_comp_end_index; i++)
             {
                 temp_modbus[i].DefaultValue = (float)(ModbusModels[i].DefaultValue * factor);
@@ -518,8 +516,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
         }
         public override bool VerifyIsChanged()
         {
-            bool Result = false;
-            Result = base.VerifyIsChanged();
+            bool Result = base.VerifyIsChanged();
             // Changes are found by comparing serialised JSON, so any difference in a field, or in
             // row order, counts as a change.
             if (JsonConvert.SerializeObject(ModbusModelsNew) != JsonConvert.SerializeObject(ModbusModels))

@@ -1274,8 +1274,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                                             }
                                             else
                                             {
-                                                bool? result = false; 
-                                                result = WinMessageBox.Warnning(Strings.Txt_dlg_CloudInitialization_use_warnning);
+                                                bool? result = WinMessageBox.Warnning(Strings.Txt_dlg_CloudInitialization_use_warnning);
                                                 if (result == true)
                                                 {
                                                     resultParameter = DeviceHttpDataFactory.CloudGetDynamicPassword(DeviceConfigNew.SerialNumber);
@@ -1876,7 +1875,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                 // 1.3·MaxAbs.
                 path.MaxDT = Convert.ToSingle((1 + maxDtDeviation) * MaxAbs);
                 path.MinDT = Convert.ToSingle((1 + minDtDeviation) * MinAbs);
-                path.MaxDTDev = Convert.ToSingle(maxSTDDtDeviation * path.MaxDT);
+                path.MaxDTDev = maxSTDDtDeviation * path.MaxDT;
                 // Both deviation limits are scaled from MaxDT. The floors keep MinDTDev and TupDev
                 // from reaching zero when the inputs are small.
                 path.MinDTDev = Convert.ToSingle(Math.Max(0.00000001, minSTDDtDeviation * path.MaxDT));
@@ -2376,8 +2375,7 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                 ParamList.AddRange(RTDList);
                 ParamList.AddRange(CustomWithCloudList);
             }
-            bool ret = base.VerifyIsChanged();
-            return ret;
+            return base.VerifyIsChanged();
         }
 
         /// <summary>

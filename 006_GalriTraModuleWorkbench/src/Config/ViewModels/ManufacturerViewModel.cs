@@ -315,8 +315,6 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                     CanExecuteCallback = (obj) => true,
                     ExecuteCallback = (obj) =>
                     {
-                        DateTime beginTime = DateTime.Now.AddYears(-15);
-                        DateTime endTime = DateTime.Now.AddDays(3);
                     }
 
                 };
@@ -592,11 +590,11 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
                     result = true;
                     await DeviceMqttDataFactory.ConfigLoad(this.DeviceInfo, "Load");
                 }
-                // Waits 10,000 × 1,000 ticks of 100 ns each, which is one second. The config is
+                // Waits TimeSpan.TicksPerSecond ticks, which is one second. The config is
                 // then read back whether or not the change succeeded, so the screen always shows
                 // what the device holds rather than what was typed.
                 await System.Threading.Tasks.Task.Delay(
-                  new TimeSpan(10000 * 1000)/*等待一秒*/);
+                  new TimeSpan(TimeSpan.TicksPerSecond)/*等待一秒*/);
                 this.DeviceInfo.DeviceConfig = await DeviceMqttDataFactory.ReadConfig(DeviceInfo);
                 GetConfigData();
                 // DeviceModel and SerialNumber follow-ups run only after a successful save.

@@ -110,13 +110,13 @@ namespace GalriTra.Module.Workbench.Config.Views
             TabItem item = this.tabControlMask.SelectedItem as TabItem;
             Grid grid0 = item.Content as Grid;
             Grid grid1 = grid0.Children[0] as Grid;
-            WrapPanel grid2 = grid1.Children[0] as WrapPanel;
+            WrapPanel wrapPanel = grid1.Children[0] as WrapPanel;
 
             // Only the checkboxes on the selected tab follow the "Select all" box; other tabs keep
             // their state.
-            foreach (var panel in grid2.Children)
+            foreach (var child in wrapPanel.Children)
             {
-                CheckBox checkBox = panel as CheckBox;
+                CheckBox checkBox = child as CheckBox;
                 // Setting only differing boxes avoids pushing an unchanged value back through the
                 // converter.
                 if (checkBox.IsChecked != (sender as CheckBox).IsChecked)
@@ -184,8 +184,7 @@ namespace GalriTra.Module.Workbench.Config.Views
             Type type = typeof(T);
             PropertyInfo property = type.GetProperty(propertyname);
             if (property == null) return null;
-            object o = property.GetValue(t, null);
-            return o;
+            return property.GetValue(t, null);
         }
     }
 

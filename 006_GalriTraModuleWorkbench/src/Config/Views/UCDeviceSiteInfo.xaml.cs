@@ -44,8 +44,7 @@ namespace GalriTra.Module.Workbench.Config.Views
         {
             // Filters the full list held by the view model, not the currently shown subset, so
             // deleting characters widens the results again. Matching is case sensitive.
-            var _list = new System.Collections.Generic.List<System.TimeZoneInfo>();
-            _list = ViewModel.TimeZoneInfoItems.Where(
+            var _list = ViewModel.TimeZoneInfoItems.Where(
                item => item.DisplayName.Contains(this.cmbTimezone.Text.Trim())).ToList();
             // Replacing ItemsSource replaces the XAML binding with a plain list until the mouse
             // capture handler restores it.

@@ -143,9 +143,7 @@ namespace GalriTra.Module.Workbench.Diagnostic.Controls
         {
             if (this.zooming)
             {
-                Point ptLast = e.GetPosition(this.flexChart);
-                Point ptNormalized = ptLast;
-                DrawReversibleRectangle(ptStart, ptNormalized);
+                DrawReversibleRectangle(ptStart, e.GetPosition(this.flexChart));
             }
             else if (this.dragging)
             {
@@ -262,8 +260,7 @@ namespace GalriTra.Module.Workbench.Diagnostic.Controls
         {
             // The rectangle is built from the smaller coordinates and absolute sizes, because Rect
             // refuses a negative width or height. This lets the box be dragged up or to the left.
-            Rect newRect = new Rect(Math.Min(p1.X, p2.X), Math.Min(p1.Y, p2.Y), Math.Abs(p2.X - p1.X), Math.Abs(p2.Y - p1.Y));
-            reversibleFrame.Rect = newRect;
+            reversibleFrame.Rect = new Rect(Math.Min(p1.X, p2.X), Math.Min(p1.Y, p2.Y), Math.Abs(p2.X - p1.X), Math.Abs(p2.Y - p1.Y));
         }
         // 设置图表坐标:
         private void PerformZoom(Point ptStart, Point ptLast)
@@ -453,9 +450,7 @@ namespace GalriTra.Module.Workbench.Diagnostic.Controls
         {
             if (this.zooming)
             {
-                Point ptLast = e.GetPosition(this.flexChart);
-                Point ptNormalized = ptLast;
-                DrawReversibleRectangle(ptStart, ptNormalized);
+                DrawReversibleRectangle(ptStart, e.GetPosition(this.flexChart));
             }
             else if (this.dragging)
             {
@@ -572,8 +567,7 @@ namespace GalriTra.Module.Workbench.Diagnostic.Controls
         {
             // The rectangle is built from the smaller coordinates and absolute sizes, because Rect
             // refuses a negative width or height. This lets the box be dragged up or to the left.
-            Rect newRect = new Rect(Math.Min(p1.X, p2.X), Math.Min(p1.Y, p2.Y), Math.Abs(p2.X - p1.X), Math.Abs(p2.Y - p1.Y));
-            reversibleFrame.Rect = newRect;
+            reversibleFrame.Rect = new Rect(Math.Min(p1.X, p2.X), Math.Min(p1.Y, p2.Y), Math.Abs(p2.X - p1.X), Math.Abs(p2.Y - p1.Y));
         }
         // 设置图表坐标:
         private void PerformZoom(Point ptStart, Point ptLast)

@@ -444,7 +444,7 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
 
                     // The export runs on a worker thread. Its progress text goes to LoadString,
                     // and the result message is shown back on the UI thread.
-                    var result = DataMigrationFactory.ExportRecord(sfd.FileName.ToString(), recordModels, progress =>
+                    var result = DataMigrationFactory.ExportRecord(sfd.FileName, recordModels, progress =>
                     {
                         LoadString = progress;
                     });
@@ -500,7 +500,7 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
 
                         //导入方法
                         IsLoading = true;
-                        var result = DataMigrationFactory.ImportRecord(ofd.FileName.ToString(), progress =>
+                        var result = DataMigrationFactory.ImportRecord(ofd.FileName, progress =>
                         {
                             LoadString = progress;
                         });

@@ -281,8 +281,8 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
         /// </summary>
         private void OpenChart(C1DockControl c1DockControl, DockControlItemModel itemModel)
         {
-            var x = new C1DockTabControl();
-            x.CanUserFloat = false;
+            var tabControl = new C1DockTabControl();
+            tabControl.CanUserFloat = false;
             var tab = new C1DockTabItem();
             // Charts of type None have no view model bound, so the view keeps whatever
             // DataContext it inherits.
@@ -296,8 +296,8 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
             tab.Content = ServiceLocator.Current.GetInstance(type);
             tab.Header = itemModel.ChartName;
             tab.Tag = itemModel.Tag;
-            x.Items.Add(tab);
-            c1DockControl.Items.Add(x);
+            tabControl.Items.Add(tab);
+            c1DockControl.Items.Add(tabControl);
         }
 
         /// <summary>

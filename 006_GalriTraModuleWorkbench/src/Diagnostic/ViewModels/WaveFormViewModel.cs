@@ -99,11 +99,11 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
 				SetProperty(ref pathID, value, "PathID");
 				// The meter is asked for two channels per path, the path index and that index plus
 				// 8, e.g. path 2 selects channels 2 and 10.
-				int num = (int)PathID;
+				int pathIndex = (int)PathID;
 				List<int> list = new List<int>
 				{
-					num,
-					num + 8
+					pathIndex,
+					pathIndex + 8
 				};
 				SetPathID(list);
 			}
@@ -212,8 +212,7 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
 		public override void OnClose()
 		{
 			// An empty list clears the waveform selection on the meter before this view goes away.
-			List<int> list = new List<int>();
-			SetPathID(list);
+			SetPathID(new List<int>());
 			Unsubscribe<PlayDataParameter>(UpdatePlaydata);
 			Unsubscribe<LiveDataParameter>(UpdateLiveData);
 			base.OnClose();
@@ -248,7 +247,7 @@ namespace GalriTra.Module.Workbench.Diagnostic.ViewModels
 					{
 						// The interval is in seconds; 10,000,000 ticks make one second, so an
 						// interval of 2 waits 20,000,000 ticks.
-						await Task.Delay(new TimeSpan(10000000L * GlobalDataParameter.LiveDataInterval));
+						await Task.Delay(new TimeSpan(TimeSpan.TicksPerSecond * GlobalDataParameter.LiveDataInterval));
 						if (base.DeviceInfo.IsCanExecute)
 						{
 							WaveFormModel waveform = await DeviceMqttDataFactory.ReadWaveform(base.DeviceInfo);

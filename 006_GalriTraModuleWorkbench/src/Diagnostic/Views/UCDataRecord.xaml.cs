@@ -61,8 +61,8 @@ namespace GalriTra.Module.Workbench.Diagnostic.Views
         /// </summary>
         private void commentTextBox_LostFocus(object sender, RoutedEventArgs e)
         {
-            object grid = (sender as TextBox).DataContext;
-            ViewModel.ReviseCommentCommand(grid);
+            object record = (sender as TextBox).DataContext;
+            ViewModel.ReviseCommentCommand(record);
         }
 
     }

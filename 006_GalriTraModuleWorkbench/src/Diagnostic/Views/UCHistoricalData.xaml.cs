@@ -155,8 +155,7 @@ namespace GalriTra.Module.Workbench.Diagnostic.Views
             // Tag must hold a type name resolvable by Type.GetType, and the content is a fresh
             // instance from the service locator.
             var t = Type.GetType(dockControlItemModel.Tag);
-            var tc = ServiceLocator.Current.GetInstance(t);
-            c1DockTabItem.Content = tc;
+            c1DockTabItem.Content = ServiceLocator.Current.GetInstance(t);
 
         }
 
@@ -226,8 +225,8 @@ namespace GalriTra.Module.Workbench.Diagnostic.Views
         private void ListBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             ListBox listBox = sender as ListBox;
-            var o = listBox.SelectedItem as DockTemplateItemModel;
-            if (o.IsNull() || o.TemplateXElement.IsNull())
+            var model = listBox.SelectedItem as DockTemplateItemModel;
+            if (model.IsNull() || model.TemplateXElement.IsNull())
             {
                 return;
             }
@@ -235,11 +234,11 @@ namespace GalriTra.Module.Workbench.Diagnostic.Views
             TemplatesLast[0] = TemplatesLast[1];
             // The previous layout is saved before the new one is loaded, otherwise the pane state
             // of the old template would be lost.
-            TemplatesLast[1] = o.Name;
+            TemplatesLast[1] = model.Name;
 
             DockControlSave(ViewModel.TemplateItems.Where(item => item.Name == TemplatesLast[0]).FirstOrDefault());
 
-            DockControl.Load(o.TemplateXElement, true);
+            DockControl.Load(model.TemplateXElement, true);
 
             // 加载布局之后刷新控件重新加载数据
             UpdateDockControlContent();

@@ -57,18 +57,18 @@ namespace GalriTra.Module.Workbench.Diagnostic.Views
         {
             // Builds an extra SOS trend chart on the current device config and adds it to
             // GridContent before the whole control is rendered to a bitmap.
-            TrendChartViewModel testData = new TrendChartViewModel() 
+            TrendChartViewModel trendChartViewModel = new TrendChartViewModel() 
             {
                 DeviceConfig=this.ViewModel.DeviceConfig,
                 TrendType=TrendTypeEnum.SOS,
                 ChartType=ChartsEnum.Trend
             };
-            Chart.Views.UCTrendChart rectangle = new Chart.Views.UCTrendChart();
-            rectangle.DataContext = testData;
-            this.GridContent.Children.Add(rectangle);
+            Chart.Views.UCTrendChart trendChart = new Chart.Views.UCTrendChart();
+            trendChart.DataContext = trendChartViewModel;
+            this.GridContent.Children.Add(trendChart);
 
             var bitmapDrawing = this.ToRenderTargetBitmap();
-            this.GridContent.Children.Remove(rectangle);
+            this.GridContent.Children.Remove(trendChart);
 
             PngBitmapEncoder pngBitmapEncoder = new PngBitmapEncoder();
             pngBitmapEncoder.Frames.Add(BitmapFrame.Create(bitmapDrawing));
