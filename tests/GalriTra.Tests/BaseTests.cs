@@ -6,7 +6,7 @@ using Xunit;
 namespace GalriTra.Tests
 {
     /// <summary>
-    /// The validation of ViewModelBase (009) and its attributes, through the DAL models that carry
+    /// The validation of ViewModelBase (GalriTra.Base) and its attributes, through the DAL models that carry
     /// them, as a view bound with ValidatesOnDataErrors reads them. Without WPF a message is its
     /// resource key.
     /// </summary>

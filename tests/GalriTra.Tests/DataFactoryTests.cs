@@ -14,8 +14,9 @@ using Xunit;
 namespace GalriTra.Tests
 {
     /// <summary>
-    /// The SQLite persistence (DataFactory) and data migration (DataMigrationFactory) of 005, each
-    /// test on a new program database in a temporary folder, made from the schema shipped with 005.
+    /// The SQLite persistence (DataFactory) and data migration (DataMigrationFactory) of GalriTra.Module.DAL, each
+    /// test on a new program database in a temporary folder, made from the schema shipped with
+    /// GalriTra.Module.DAL.
     /// The program database is process-wide, so no other test runs meanwhile.
     /// </summary>
     [CollectionDefinition(nameof(DataFactoryTests), DisableParallelization = true)]
@@ -23,7 +24,7 @@ namespace GalriTra.Tests
     public class DataFactoryTests : IDisposable
     {
         /// <summary>
-        /// The ID of the built-in "all devices" group (004 NodeFactory.AllGroupID).
+        /// The ID of the built-in "all devices" group (GalriTra.Module.Base NodeFactory.AllGroupID).
         /// </summary>
         private const string AllGroupID = "0164E3B593D7491CB10579298042AB6C";
 

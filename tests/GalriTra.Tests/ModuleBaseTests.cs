@@ -16,7 +16,7 @@ using Xunit;
 namespace GalriTra.Tests
 {
     /// <summary>
-    /// The parts of 004 that run without WPF: finding meters in the scan dialog (against the meter
+    /// The parts of GalriTra.Module.Base that run without WPF: finding meters in the scan dialog (against the meter
     /// stand-in) and opening a meter offline from the login dialog (on a temporary program
     /// database). The UDP endpoint and the program database are process-wide, so no other test
     /// runs meanwhile: they run in the collection of DataFactoryTests.

@@ -9,7 +9,7 @@ using Xunit;
 namespace GalriTra.Tests
 {
     /// <summary>
-    /// The dictionaries of 002 are read as XML beside the keys the sources name, since a missing
+    /// The dictionaries of GalriTra.Resource are read as XML beside the keys the sources name, since a missing
     /// key leaves a screen with empty text and a duplicate key stops the dictionary from loading.
     /// </summary>
     public class ResourceTests
@@ -29,7 +29,7 @@ namespace GalriTra.Tests
             return dir.FullName;
         }
 
-        private static string Theme(string file) => Path.Combine(Root(), "002_GalriTraResource", "src", "Theme", "Default", file);
+        private static string Theme(string file) => Path.Combine(Root(), "GalriTra.Resource", "src", "Theme", "Default", file);
 
         private static List<string> KeysOf(string xaml, string element) =>
             XDocument.Load(xaml).Root.Elements().Where(e => e.Name.LocalName == element).Select(e => (string)e.Attribute(X + "Key")).ToList();
@@ -41,11 +41,11 @@ namespace GalriTra.Tests
         public void EachLanguageHoldsEveryTextKeyTheCodeReads()
         {
             var root = Root();
-            var read = new HashSet<string>(Matches(File.ReadAllText(Path.Combine(root, "002_GalriTraResource", "src", "Strings.cs")), "GetString\\(\"([^\"]+)\"\\)"));
+            var read = new HashSet<string>(Matches(File.ReadAllText(Path.Combine(root, "GalriTra.Resource", "src", "Strings.cs")), "GetString\\(\"([^\"]+)\"\\)"));
             Assert.Equal(258, read.Count);
             foreach (var folder in new[] { "Enum", "Model" })
             {
-                foreach (var file in Directory.GetFiles(Path.Combine(root, "005_GalriTraModuleDAL", "src", folder), "*.cs", SearchOption.AllDirectories))
+                foreach (var file in Directory.GetFiles(Path.Combine(root, "GalriTra.Module.DAL", "src", folder), "*.cs", SearchOption.AllDirectories))
                 {
                     // Text keys stand alone in a literal or as fields of a comma-separated description.
                     foreach (var literal in Matches(File.ReadAllText(file), "\"([^\"\\r\\n]*)\""))
@@ -75,8 +75,8 @@ namespace GalriTra.Tests
         public void BrushAndImageDictionariesHoldEveryKeyTheCodeReads()
         {
             var root = Root();
-            var src = Path.Combine(root, "002_GalriTraResource", "src");
-            var dal = Path.Combine(root, "005_GalriTraModuleDAL", "src");
+            var src = Path.Combine(root, "GalriTra.Resource", "src");
+            var dal = Path.Combine(root, "GalriTra.Module.DAL", "src");
             var brushes = Matches(File.ReadAllText(Path.Combine(src, "Brushes.cs")), "GetResource<Brush>\\(\"([^\"]+)\"\\)").ToList();
             var images = Matches(File.ReadAllText(Path.Combine(src, "Images.cs")), "GetResource<ImageSource>\\(\"([^\"]+)\"\\)")
                 .Concat(Matches(File.ReadAllText(Path.Combine(dal, "Enum", "DeviceModelEnum.cs")), "Description\\(\"(img_\\w+)\"\\)"))

@@ -15,8 +15,8 @@ using Xunit;
 namespace GalriTra.Tests
 {
     /// <summary>
-    /// The rules of the helper library (008) that the jobs rest on, through the 005 models and in
-    /// the shape the 004/006 callers use them.
+    /// The rules of the helper library (GalriTra.Util) that the jobs rest on, through the DAL models and in
+    /// the shape the module and workbench callers use them.
     /// </summary>
     public class UtilTests
     {

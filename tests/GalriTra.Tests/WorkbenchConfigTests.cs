@@ -14,7 +14,7 @@ using static GalriTra.Module.DAL.Factory.DeviceMqttDataFactory;
 namespace GalriTra.Tests
 {
     /// <summary>
-    /// The configuration screens of 006 against the meter stand-in. Their view models cannot be
+    /// The configuration screens of GalriTra.Module.Workbench against the meter stand-in. Their view models cannot be
     /// created here (ModuleBaseViewModel holds a WPF DependencyObject), so each test takes the
     /// steps the view model takes, in its order, through the same DAL calls. The broker is
     /// process-wide, so no other test runs meanwhile: they run in the collection of

@@ -15,7 +15,7 @@ using Xunit;
 namespace GalriTra.Tests
 {
     /// <summary>
-    /// The chart view models of the live and historical data pages of 006, fed live samples as the
+    /// The chart view models of the live and historical data pages of GalriTra.Module.Workbench, fed live samples as the
     /// pages feed them. Only the charts without WPF-typed members can be created here: the
     /// trend (WPF chart series), ratio (Point), swirl (DoubleCollection) and profile (Point)
     /// charts cannot, nor can any page view model (ModuleBaseViewModel holds a DependencyObject),
