@@ -222,9 +222,10 @@ namespace GalriTra.Module.Base.ViewModel
             {
                 if (treeNode is ITreeGroup)
                 {
-                    // Both built-in groups are created with AllGroupID, so this test skips each of
-                    // them. That keeps their devices from being collected a second time.
-                    if ((treeNode as GroupViewModel).ID == NodeFactory.AllGroupID || (treeNode as GroupViewModel).ID == NodeFactory.AllGroupID)
+                    // The built-in groups carry AllGroupID and RecentlyGroupID (the same value), so
+                    // this test skips each of them. That keeps their devices from being collected a
+                    // second time.
+                    if ((treeNode as GroupViewModel).ID == NodeFactory.AllGroupID || (treeNode as GroupViewModel).ID == NodeFactory.RecentlyGroupID)
                     {
                         continue;
                     }

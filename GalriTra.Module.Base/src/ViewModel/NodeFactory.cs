@@ -34,7 +34,7 @@ namespace GalriTra.Module.Base.ViewModel
             Root.AddNode(allDevicesGroup);
             GroupViewModel recentlyGroup = new GroupViewModel
             {
-                ID = NodeFactory.AllGroupID,
+                ID = NodeFactory.RecentlyGroupID,
                 Title = Resource.Strings.Txt_DeviceList_RecentlyOpened,
                 GroupEnum = DAL.Enum.GroupEnum.Recently
             };
