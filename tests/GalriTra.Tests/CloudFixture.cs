@@ -34,6 +34,11 @@ namespace GalriTra.Tests
         public int Port { get; private set; }
 
         /// <summary>
+        /// The certificate file the stand-in serves.
+        /// </summary>
+        public string CertificatePath { get; private set; }
+
+        /// <summary>
         /// The port of the stand-in's MQTT broker (TLS) on localhost.
         /// </summary>
         public int MqttPort { get; private set; }
@@ -46,6 +51,7 @@ namespace GalriTra.Tests
             {
                 certificate = await MakeCertificateAsync();
             }
+            CertificatePath = certificate;
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             MqttPort = ((IPEndPoint)listener.LocalEndpoint).Port;

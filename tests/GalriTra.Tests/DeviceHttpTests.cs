@@ -4,9 +4,13 @@ using GalriTra.Module.DAL.Model;
 using GalriTra.Module.DAL.PublicParameter;
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Security;
 using System.Net.Sockets;
+using System.Security.Cryptography.X509Certificates;
+using System.Text;
 using System.Threading.Tasks;
 using Xunit;
 using static GalriTra.Module.DAL.Factory.DeviceHttpDataFactory;
@@ -128,6 +132,59 @@ namespace GalriTra.Tests
             Assert.Equal((false, "10001"), (wrongPassword.ResultBool, wrongPassword.Code));
             Assert.False(IniCloudConfiData(device));
             Assert.Null(device.XAuthorization);
+        }
+
+        /// <summary>
+        /// A cloud that keeps answering "Connection reset by peer" (here for its first ten requests,
+        /// then with another failure): the login and the record fetch each send a few retries and
+        /// then report the reset as a failure.
+        /// </summary>
+        [Fact]
+        public async Task ACallThatKeepsMeetingAConnectionResetGivesUpAfterAFewRetries()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var certificate = fixture.CertificatePath.EndsWith(".pfx")
+                ? X509CertificateLoader.LoadPkcs12FromFile(fixture.CertificatePath, "")
+                : X509Certificate2.CreateFromPemFile(fixture.CertificatePath, Environment.GetEnvironmentVariable("GALRITRA_CLOUD_KEY"));
+            int requests = 0;
+            _ = Task.Run(async () =>
+            {
+                while (true)
+                {
+                    using var client = await listener.AcceptTcpClientAsync();
+                    using var tls = new SslStream(client.GetStream());
+                    await tls.AuthenticateAsServerAsync(certificate);
+                    var reader = new StreamReader(tls);
+                    string line;
+                    int length = 0;
+                    bool expectContinue = false;
+                    while (!string.IsNullOrEmpty(line = await reader.ReadLineAsync()))
+                    {
+                        length = line.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase) ? int.Parse(line.Substring(15)) : length;
+                        expectContinue |= line.StartsWith("Expect:", StringComparison.OrdinalIgnoreCase);
+                    }
+                    if (length > 0 && !expectContinue)
+                    {
+                        await reader.ReadAsync(new char[length], 0, length);
+                    }
+                    string body = ++requests <= 10 ? "{\"code\":\"500\",\"message\":\"Connection reset by peer\"}" : "{\"code\":\"500\",\"message\":\"busy\"}";
+                    await tls.WriteAsync(Encoding.ASCII.GetBytes($"HTTP/1.1 200 OK\r\nContent-Type: application/json\r\nContent-Length: {body.Length}\r\nConnection: close\r\n\r\n{body}"));
+                }
+            });
+            UpdateRestClient("localhost", ((IPEndPoint)listener.LocalEndpoint).Port);
+            try
+            {
+                var login = CloudUserLogin("01621030000001@cloud.example", "Device#0001", "01621030000001");
+                Assert.Equal((false, 4), (login.ResultBool, requests));
+                var records = await CloudGetData<LiveDataModel>(new DeviceInfoModel(), HTTPDataType.Record_Minute, DateTime.Now.AddHours(-1), DateTime.Now);
+                Assert.Equal((false, "Connection reset by peer", 8), (records.ResultBool, records.Error, requests));
+            }
+            finally
+            {
+                UpdateRestClient("localhost", fixture.Port);
+                listener.Stop();
+            }
         }
 
         [Fact]

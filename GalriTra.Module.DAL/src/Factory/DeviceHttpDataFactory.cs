@@ -26,6 +26,10 @@ namespace GalriTra.Module.DAL.Factory
         /// management calls.
         /// </summary>
         private static String accessToken = "";
+        /// <summary>
+        /// How many times a call is sent again while the server answers with a connection reset.
+        /// </summary>
+        private const int ResetRetries = 3;
 
         static DeviceHttpDataFactory()
         {
@@ -217,7 +221,7 @@ namespace GalriTra.Module.DAL.Factory
         /// </summary>
         /// <param name="deviceNo"></param>
         /// <returns></returns>
-        public static ResultParameter CloudGetDynamicPassword(string deviceNo)
+        public static ResultParameter CloudGetDynamicPassword(string deviceNo, int retries = ResetRetries)
         {
             ResultParameter paramter = new ResultParameter();
             try
@@ -255,11 +259,11 @@ namespace GalriTra.Module.DAL.Factory
                     {
                         paramter.ResultBool = false;
                         paramter.Error = responses.message;
-                        // Retries recursively with no attempt limit while the server message
-                        // reports a connection reset.
-                        if (paramter.Error.Contains("Connection reset by peer"))
+                        // Retries, up to ResetRetries times, while the server message reports a
+                        // connection reset.
+                        if (paramter.Error.Contains("Connection reset by peer") && retries > 0)
                         {
-                            paramter = CloudGetDynamicPassword(deviceNo);
+                            paramter = CloudGetDynamicPassword(deviceNo, retries - 1);
                         }
                     }
                 }
@@ -344,7 +348,7 @@ namespace GalriTra.Module.DAL.Factory
             return paramter;
         }
 
-        public static ResultParameter CloudUserLogin(string user, string password, string deviceNo)
+        public static ResultParameter CloudUserLogin(string user, string password, string deviceNo, int retries = ResetRetries)
         {
             ResultParameter paramter = new ResultParameter();
             try
@@ -375,9 +379,9 @@ namespace GalriTra.Module.DAL.Factory
                     paramter.Error = result;
                     // Error here holds the whole response body rather than the message. The reset
                     // check therefore matches anywhere in the raw content.
-                    if (paramter.Error.Contains("Connection reset by peer"))
+                    if (paramter.Error.Contains("Connection reset by peer") && retries > 0)
                     {
-                        paramter = CloudUserLogin(user, password, deviceNo);
+                        paramter = CloudUserLogin(user, password, deviceNo, retries - 1);
                     }
                 }
             }
@@ -389,7 +393,7 @@ namespace GalriTra.Module.DAL.Factory
             return paramter;
         }
 
-        public static async Task<ResultParameter> CloudGetData(DeviceInfoModel deviceInfo, HTTPDataType dataType, DateTime startTime, DateTime endTime, int limit = 100)
+        public static async Task<ResultParameter> CloudGetData(DeviceInfoModel deviceInfo, HTTPDataType dataType, DateTime startTime, DateTime endTime, int limit = 100, int retries = ResetRetries)
         {
             ResultParameter resultParameter = new ResultParameter();
             try
@@ -466,11 +470,10 @@ namespace GalriTra.Module.DAL.Factory
                         // If responses is null, Error is null and this line throws a
                         // NullReferenceException. That exception happens inside the awaited task
                         // and is caught by the outer catch.
-                        if (resultParameter.Error.Contains("Connection reset by peer"))
+                        if (resultParameter.Error.Contains("Connection reset by peer") && retries > 0)
                         {
-                            // Retries with identical arguments and no limit or delay. A server
-                            // that keeps resetting the connection recurses until it stops.
-                            resultParameter = await CloudGetData(deviceInfo, dataType, startTime, endTime, limit);
+                            // Retries with the same arguments, up to ResetRetries times.
+                            resultParameter = await CloudGetData(deviceInfo, dataType, startTime, endTime, limit, retries - 1);
                         }
                     }
                 });
@@ -487,7 +490,7 @@ namespace GalriTra.Module.DAL.Factory
         /// 7.获取设备指定键值的遥测数据
         /// </summary>
         /// <returns></returns>
-        public static async Task<ResultParameter> CloudGetDataLastest(DeviceInfoModel deviceInfo, HTTPDataType dataType)
+        public static async Task<ResultParameter> CloudGetDataLastest(DeviceInfoModel deviceInfo, HTTPDataType dataType, int retries = ResetRetries)
         {
             ResultParameter resultParameter = new ResultParameter();
             try
@@ -552,9 +555,9 @@ namespace GalriTra.Module.DAL.Factory
                         resultParameter.ResultBool = false;
                         resultParameter.Error = responses?.message;
 
-                        if (resultParameter.Error.Contains("Connection reset by peer"))
+                        if (resultParameter.Error.Contains("Connection reset by peer") && retries > 0)
                         {
-                            resultParameter = await CloudGetDataLastest(deviceInfo, dataType);
+                            resultParameter = await CloudGetDataLastest(deviceInfo, dataType, retries - 1);
                         }
                     }
                 });
@@ -567,7 +570,7 @@ namespace GalriTra.Module.DAL.Factory
             return resultParameter;
         }
 
-        public static async Task<ResultParameter> CloudGetData<T>(DeviceInfoModel deviceInfo, HTTPDataType dataType, DateTime startTime, DateTime endTime, int limit = 100)
+        public static async Task<ResultParameter> CloudGetData<T>(DeviceInfoModel deviceInfo, HTTPDataType dataType, DateTime startTime, DateTime endTime, int limit = 100, int retries = ResetRetries)
         {
             ResultParameter resultParameter = new ResultParameter();
             try
@@ -626,9 +629,9 @@ namespace GalriTra.Module.DAL.Factory
                         resultParameter.ResultBool = false;
                         resultParameter.Error = responses?.message;
 
-                        if (resultParameter.Error.Contains("Connection reset by peer"))
+                        if (resultParameter.Error.Contains("Connection reset by peer") && retries > 0)
                         {
-                            resultParameter = await CloudGetData<T>(deviceInfo, dataType, startTime, endTime, limit);
+                            resultParameter = await CloudGetData<T>(deviceInfo, dataType, startTime, endTime, limit, retries - 1);
                         }
                     }
                 });
@@ -641,7 +644,7 @@ namespace GalriTra.Module.DAL.Factory
             return resultParameter;
         }
 
-        public static async Task<ResultParameter> CloudGetConfigurationLastest(DeviceInfoModel deviceInfo)
+        public static async Task<ResultParameter> CloudGetConfigurationLastest(DeviceInfoModel deviceInfo, int retries = ResetRetries)
         {
             ResultParameter resultParameter = new ResultParameter();
             try
@@ -683,9 +686,9 @@ namespace GalriTra.Module.DAL.Factory
                         resultParameter.ResultBool = false;
                         resultParameter.Error = responses?.message;
 
-                        if (resultParameter.Error.Contains("Connection reset by peer"))
+                        if (resultParameter.Error.Contains("Connection reset by peer") && retries > 0)
                         {
-                            resultParameter = await CloudGetConfigurationLastest(deviceInfo);
+                            resultParameter = await CloudGetConfigurationLastest(deviceInfo, retries - 1);
                         }
                     }
                 });
@@ -698,7 +701,7 @@ namespace GalriTra.Module.DAL.Factory
             return resultParameter;
         }
 
-        public static async Task<ResultParameter> CloudGetConfigurationLastest(DeviceInfoModel deviceInfo, DateTime startTime, DateTime endTime)
+        public static async Task<ResultParameter> CloudGetConfigurationLastest(DeviceInfoModel deviceInfo, DateTime startTime, DateTime endTime, int retries = ResetRetries)
         {
             ResultParameter resultParameter = new ResultParameter();
             try
@@ -736,9 +739,9 @@ namespace GalriTra.Module.DAL.Factory
                         resultParameter.ResultBool = false;
                         resultParameter.Error = responses?.message;
 
-                        if (resultParameter.Error.Contains("Connection reset by peer"))
+                        if (resultParameter.Error.Contains("Connection reset by peer") && retries > 0)
                         {
-                            resultParameter = await CloudGetConfigurationLastest(deviceInfo, startTime, endTime);
+                            resultParameter = await CloudGetConfigurationLastest(deviceInfo, startTime, endTime, retries - 1);
                         }
                     }
                 });
