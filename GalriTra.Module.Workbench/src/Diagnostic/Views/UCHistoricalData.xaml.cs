@@ -48,9 +48,9 @@ namespace GalriTra.Module.Workbench.Diagnostic.Views
                 {
                     ViewModel.Unload();
                 }
-                // Saves the current template's layout on unload; this line dereferences ViewModel
-                // even when the check above found it null.
-                DockControlSave(ViewModel.CurrentDockTemplateItemModel);
+                // Saves the current template's layout on unload; without a view model DockControlSave
+                // gets null and does nothing.
+                DockControlSave(ViewModel?.CurrentDockTemplateItemModel);
             };
         }
         /// <summary>

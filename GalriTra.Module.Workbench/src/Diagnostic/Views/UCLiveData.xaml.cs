@@ -51,9 +51,9 @@ namespace GalriTra.Module.Workbench.Diagnostic.Views
                 {
                     ViewModel.Unload();
                 }
-                // Runs even when ViewModel is null, and DockControlSave does nothing only when the
-                // current template is null.
-                DockControlSave(ViewModel.CurrentDockTemplateItemModel);
+                // Saves the current template's layout; without a view model (or a current template)
+                // DockControlSave gets null and does nothing.
+                DockControlSave(ViewModel?.CurrentDockTemplateItemModel);
             };
         }
 
