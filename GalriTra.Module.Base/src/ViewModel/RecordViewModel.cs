@@ -384,6 +384,9 @@ namespace GalriTra.Module.Base.ViewModel
             // Keeps the last index played in sequence. It only advances outside a seek, so a seek
             // still knows where playback left off.
             int LastPlayIndex = 1;
+            // The loop keeps this playback's token: BeginPlay cancels it and then replaces
+            // CancelTokenSource for the next playback.
+            CancellationToken cancelToken = CancelTokenSource.Token;
             Task.Factory.StartNew(async () =>
             {
                 Queue<RecordDataItem> RecordDatas = new Queue<RecordDataItem>();
@@ -394,22 +397,22 @@ namespace GalriTra.Module.Base.ViewModel
                         CurrentPlayIndex++;
                         continue;
                     }
-                    if (CancelTokenSource.Token.IsCancellationRequested)
+                    if (cancelToken.IsCancellationRequested)
                     {
                         return;
                     }
-                    await Task.Delay(new TimeSpan(Convert.ToInt64(10000000 * CurrentRecord.Interval * SpeedDic[Speed])), CancelTokenSource.Token);
+                    await Task.Delay(new TimeSpan(Convert.ToInt64(10000000 * CurrentRecord.Interval * SpeedDic[Speed])), cancelToken);
                     // While paused, the loop holds here until IsPlay is set again or playback is
                     // cancelled.
                     while (!IsPlay)
                     {
-                        if (CancelTokenSource.Token.IsCancellationRequested)
+                        if (cancelToken.IsCancellationRequested)
                         {
                             return;
                         }
                         continue;
                     }
-                    if (CancelTokenSource.Token.IsCancellationRequested)
+                    if (cancelToken.IsCancellationRequested)
                     {
                         return;
                     }
@@ -426,7 +429,7 @@ namespace GalriTra.Module.Base.ViewModel
                             PlayDataParameter playUpdateDataParameter = GetPlayData(item);
                             if (playUpdateDataParameter.IsNull()) { continue; }
                             Publish(playUpdateDataParameter);
-                            if (CancelTokenSource.Token.IsCancellationRequested)
+                            if (cancelToken.IsCancellationRequested)
                             {
                                 return;
                             }
@@ -458,7 +461,7 @@ namespace GalriTra.Module.Base.ViewModel
                         CurrentPlayIndex++;
                 }
                 StopPlay();
-            }, CancelTokenSource.Token);
+            }, cancelToken);
         }
 
         /// <summary>
