@@ -79,8 +79,8 @@ namespace GalriTra.Module.Workbench.Chart.Models
 
         private ObservableCollection<Point> historicalPoints = new ObservableCollection<Point>();
         /// <summary>
-        /// In UpdateLiveData this list is added to and trimmed together with HistoricalPoints, one
-        /// entry for each point at the same index.
+        /// This list is filled, added to and trimmed together with HistoricalPoints, one entry for
+        /// each point at the same index.
         /// </summary>
         private List<DateTime> HistoricalDateTimes = new List<DateTime>();
         private ObservableCollection<Point> livePoints = new ObservableCollection<Point>();
@@ -110,8 +110,9 @@ namespace GalriTra.Module.Workbench.Chart.Models
                 {
                     HistoricalDateTimes.Add(liveDataModel.Time);
                     HistoricalPoints.Add(new Point(LivePoints[0].X, LivePoints[0].Y));
-                    // The check runs after adding, so the history holds at most 99 points.
-                    if (HistoricalPoints.Count == 100)
+                    // The check runs after adding, so the history holds at most 99 points, and a
+                    // longer history that was loaded does not grow.
+                    if (HistoricalPoints.Count >= 100)
                     {
                         HistoricalDateTimes.RemoveAt(0);
                         HistoricalPoints.RemoveAt(0);
@@ -143,11 +144,13 @@ namespace GalriTra.Module.Workbench.Chart.Models
         public override void UpdateHistoricalData(List<LiveDataModel> HistoricalDatas)
         {
             HistoricalPoints.Clear();
+            HistoricalDateTimes.Clear();
             if (ChartType == ChartsEnum.SwirlFlatnessRatio)//圆安定℅ 比 流量剖面优良比
             {
                 foreach (var liveDataModel in HistoricalDatas)
                 {
                     HistoricalPoints.Add(new Point(liveDataModel.PF, liveDataModel.Swirl));
+                    HistoricalDateTimes.Add(liveDataModel.Time);
                 }
             }
             else if (ChartType == ChartsEnum.PBAsymmetryRatio)//PB/RMS比率 比 不对称比 图表
@@ -155,6 +158,7 @@ namespace GalriTra.Module.Workbench.Chart.Models
                 foreach (var liveDataModel in HistoricalDatas)
                 {
                     HistoricalPoints.Add(new Point(liveDataModel.AR, liveDataModel.PB));
+                    HistoricalDateTimes.Add(liveDataModel.Time);
                 }
             }
             SetMaxMin();
