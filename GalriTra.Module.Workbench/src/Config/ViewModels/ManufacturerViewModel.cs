@@ -680,10 +680,16 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
             {
                 int[] array1 = obj1 as int[];
                 int[] array2 = obj2 as int[];
-                // Arrays are walked over the length of the device's array. The name is added once
-                // for every differing element, so props can hold the same name several times.
+                // Arrays of another length (such as from a file of a meter with another path count)
+                // count as changed; otherwise they are walked element by element. The name is added
+                // once for every difference, so props can hold the same name several times.
                 // Contains checks are not affected by this.
-                for(int i =0;i< array1.Length;i++)
+                if (array1.Length != array2.Length)
+                {
+                    result = true;
+                    props.Add(name);
+                }
+                for(int i =0;i< Math.Min(array1.Length, array2.Length);i++)
                 {
                     if (array1[i] != array2[i])
                     {
@@ -696,7 +702,12 @@ namespace GalriTra.Module.Workbench.Config.ViewModels
             {
                 float[] array1 = obj1 as float[];
                 float[] array2 = obj2 as float[];
-                for (int i = 0; i < array1.Length; i++)
+                if (array1.Length != array2.Length)
+                {
+                    result = true;
+                    props.Add(name);
+                }
+                for (int i = 0; i < Math.Min(array1.Length, array2.Length); i++)
                 {
                     if (array1[i] != array2[i])
                     {
