@@ -180,12 +180,20 @@ namespace GalriTra.Module.Base.ViewModel
 
         /// <summary>
         /// This is async void, so callers cannot await it. The action is the only completion
-        /// signal, and it fires only after a successful delete.
+        /// signal, and it fires only after a successful delete. A template folder that cannot be
+        /// deleted (a file in it is locked) is logged and left, and the device is still deleted.
         /// </summary>
         public static async void DeleteDeviceSync(DeviceViewModel deviceViewModel, Action action = null)
         {
-            System.IO.Directory.Delete(GalriTra.Base.Util.AppFolderUtil.GetOrCreateFolder(GalriTra.Base.Util.AppFolderUtil.LiveDataTemplateFodler, deviceViewModel.SN), true);
-            System.IO.Directory.Delete(GalriTra.Base.Util.AppFolderUtil.GetOrCreateFolder(GalriTra.Base.Util.AppFolderUtil.HistoricalDataTemplateFodler, deviceViewModel.SN), true);
+            try
+            {
+                System.IO.Directory.Delete(GalriTra.Base.Util.AppFolderUtil.GetOrCreateFolder(GalriTra.Base.Util.AppFolderUtil.LiveDataTemplateFodler, deviceViewModel.SN), true);
+                System.IO.Directory.Delete(GalriTra.Base.Util.AppFolderUtil.GetOrCreateFolder(GalriTra.Base.Util.AppFolderUtil.HistoricalDataTemplateFodler, deviceViewModel.SN), true);
+            }
+            catch (Exception ex)
+            {
+                GalriTra.Util.Common.Logger.Instance.Error("Delete device folders failed", ex);
+            }
             if (await Module.DAL.Model.DataFactory.DeleteDeviceAsync(deviceViewModel.SN))
             {
                 foreach (GroupViewModel groupViewModel in Root.Groups)
